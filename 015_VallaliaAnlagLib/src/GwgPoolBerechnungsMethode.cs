@@ -16,7 +16,7 @@ namespace Vallalia.Anlag.Lib
         [Description("Methode2")]
         Methode2,
         Keine = 3, // guess: appended for 015 AfaWgKonto.cs, AfaWirtschaftsgut.BuchungenSb.cs
-        PoolAnschaffung = 4, // guess: appended for 078 BausteinKuerzelAfaNet.2.cs (pool shown with X-IAB in its year of acquisition)
+        PoolAnschaffung = 4, // guess: appended for 078 BausteinKuerzelAfaNet.Wirtschaftsgueter.cs (pool shown with X-IAB in its year of acquisition)
         Poolverfahren, // guess: appended for 025
     }
 }

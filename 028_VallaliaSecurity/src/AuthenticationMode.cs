@@ -38,7 +38,7 @@ namespace Vallalia.Security
 		AuthDB = 6, // guess: appended for 015 AfaMandantManager.cs
 		Cloud = 7, // guess: appended for 015 StatisticHelper.cs
 		MandantDB = 8, // guess: appended for 015 AfaMandantManager.cs
-		AspNet = 9, // guess: appended for 088 BuchungBilanzManager.4.cs
+		AspNet = 9, // guess: appended for 088 BuchungBilanzManager.SaveBuchungBilanz.cs
 		KanzleiView = 10, // guess: appended for 078 BausteinKuerzelCollection.cs
 		AddIn = 11, // guess: appended for 087 GliederungCalculator
 		Korrespondenz = 12, // guess: appended for 078 BausteinKuerzelAuswertung.cs/BausteinKuerzelStop.cs
@@ -46,7 +46,7 @@ namespace Vallalia.Security
 		Service = 14, // guess: appended for 078 BausteinKuerzelBeraterdaten.cs
 		CustomScriptMode = 15, // guess: appended for 078 BausteinKuerzelSonstiges.cs
 		VallaliaNet = 16, // guess: appended for 078 BausteinKuerzelGesellschafter.cs
-		Export = 17, // guess: appended for 078 BausteinKuerzelAfaNet.4.cs (no account values are read in export mode)
+		Export = 17, // guess: appended for 078 BausteinKuerzelAfaNet.KtoTabelle.cs (no account values are read in export mode)
 		OfflineNavision = 18, // guess: appended for 078 BausteinKuerzelAfaNet.cs (no dialogs offline)
 		PostgreSql = 19, // guess: appended for 078 ObjectManager (logon against the PostgreSQL database)
 		NoAuthentication = ClassicSachbearbeiter, // guess: for 113 KundeninfoSyncManager (the modes that know a logged-in clerk)

@@ -112,10 +112,10 @@ namespace Vallalia.Data
 		Organisationsdatenbank = Org,
 		Rechnungswesen = Rew,
 		REW = Rew,
-		Access = 79, // the client's bookkeeping database (defined as Mand), which 015 AfaPositionenManager.6.cs reads the AfA postings from
-		ArchivDb = 80, // guess: appended for 015 Abschreibung.10.cs
-		EigenesJet = 81, // guess: appended for 015 Abschreibung.14.cs
-		VallaliaDb = 82, // guess: appended for 015 Abschreibung.10.cs
+		Access = 79, // the client's bookkeeping database (defined as Mand), which 015 AfaPositionenManager.Erinnerungswert.cs reads the AfA postings from
+		ArchivDb = 80, // guess: appended for 015 Abschreibung.BuchenHb.cs
+		EigenesJet = 81, // guess: appended for 015 Abschreibung.NachbearbeitungSb.cs
+		VallaliaDb = 82, // guess: appended for 015 Abschreibung.BuchenHb.cs
 		VallaliaStammDb = 83, // guess: appended for 015 AfaAfaBuchungManager.cs
 		Glob = 84, // guess: appended for 115 GeldverkehrManager (the global database of MandantenClearing)
 	}

@@ -48,14 +48,14 @@ namespace Vallalia.Rechnungswesen
         KontoZahlung = 0x02,
         GKontoRechnung = 0x04,
         GKontoZahlung = 0x08,
-        CreditorOPOS = 0x10, // guess: appended for 088 BuchungBilanzManager.2.cs
-        DebitorOPOS = 0x20, // guess: appended for 088 BuchungBilanzManager.2.cs
-        Gegenkonto = 0x40, // guess: appended for 088 BuchungBilanzManager.25.cs
-        Konto = 0x80, // guess: appended for 088 BuchungBilanzManager.25.cs
-        Haben = 0x100, // guess: appended for 088 BuchungBilanzManager.6.cs
-        Haben8000_CastBuchungRevertOrigWerte = 0x200, // guess: appended for 088 BuchungBilanzManager.6.cs
-        Soll = 0x400, // guess: appended for 088 BuchungBilanzManager.6.cs
-        Soll80000_CastBuchungRevertOrigWerte = 0x800, // guess: appended for 088 BuchungBilanzManager.6.cs
+        CreditorOPOS = 0x10, // guess: appended for 088 BuchungBilanzManager.ValidateKonten.cs
+        DebitorOPOS = 0x20, // guess: appended for 088 BuchungBilanzManager.ValidateKonten.cs
+        Gegenkonto = 0x40, // guess: appended for 088 BuchungBilanzManager.BerechnungSkonto.cs
+        Konto = 0x80, // guess: appended for 088 BuchungBilanzManager.BerechnungSkonto.cs
+        Haben = 0x100, // guess: appended for 088 BuchungBilanzManager.SaveOpos.cs
+        Haben8000_CastBuchungRevertOrigWerte = 0x200, // guess: appended for 088 BuchungBilanzManager.SaveOpos.cs
+        Soll = 0x400, // guess: appended for 088 BuchungBilanzManager.SaveOpos.cs
+        Soll80000_CastBuchungRevertOrigWerte = 0x800, // guess: appended for 088 BuchungBilanzManager.SaveOpos.cs
         Geldkonto = KontoZahlung, // 088 GetKontenZuweisungOpos's name of the first account's payment item
         Sachkonto = KontoRechnung, // ... of the first account's invoice item
         OposKonto = GKontoRechnung, // ... of the contra account's invoice item
@@ -173,10 +173,10 @@ namespace Vallalia.Rechnungswesen
         /// can be numbered after 23 without touching it.
         /// </summary>
         CustomField = 5000,
-        SollHaben = 5001, // guess: appended for 088 BuchungBilanzManager.3.cs
-        GueltigBis = 5002, // guess: appended for 088 BuchungBilanzManager.3.cs
-        SteuerPositiv13BGZ = 5003, // guess: appended for 088 BuchungBilanzManager.3.cs
-        SondermeldungOSS = 5004, // guess: appended for 088 BuchungBilanzManager.3.cs
+        SollHaben = 5001, // guess: appended for 088 BuchungBilanzManager.ValidateProperties.cs
+        GueltigBis = 5002, // guess: appended for 088 BuchungBilanzManager.ValidateProperties.cs
+        SteuerPositiv13BGZ = 5003, // guess: appended for 088 BuchungBilanzManager.ValidateProperties.cs
+        SondermeldungOSS = 5004, // guess: appended for 088 BuchungBilanzManager.ValidateProperties.cs
         BerechnungsGrundlage = 5005, // guess: appended for 090 BuchungMaskeControlsManagement (re-read after a tax key change)
         AbgrStart = 5006, // guess: appended for 090 BuchungAufteilungForm (start of a tax accrual period)
         AbgrEnde = 5007, // guess: appended for 090 BuchungAufteilungForm (end of a tax accrual period)

@@ -14,9 +14,9 @@ namespace Vallalia {
 		/// <summary>Form des Jahresabschlusses als zusätzliche Form als Einnahme/Ausgaben-Rechnung.</summary>
 		[Description("4/3 Rechner")]
 		Guv = 2,
-		IFRS_StChG = 3, // guess: appended for 088 BuchungBilanzManager.2.cs
-		Normal = 4, // guess: appended for 088 BuchungBilanzManager.4.cs
-		Stichtag = 5, // guess: appended for 088 BuchungBilanzManager.4.cs
+		IFRS_StChG = 3, // guess: appended for 088 BuchungBilanzManager.ValidateKonten.cs
+		Normal = 4, // guess: appended for 088 BuchungBilanzManager.SaveBuchungBilanz.cs
+		Stichtag = 5, // guess: appended for 088 BuchungBilanzManager.SaveBuchungBilanz.cs
 		TAN = 6, // guess: appended for 088 BuchungBilanzManager.cs
 		// guess: other-version kind the report placeholder names (value appended)
 		Vorjahr,

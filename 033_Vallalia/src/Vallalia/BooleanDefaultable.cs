@@ -26,9 +26,9 @@ namespace Vallalia
 		/// </summary>
 		[Description("Nein")]
 		False,
-		Equal = 3, // guess: appended for 088 BuchungBilanzManager.12.cs
-		Greater = 4, // guess: appended for 088 BuchungBilanzManager.12.cs
-		Less = 5, // guess: appended for 088 BuchungBilanzManager.12.cs
+		Equal = 3, // guess: appended for 088 BuchungBilanzManager.SqlGrouping.cs
+		Greater = 4, // guess: appended for 088 BuchungBilanzManager.SqlGrouping.cs
+		Less = 5, // guess: appended for 088 BuchungBilanzManager.SqlGrouping.cs
 		BilRUG, // guess: appended for 025
 		IstRUG, // guess: appended for 025
 	}

@@ -16,7 +16,7 @@ namespace Vallalia
 
         [Description("vom Konto")]
         Konto,
-        Soll = 3, // guess: appended for 088 BuchungBilanzManager.4.cs
-        HabenOrGegenkonto = 4, // guess: appended for 088 BuchungBilanzManager.4.cs
+        Soll = 3, // guess: appended for 088 BuchungBilanzManager.SaveBuchungBilanz.cs
+        HabenOrGegenkonto = 4, // guess: appended for 088 BuchungBilanzManager.SaveBuchungBilanz.cs
     }
 }

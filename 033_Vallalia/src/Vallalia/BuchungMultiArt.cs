@@ -32,9 +32,9 @@ namespace Vallalia
 
         [Description("Abgrenzungsbuchung (Ein-/Ausbuchung der Steuer)")]
         Steuerabgrenzung,
-        Anlage = 9, // guess: appended for 088 BuchungBilanzManager.14.cs (Anlagenbuchungen)
-        AC_Kreditor = 10, // guess: appended for 088 BuchungBilanzManager.12.cs
-        Mahnkosten_Kreditor = 11, // guess: appended for 088 BuchungBilanzManager.12.cs
+        Anlage = 9, // guess: appended for 088 BuchungBilanzManager.LoadBuchungenSql.cs (Anlagenbuchungen)
+        AC_Kreditor = 10, // guess: appended for 088 BuchungBilanzManager.SqlGrouping.cs
+        Mahnkosten_Kreditor = 11, // guess: appended for 088 BuchungBilanzManager.SqlGrouping.cs
         TransaktionMultiBuchung = 12, // guess: appended for 090 BuchungMaskeBaseManagement
     }
 }

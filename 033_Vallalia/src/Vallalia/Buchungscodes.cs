@@ -24,7 +24,7 @@ namespace Vallalia
 		Fibu = 13,
 		Sonstiges = 14,
 		Anlageeinkauf = 15,
-		[System.ComponentModel.Browsable(false)] Buchung1 = AfA, // 015 AfaBuchungBilanzManager.2.cs posts the year-end AfA as Buchung1 (code 1)
+		[System.ComponentModel.Browsable(false)] Buchung1 = AfA, // 015 AfaBuchungBilanzManager.AbschreibungKonto.cs posts the year-end AfA as Buchung1 (code 1)
 		Eroeffnungsbuchung = 17,
 		Abschreibung = 18,
 		ErtragssteuerFiktiv = 19,
@@ -80,7 +80,7 @@ namespace Vallalia
 		BfuE = 69,
 		ErfassungGeprueft = 70,
 		ErfassungNichtGeprueft = 71,
-		[System.ComponentModel.Browsable(false)] Undefined = Keine, // 087 AccessBuchungManager.8 gives a posting without a code the code of its origin
+		[System.ComponentModel.Browsable(false)] Undefined = Keine, // 087 AccessBuchungManager.CheckImportable gives a posting without a code the code of its origin
 		GewinnverbuchungAusEinerlusverbuchung = 73,
 		SimpleImportMandant = 74,
 		NotSet = 75,
@@ -93,12 +93,12 @@ namespace Vallalia
 		Geschaeftsvorfall = 82,
 		sonstige = 83,
 		BilanzAfANormal = 84,
-		[System.ComponentModel.Browsable(false)] Buchung11 = AbschreibungSonderabschreibung, // 015 AfaBuchungBilanzManager.2.cs posts the special AfA as Buchung11, the run loads it as AbschreibungSonderabschreibung
+		[System.ComponentModel.Browsable(false)] Buchung11 = AbschreibungSonderabschreibung, // 015 AfaBuchungBilanzManager.AbschreibungKonto.cs posts the special AfA as Buchung11, the run loads it as AbschreibungSonderabschreibung
 		Zinsen = 86,
 		Buchung15 = 87,
 		BilanzUmbuchung = 88,
 		eroeffnung = 89,
-		[System.ComponentModel.Browsable(false)] Nicht_Definiert = Keine, // 088 BuchungBilanzManager.12 takes the NULL codes with it
+		[System.ComponentModel.Browsable(false)] Nicht_Definiert = Keine, // 088 BuchungBilanzManager.SqlGrouping takes the NULL codes with it
 		Startwert = 91,
 		NullabschreibungSonderposten = 92,
 		Zuschreibung = 93,

@@ -19,6 +19,6 @@ namespace Vallalia
 
 		[Description("Ungeklärt")]
 		Ungeklaert = 2,
-		Manuell = 3, // guess: appended for 088 BuchungBilanzManager.4.cs
+		Manuell = 3, // guess: appended for 088 BuchungBilanzManager.SaveBuchungBilanz.cs
 	}
 }

@@ -277,7 +277,7 @@ namespace Vallalia
 		/// <summary>vallalia.KAM (Vordefiniertes Dokument)</summary>
 		[Description("vallalia.kam")]
 		KAM = 16,
-		BuchhaltungsDokument = 17, // guess: appended for 088 BuchungBilanzManager.8.cs
+		BuchhaltungsDokument = 17, // guess: appended for 088 BuchungBilanzManager.CheckDoCalculation.cs
 		EMA = 18, // guess: appended for 090 TransferSelectableTypWorkflow (the workflow filter entry over Workflow_Debitorrechnung/_Kreditorrechnung/_Unsortiert)
 		Ausgang = 19, // guess: appended for 090 TransferManualDragManager (files dropped on the pool windows; no counterpart)
 		Buchungsbeleg = 20, // guess: appended for 088 FibuDTSTransferManager (the DTS document kinds it takes over)
@@ -521,8 +521,8 @@ namespace Vallalia
 		/// <summary> Für die Korrektur wird keine UStVA Korrektur gebildet (Benutzt für die entgeltberichtigung) </summary>
 		[Description("Die Korrektur löst keine UStVAKorrektur aus")]
 		KeineVerrechnungDatum = 6,
-		KorrekturMinderung = 9, // guess: appended for 088 BuchungBilanzManager.7.cs
-		KorrekturMehrung = 10, // guess: appended for 088 BuchungBilanzManager.7.cs
+		KorrekturMinderung = 9, // guess: appended for 088 BuchungBilanzManager.SaveOposZahlung.cs
+		KorrekturMehrung = 10, // guess: appended for 088 BuchungBilanzManager.SaveOposZahlung.cs
 		Korrekturbuchung = 11, // guess: appended for 089 UStVAMinderungChecker.cs
 		NaechsterMonatDatum = 12, // guess: appended for 090 UStVAFirst_KorrekturDialog (korrekturNormalDatumProtokoll: date correction in the next reported month, beside OriginalMonatDatum)
 	}
@@ -894,13 +894,13 @@ namespace Vallalia
 		/// <summary>Soll-/Istversteuerer</summary>
 		[Description("Soll-/Istversteuerer")]
 		SollIst = 4,
-		KleinunternehmerIR = 5, // guess: appended for 088 BuchungBilanzManager.23.cs
-		Datenerfassung = 6, // guess: appended for 088 BuchungBilanzManager.23.cs
-		Soll_Buch = 7, // guess: appended for 088 BuchungBilanzManager.24.cs
-		keine = 8, // guess: appended for 088 BuchungBilanzManager.24.cs
-		Default = 9, // guess: appended for 088 BuchungBilanzManager.24.cs
-		Vereinnahmungsseitig = 10, // guess: appended for 088 BuchungBilanzManager.25.cs
-		Konsequent = 11, // guess: appended for 088 BuchungBilanzManager.3.cs
+		KleinunternehmerIR = 5, // guess: appended for 088 BuchungBilanzManager.Berechnung.cs
+		Datenerfassung = 6, // guess: appended for 088 BuchungBilanzManager.Berechnung.cs
+		Soll_Buch = 7, // guess: appended for 088 BuchungBilanzManager.BerechnungSteuer.cs
+		keine = 8, // guess: appended for 088 BuchungBilanzManager.BerechnungSteuer.cs
+		Default = 9, // guess: appended for 088 BuchungBilanzManager.BerechnungSteuer.cs
+		Vereinnahmungsseitig = 10, // guess: appended for 088 BuchungBilanzManager.BerechnungSkonto.cs
+		Konsequent = 11, // guess: appended for 088 BuchungBilanzManager.ValidateProperties.cs
 		EuEkSt = 13, // guess: appended for 066 OposAusgleichEditViewModel
 		UvaEkSt = 14, // guess: appended for 066 OposAusgleichEditViewModel
 		LeistungsaustauschUmsatzsteuersatz = 15, // guess: appended for 090 ErfassenKassenbuchForm (cash booking with tax key)

@@ -19,7 +19,7 @@ namespace Vallalia {
         [Description("dauernd getrennt lebend")]
         Getrennt = 5,
         Vernunftsehe = 6, // guess: appended for AdressenManager.ConvertFamilienstand (113)
-        Aufgehoben = 7, // guess: appended for 095 EditPersonControl.3 (partnership ended)
-        Unverheiratet = 8, // guess: appended for 095 EditPersonControl.3
+        Aufgehoben = 7, // guess: appended for 095 EditPersonControl.EventHandler (partnership ended)
+        Unverheiratet = 8, // guess: appended for 095 EditPersonControl.EventHandler
     }
 }

@@ -24,6 +24,6 @@ namespace Vallalia
       EMail = 4,
       [Description("Internet")]
       HomePage = 5,
-      Firmenverbindung = 6 // guess: appended for 095 EditPersonControl.5 (the person's contact tab)
+      Firmenverbindung = 6 // guess: appended for 095 EditPersonControl.Designer (the person's contact tab)
    }
 }

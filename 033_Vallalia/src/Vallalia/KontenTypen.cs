@@ -28,12 +28,12 @@ namespace Vallalia
       /// In einem Opos-Datensatz stellt die Boolsche Eigenschaft Debitor/Kreditor==true diesen Typen dar.
       /// </summary>
       Kreditor = 2,
-      All = 3, // guess: appended for 088 BuchungBilanzManager.10.cs
-      Personenkonto = 4, // guess: appended for 088 BuchungBilanzManager.23.cs
-      Unbekannt = 6, // guess: appended for 088 BuchungBilanzManager.6.cs
-      Aktiv = 7, // guess: appended for 088 BuchungBilanzManager.6.cs
-      Passiv = 8, // guess: appended for 088 BuchungBilanzManager.6.cs
-      Kostenrechnung = 9, // guess: appended for 088 BuchungBilanzManager.7.cs
+      All = 3, // guess: appended for 088 BuchungBilanzManager.Kostenstellenwerte.cs
+      Personenkonto = 4, // guess: appended for 088 BuchungBilanzManager.Berechnung.cs
+      Unbekannt = 6, // guess: appended for 088 BuchungBilanzManager.SaveOpos.cs
+      Aktiv = 7, // guess: appended for 088 BuchungBilanzManager.SaveOpos.cs
+      Passiv = 8, // guess: appended for 088 BuchungBilanzManager.SaveOpos.cs
+      Kostenrechnung = 9, // guess: appended for 088 BuchungBilanzManager.SaveOposZahlung.cs
       SachFibu = 10, // guess: appended for 088 BuchungBilanzManager.cs
    }
 }

@@ -16,14 +16,14 @@ namespace Vallalia
         Bilanz,
         [Description("Steuerbilanz")]
         BilanzST,
-        EBWert = 4, // guess: appended for 088 BuchungBilanzManager.10.cs
-        GuVWert = 5, // guess: appended for 088 BuchungBilanzManager.10.cs
-        UmbuchungsWert = 6, // guess: appended for 088 BuchungBilanzManager.10.cs
-        Netto = 7, // guess: appended for 088 BuchungBilanzManager.19.cs
-        Endkorrektur = 8, // guess: appended for 088 BuchungBilanzManager.19.cs
-        Debitor = 9, // guess: appended for 088 BuchungBilanzManager.22.cs
-        Kreditor = 10, // guess: appended for 088 BuchungBilanzManager.22.cs
-        StbH = 12, // guess: appended for 088 BuchungBilanzManager.8.cs
+        EBWert = 4, // guess: appended for 088 BuchungBilanzManager.Kostenstellenwerte.cs
+        GuVWert = 5, // guess: appended for 088 BuchungBilanzManager.Kostenstellenwerte.cs
+        UmbuchungsWert = 6, // guess: appended for 088 BuchungBilanzManager.Kostenstellenwerte.cs
+        Netto = 7, // guess: appended for 088 BuchungBilanzManager.Rueckstellungen.cs
+        Endkorrektur = 8, // guess: appended for 088 BuchungBilanzManager.Rueckstellungen.cs
+        Debitor = 9, // guess: appended for 088 BuchungBilanzManager.DeletedFibuBuchungen.cs
+        Kreditor = 10, // guess: appended for 088 BuchungBilanzManager.DeletedFibuBuchungen.cs
+        StbH = 12, // guess: appended for 088 BuchungBilanzManager.CheckDoCalculation.cs
         Jahresabschluss = 13, // guess: appended for 087 GliederungCalculator
         Monatsabschluss = 14, // guess: appended for 087 GliederungCalculator
         Saldo = 15, // guess: appended for 087 GliederungCalculator

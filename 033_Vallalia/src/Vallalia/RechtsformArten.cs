@@ -19,8 +19,8 @@ namespace Vallalia
         Kapitalgesellschaft,
         Verein,
         Genossenschaft,
-        KonzernUS = 6, // guess: appended for 088 BuchungBilanzManager.18.cs
-        NurStiftung = 7, // guess: appended for 088 BuchungBilanzManager.18.cs
+        KonzernUS = 6, // guess: appended for 088 BuchungBilanzManager.AutoUmbuchungen.cs
+        NurStiftung = 7, // guess: appended for 088 BuchungBilanzManager.AutoUmbuchungen.cs
         Privatperson = 8, // guess: appended for 095 EditMandantControl (a natural person as client)
     }
 }

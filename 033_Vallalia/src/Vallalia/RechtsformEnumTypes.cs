@@ -26,11 +26,11 @@ namespace Vallalia
         Para4Abs3,
         BilMoG = 5, // guess: appended for MandantenManager.GetGewinnermittlung (113)
         EUEÜR = 6, // guess: appended for 015 AfaBuchungBilanzManager.cs
-        Est = 7, // guess: appended for 015 AfaBuchungBilanzManager.3.cs
+        Est = 7, // guess: appended for 015 AfaBuchungBilanzManager.AbschreibungSolmeRex.cs
         NichtDeklarationspflichtig = 8, // guess: appended for 015 AfABuchungenConverter.cs
-        Bilanz = 9, // guess: appended for 088 BuchungBilanzManager.18.cs
-        B = 10, // guess: appended for 088 BuchungBilanzManager.8.cs
-        A = 11, // guess: appended for 088 BuchungBilanzManager.8.cs
+        Bilanz = 9, // guess: appended for 088 BuchungBilanzManager.AutoUmbuchungen.cs
+        B = 10, // guess: appended for 088 BuchungBilanzManager.CheckDoCalculation.cs
+        A = 11, // guess: appended for 088 BuchungBilanzManager.CheckDoCalculation.cs
         Einzelunternehmen, // guess: appended for 025
     }
 

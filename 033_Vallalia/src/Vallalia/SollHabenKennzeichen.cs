@@ -15,7 +15,7 @@ namespace Vallalia
         Unbekannt = 0,
         Soll = 1,
         Haben = 2,
-        VON_Haben_AN_Soll = 3, // guess: appended for 015 AfaBuchungBilanzFibuManager.8.cs
-        SollHaben = 4, // guess: appended for 015 AfaBuchungBilanzManager.2.cs
+        VON_Haben_AN_Soll = 3, // guess: appended for 015 AfaBuchungBilanzFibuManager.MinderungRbwFibu.cs
+        SollHaben = 4, // guess: appended for 015 AfaBuchungBilanzManager.AbschreibungKonto.cs
     }
 }

@@ -49,9 +49,9 @@ namespace Vallalia {
         BetriebsveraeusserungImJahr = 5, // guess: appended for AfaBerichtsBuchung (015)
         AbgangAbbruch = 6, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
         AhkMinderung = 7, // guess: appended for 015 UebernahmeAfaWirtschaftsgutCollection.cs
-        Anschaffungskosten = 8, // guess: appended for 015 Abschreibung.17.cs
+        Anschaffungskosten = 8, // guess: appended for 015 Abschreibung.AhkMinderungIabSb.cs
         Gewoehnliche = 9, // guess: appended for 015 AfaWirtschaftsgut.designer.cs
-        InvestZulage = 10, // guess: appended for 015 AfaWirtschaftsgut.7.cs
+        InvestZulage = 10, // guess: appended for 015 AfaWirtschaftsgut.VerdichtungSb.cs
         Sonstiges = 11, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
         Verkauf = 12, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
         ihrsl = 13, // guess: appended for 015 AfaOnlineManager.cs
@@ -146,16 +146,16 @@ namespace Vallalia {
         ///</summary>
         [global::System.ComponentModel.DescriptionAttribute("Auf Antrag teilweise / im Jahr")]
         AntragTeilweise = 10,
-        BetriebsvermoegensVergleich = 11, // guess: appended for 015 AfaWirtschaftsgut.12.cs
-        DurchgefuehrteSBABewertung = 12, // guess: appended for 015 AfaWirtschaftsgut.12.cs
-        GWG = 13, // guess: appended for 015 AfaWirtschaftsgut.12.cs
-        MindererGewinnTeilwAnschGem = 14, // guess: appended for 015 AfaWirtschaftsgut.12.cs
-        RueckgaengigSondReducTatsAnsch = 15, // guess: appended for 015 AfaWirtschaftsgut.12.cs
-        UeberNutzungWirtschaftsgut = 16, // guess: appended for 015 AfaWirtschaftsgut.12.cs
-        UeberschreitendenGewinns2320AO = 17, // guess: appended for 015 AfaWirtschaftsgut.12.cs
-        UeberschreitungGewinnSaetze = 18, // guess: appended for 015 AfaWirtschaftsgut.12.cs
-        UebersteigenSchwellwerte = 19, // guess: appended for 015 AfaWirtschaftsgut.12.cs
-        VollGWG = 20, // guess: appended for 015 AfaWirtschaftsgut.12.cs
+        BetriebsvermoegensVergleich = 11, // guess: appended for 015 AfaWirtschaftsgut.Iab.cs
+        DurchgefuehrteSBABewertung = 12, // guess: appended for 015 AfaWirtschaftsgut.Iab.cs
+        GWG = 13, // guess: appended for 015 AfaWirtschaftsgut.Iab.cs
+        MindererGewinnTeilwAnschGem = 14, // guess: appended for 015 AfaWirtschaftsgut.Iab.cs
+        RueckgaengigSondReducTatsAnsch = 15, // guess: appended for 015 AfaWirtschaftsgut.Iab.cs
+        UeberNutzungWirtschaftsgut = 16, // guess: appended for 015 AfaWirtschaftsgut.Iab.cs
+        UeberschreitendenGewinns2320AO = 17, // guess: appended for 015 AfaWirtschaftsgut.Iab.cs
+        UeberschreitungGewinnSaetze = 18, // guess: appended for 015 AfaWirtschaftsgut.Iab.cs
+        UebersteigenSchwellwerte = 19, // guess: appended for 015 AfaWirtschaftsgut.Iab.cs
+        VollGWG = 20, // guess: appended for 015 AfaWirtschaftsgut.Iab.cs
     }
     
     /// <summary>
@@ -243,8 +243,8 @@ namespace Vallalia {
         ///</summary>
         [global::System.ComponentModel.DescriptionAttribute("Restnutzungsdauer steuerbilanziell")]
         RndSb = 16,
-        AHK = 32, // guess: appended for 015 Abschreibung.23.cs (change of acquisition cost)
-        Grunddaten = 64, // guess: appended for 015 Abschreibung.6.cs (change of master data)
+        AHK = 32, // guess: appended for 015 Abschreibung.VollabgangSb.cs (change of acquisition cost)
+        Grunddaten = 64, // guess: appended for 015 Abschreibung.ZugangHb.cs (change of master data)
     }
     
     /// <summary>
@@ -291,56 +291,56 @@ namespace Vallalia {
         Abschreibungsaufwand = 6, // guess: appended for 015 AfaWirtschaftsgutManager.cs
         AfA_ohne_DIP = 7, // guess: appended for 015 AfaBuchungSbCollection.cs
         AfaFehlerfrei = 8, // guess: appended for 015 AbschreibungHB.cs
-        AfaIaWirtschaftsgutDegressivLinXKZ = 9, // guess: appended for 015 Abschreibung.7.cs
-        AfaIaWirtschaftsgutDegressivXKZ = 10, // guess: appended for 015 Abschreibung.7.cs
-        AfaIaWirtschaftsgutKeineAfaXKZ = 11, // guess: appended for 015 Abschreibung.7.cs
-        AfaIaWirtschaftsgutLeistungXKZ = 12, // guess: appended for 015 Abschreibung.7.cs
-        AfaIaWirtschaftsgutLinearXKZ = 13, // guess: appended for 015 Abschreibung.7.cs
-        Afayx = 14, // guess: appended for 015 Abschreibung.12.cs
-        BerechnungDegressiv = 15, // guess: appended for 015 Abschreibung.3.cs
-        BesonderesVerfahren = 16, // guess: appended for 015 Abschreibung.21.cs
+        AfaIaWirtschaftsgutDegressivLinXKZ = 9, // guess: appended for 015 Abschreibung.UpdateAfaBuchungHb.cs
+        AfaIaWirtschaftsgutDegressivXKZ = 10, // guess: appended for 015 Abschreibung.UpdateAfaBuchungHb.cs
+        AfaIaWirtschaftsgutKeineAfaXKZ = 11, // guess: appended for 015 Abschreibung.UpdateAfaBuchungHb.cs
+        AfaIaWirtschaftsgutLeistungXKZ = 12, // guess: appended for 015 Abschreibung.UpdateAfaBuchungHb.cs
+        AfaIaWirtschaftsgutLinearXKZ = 13, // guess: appended for 015 Abschreibung.UpdateAfaBuchungHb.cs
+        Afayx = 14, // guess: appended for 015 Abschreibung.BerechneHbMonatlich.cs
+        BerechnungDegressiv = 15, // guess: appended for 015 Abschreibung.VollabgangHb.cs
+        BesonderesVerfahren = 16, // guess: appended for 015 Abschreibung.TeilabgangSb.cs
         Bewegliche = 17, // guess: appended for 015 AfaBuchungHbCollection.cs
-        BildungGwg = 18, // guess: appended for 015 Abschreibung.27.cs
-        Degressiv25 = 19, // guess: appended for 015 Abschreibung.4.cs
+        BildungGwg = 18, // guess: appended for 015 Abschreibung.BerechneSb.cs
+        Degressiv25 = 19, // guess: appended for 015 Abschreibung.TeilabgangHb.cs
         DegressivGenau = 20, // guess: appended for 015 UebernahmeAfaWirtschaftsgutCollection.cs
-        DegressivPercent = 21, // guess: appended for 015 Abschreibung.5.cs
+        DegressivPercent = 21, // guess: appended for 015 Abschreibung.NeuUmbuchungHb.cs
         Degressiv_Immer = 22, // guess: appended for 015 AfaAbschreibungsZeileEStG.cs
         DegressiveIndividual = 23, // guess: appended for 015 AbschreibungHB.cs
-        DegressiveLk = 24, // guess: appended for 015 AfaWirtschaftsgut.3.cs
-        Doppelndlk = 25, // guess: appended for 015 AfaWirtschaftsgut.3.cs
+        DegressiveLk = 24, // guess: appended for 015 AfaWirtschaftsgut.AfaArt.cs
+        Doppelndlk = 25, // guess: appended for 015 AfaWirtschaftsgut.AfaArt.cs
         Fallend = 26, // guess: appended for 015 AfaWgPositionCollection.cs
-        GESAMT = 27, // guess: appended for 015 Abschreibung.15.cs
-        GWG = 28, // guess: appended for 015 Abschreibung.25.cs, Abschreibung.27.cs ...
-        Gebaeudelinear = 29, // guess: appended for 015 Abschreibung.22.cs
+        GESAMT = 27, // guess: appended for 015 Abschreibung.AfaBuchungSb.cs
+        GWG = 28, // guess: appended for 015 Abschreibung.UpdateAfaBuchungSb.cs, Abschreibung.BerechneSb.cs ...
+        Gebaeudelinear = 29, // guess: appended for 015 Abschreibung.ZugangSb.cs
         IndividuelleRestnutzung = 30, // guess: appended for 015 Linear.cs
-        KeineAfaFolgejahre = 31, // guess: appended for 015 AfaWirtschaftsgut.9.cs
-        KeineBuchung = 32, // guess: appended for 015 AfaBuchungBilanzFibuManager.7.cs
-        KeineFolgejahre = 33, // guess: appended for 015 AfaWirtschaftsgut.8.cs
-        LinDegr = 34, // guess: appended for 015 Abschreibung.20.cs
-        LinearPercent = 35, // guess: appended for 015 Abschreibung.5.cs
-        Linear_Deg = 36, // guess: appended for 015 Abschreibung.19.cs
+        KeineAfaFolgejahre = 31, // guess: appended for 015 AfaWirtschaftsgut.FuerMonatBerechnung.cs
+        KeineBuchung = 32, // guess: appended for 015 AfaBuchungBilanzFibuManager.CreateAfaFibu.cs
+        KeineFolgejahre = 33, // guess: appended for 015 AfaWirtschaftsgut.VerdichtungParentSb.cs
+        LinDegr = 34, // guess: appended for 015 Abschreibung.KalkAbschreibungSb.cs
+        LinearPercent = 35, // guess: appended for 015 Abschreibung.NeuUmbuchungHb.cs
+        Linear_Deg = 36, // guess: appended for 015 Abschreibung.AbschreibungSb.cs
         LineareIndividuel = 37, // guess: appended for 015 AbschreibungHB.cs
         NachgeholteAfa = 38, // guess: appended for 015 DegressivLinear.cs
         Normal = 39, // guess: appended for 015 Degressiv.cs
         NormaleAfa = 40, // guess: appended for 015 DegressivLinear.cs
         Proportional = 41, // guess: appended for 015 AfaAbschreibungsZeile.cs
         SofortAufwand = 42, // guess: appended for 015 Abschreibung.cs
-        Sofortabschreibung = 43, // guess: appended for 015 Abschreibung.2.cs, Abschreibung.9.cs
-        SofortigeVollAbschreibung = 44, // guess: appended for 015 Abschreibung.3.cs
-        Sonder = 45, // guess: appended for 015 Abschreibung.18.cs
+        Sofortabschreibung = 43, // guess: appended for 015 Abschreibung.AbschreibungHb.cs, Abschreibung.BerechneHb.cs
+        SofortigeVollAbschreibung = 44, // guess: appended for 015 Abschreibung.VollabgangHb.cs
+        Sonder = 45, // guess: appended for 015 Abschreibung.AhkMinderungSb.cs
         SonderAfa_ohne_DIP = 46, // guess: appended for 015 AfaBuchungSbCollection.cs
         TorderelWieVorjahr = 47, // guess: appended for 015 AfaWgPositionCollection.cs
-        Umbuchung = 48, // guess: appended for 015 AfaWirtschaftsgut.3.cs
+        Umbuchung = 48, // guess: appended for 015 AfaWirtschaftsgut.AfaArt.cs
         Zyklen = 49, // guess: appended for 015 AfaWgPositionCollection.cs
-        _Monatliche = 50, // guess: appended for 015 Abschreibung.9.cs
-        geringwertig = 51, // guess: appended for 015 Abschreibung.28.cs
-        linFolgeDegr = 52, // guess: appended for 015 Abschreibung.8.cs
-        linFolgeLin = 53, // guess: appended for 015 Abschreibung.8.cs
-        rest = 54, // guess: appended for 015 Abschreibung.8.cs
-        tatsandschAbschreibung = 55, // guess: appended for 015 Abschreibung.23.cs
+        _Monatliche = 50, // guess: appended for 015 Abschreibung.BerechneHb.cs
+        geringwertig = 51, // guess: appended for 015 Abschreibung.BerechneSbMonatlich.cs
+        linFolgeDegr = 52, // guess: appended for 015 Abschreibung.UpdateAhkMinderungHb.cs
+        linFolgeLin = 53, // guess: appended for 015 Abschreibung.UpdateAhkMinderungHb.cs
+        rest = 54, // guess: appended for 015 Abschreibung.UpdateAhkMinderungHb.cs
+        tatsandschAbschreibung = 55, // guess: appended for 015 Abschreibung.VollabgangSb.cs
         PolErmittelt = 56, // guess: appended for 015 AfaExportManager.cs
-        UeberprueftNachModernisierung = 57, // guess: appended for 015 Abschreibung.26.cs
-        OhneAfa = 58, // guess: 015 AfaBuchungBilanzManager.9.cs links a year's AfA to its posting unless it is OhneAfa; it was pointed at Keine, which Linear sets on every amount, so no straight-line AfA was linked
+        UeberprueftNachModernisierung = 57, // guess: appended for 015 Abschreibung.UpdateAhkMinderungSb.cs
+        OhneAfa = 58, // guess: 015 AfaBuchungBilanzManager.WgTransfer.cs links a year's AfA to its posting unless it is OhneAfa; it was pointed at Keine, which Linear sets on every amount, so no straight-line AfA was linked
     }
     
     /// <summary>
@@ -377,11 +377,11 @@ namespace Vallalia {
         Ganzes = 5, // guess: appended for 015 AfaWgEstBereich.cs
         MINDERUNG_DER_ANSCHAFFUNGSKOSTEN = 6, // guess: appended for 015 Abschreibung_GenerateZeileSb.cs
         Manuell = 7, // guess: appended for 015 Linear.cs
-        Mindestabschreibung = 8, // guess: appended for 015 AfaWirtschaftsgut.2.cs
-        Mitte = 9, // guess: appended for 015 Abschreibung.16.cs
-        MonatsGenauerVerteilungszeitraum = 10, // guess: appended for 015 Abschreibung.13.cs
+        Mindestabschreibung = 8, // guess: appended for 015 AfaWirtschaftsgut.Abzuschreiben.cs
+        Mitte = 9, // guess: appended for 015 Abschreibung.SonderAfaSb.cs
+        MonatsGenauerVerteilungszeitraum = 10, // guess: appended for 015 Abschreibung.GenerateZeileHb.cs
         PERIODENGERECHT = 11, // guess: appended for 015 Abschreibung_GenerateZeileSb.cs
-        VoellePeriode = 13, // guess: appended for 015 Abschreibung.4.cs
+        VoellePeriode = 13, // guess: appended for 015 Abschreibung.TeilabgangHb.cs
         Voll = 14, // guess: appended for 015 AfaWgKonto.cs
         ZeitanteiligHalbjarigSchlussbet = 15, // guess: appended for 015 ImportWirtschaftsgut.cs
         vollstaendig = 16, // guess: appended for 015 UebernahmeAfaWirtschaftsgutCollection.cs
@@ -414,29 +414,29 @@ namespace Vallalia {
         /// This is for a value entered by hand, so no fixed amount is tied to it.
         /// </summary>
         Manuell = 3,
-        AnschaffungsKosten = 4, // guess: appended for 015 Abschreibung.19.cs
-        Bruttoabgang = 6, // guess: appended for 015 Abschreibung.3.cs
-        Bruttozeitwert = 7, // guess: appended for 015 Abschreibung.3.cs
+        AnschaffungsKosten = 4, // guess: appended for 015 Abschreibung.AbschreibungSb.cs
+        Bruttoabgang = 6, // guess: appended for 015 Abschreibung.VollabgangHb.cs
+        Bruttozeitwert = 7, // guess: appended for 015 Abschreibung.VollabgangHb.cs
         DESSAU = 8, // guess: appended for 015 AfaBuchungHbCollection.cs
-        EigenReserved = 9, // guess: appended for 015 Abschreibung.5.cs
+        EigenReserved = 9, // guess: appended for 015 Abschreibung.NeuUmbuchungHb.cs
         Eigene_Erinnerung = 10, // guess: appended for 015 AfaBuchungSbCollection.cs
-        Erinnerung = 13, // guess: appended for 015 Abschreibung.24.cs, AfaWirtschaftsgutManager.cs
+        Erinnerung = 13, // guess: appended for 015 Abschreibung.UpdateTeilabgangSb.cs, AfaWirtschaftsgutManager.cs
         Erinnerungswert2 = 14, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
-        ErinnerungswertAutomatischEin = 15, // guess: appended for 015 AfaWirtschaftsgut.3.cs
-        EuroWert = 17, // guess: appended for 015 AfaWirtschaftsgut.5.cs
-        Gewoehnlich = 19, // guess: appended for 015 Abschreibung.20.cs
-        HandRbwHB = 20, // guess: appended for 015 Abschreibung.24.cs
-        InStammdatenErfasst = 21, // guess: appended for 015 AfaWirtschaftsgut.13.cs
-        KeinErinnerungswert = 23, // guess: appended for 015 Abschreibung.17.cs
-        KeinenWert = 24, // guess: appended for 015 Abschreibung.20.cs
+        ErinnerungswertAutomatischEin = 15, // guess: appended for 015 AfaWirtschaftsgut.AfaArt.cs
+        EuroWert = 17, // guess: appended for 015 AfaWirtschaftsgut.Buchungsstapel.cs
+        Gewoehnlich = 19, // guess: appended for 015 Abschreibung.KalkAbschreibungSb.cs
+        HandRbwHB = 20, // guess: appended for 015 Abschreibung.UpdateTeilabgangSb.cs
+        InStammdatenErfasst = 21, // guess: appended for 015 AfaWirtschaftsgut.Checks.cs
+        KeinErinnerungswert = 23, // guess: appended for 015 Abschreibung.AhkMinderungIabSb.cs
+        KeinenWert = 24, // guess: appended for 015 Abschreibung.KalkAbschreibungSb.cs
         LetztenTagZulaessigerNutzung = 25, // guess: appended for 015 Leistung.cs
-        MitErinnerungswertEUR = 26, // guess: appended for 015 Abschreibung.2.cs
-        MitRestwert = 27, // guess: appended for 015 Abschreibung.2.cs
+        MitErinnerungswertEUR = 26, // guess: appended for 015 Abschreibung.AbschreibungHb.cs
+        MitRestwert = 27, // guess: appended for 015 Abschreibung.AbschreibungHb.cs
         NieUnterNull = 29, // guess: appended for 015 AbschreibungHB.cs
-        NullBuchtAus = 31, // guess: appended for 015 Abschreibung.24.cs
-        OhneErinnerungswert = 32, // guess: appended for 015 Abschreibung.2.cs
+        NullBuchtAus = 31, // guess: appended for 015 Abschreibung.UpdateTeilabgangSb.cs
+        OhneErinnerungswert = 32, // guess: appended for 015 Abschreibung.AbschreibungHb.cs
         PROGRAMM = 33, // guess: appended for 015 AfaBuchungHbCollection.cs
-        Restbuchwert = 35, // guess: appended for 015 AfaWirtschaftsgut.5.cs
+        Restbuchwert = 35, // guess: appended for 015 AfaWirtschaftsgut.Buchungsstapel.cs
         WennVollstaendigAbgewertet = 36, // guess: appended for 015 AbschreibungHB.cs
         ohne = 37, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
         NichtAbschreiben = 38, // guess: appended for 015 WirtschaftsgutConverter.cs
@@ -484,10 +484,10 @@ namespace Vallalia {
         Kosten = 11, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
         Ertrag = 12, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
         SoEinnahme = 13, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
-        Abzug = 14, // guess: appended for 015 AfaBuchungBilanzManager.6.cs
-        Hinzurechnung = 15, // guess: appended for 015 AfaBuchungBilanzManager.6.cs
-        IABUmbucheGruBeantragt = 16, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
-        IAbUmbucheGruGerechnet = 17, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
+        Abzug = 14, // guess: appended for 015 AfaBuchungBilanzManager.Iab.cs
+        Hinzurechnung = 15, // guess: appended for 015 AfaBuchungBilanzManager.Iab.cs
+        IABUmbucheGruBeantragt = 16, // guess: appended for 015 AfaBuchungBilanzManager.MoveWirtschaftsgut.cs
+        IAbUmbucheGruGerechnet = 17, // guess: appended for 015 AfaBuchungBilanzManager.MoveWirtschaftsgut.cs
     }
     
     /// <summary>
@@ -533,14 +533,14 @@ namespace Vallalia {
         Finanzanlage = 9,
         
         Sonstiges = 10,
-        AfAFolgejahreAufGewinnruecklage = 11, // guess: appended for 015 AfaBuchungBilanzManager.2.cs
+        AfAFolgejahreAufGewinnruecklage = 11, // guess: appended for 015 AfaBuchungBilanzManager.AbschreibungKonto.cs
         AfaInventar = 12, // guess: appended for 015 UebernahmeAfaWirtschaftsgutCollection.cs
         Befristetes_Nutzungs_und_Nutzungsrecht = 13, // guess: appended for 015 AbschreibungsListenManager.cs
         FinanzanlagenLAufend = 14, // guess: appended for 015 AfaCalculator.cs
         GeringwertigeWirtschaftsgüter = 15, // guess: appended for 015 AfaWgPosition.cs
         GringwertigerWirtschaftsgüterSammelposten = 16, // guess: appended for 015 AfaWgPosition.cs
         GwgSofortAbzugsKonto = 17, // guess: appended for 015 AfaWirtschaftsgutManager.cs
-        KFZ = 18, // guess: appended for 015 AfaBuchungBilanzManager.3.cs
+        KFZ = 18, // guess: appended for 015 AfaBuchungBilanzManager.AbschreibungSolmeRex.cs
         Konto = 19, // guess: appended for 015 WgFilter.cs
         PoolKonto = 20, // guess: appended for 015 AfaWirtschaftsgutManager.cs
         Unternehmenswert = 21, // guess: appended for 015 AbschreibungsListenManager.cs
@@ -712,9 +712,9 @@ namespace Vallalia {
         Kanzlei = 2,
         Alle = 5, // guess: appended for 015 AfaBuchungBilanzManager.cs
         MandantNurMandant = 7, // guess: appended for 015 AfaMandantManager.cs
-        Dises = 9, // guess: appended for 088 BuchungBilanzManager.10.cs
-        KanzleiarchivFindenImportieren = 10, // guess: appended for 088 BuchungBilanzManager.19.cs
-        Aktiv = 12, // guess: appended for 088 BuchungBilanzManager.25.cs
+        Dises = 9, // guess: appended for 088 BuchungBilanzManager.Kostenstellenwerte.cs
+        KanzleiarchivFindenImportieren = 10, // guess: appended for 088 BuchungBilanzManager.Rueckstellungen.cs
+        Aktiv = 12, // guess: appended for 088 BuchungBilanzManager.BerechnungSkonto.cs
         Hauptkonten = 14, // guess: appended for 087 GliederungCalculator
         Echt = 15, // guess: appended for 098 UStVAArchivKontenImporter.cs
         Test = 16, // guess: appended for 098 UStVAArchivKontenImporter.cs

@@ -11,6 +11,6 @@ namespace Vallalia {
 		Unbekannt,
 		Aktuell,
 		Gesperrt,
-		Geschlossen = 3, // guess: appended for 088 BuchungBilanzManager.9.cs
+		Geschlossen = 3, // guess: appended for 088 BuchungBilanzManager.AutoGewinnverbuchung.cs
 	}
 }

@@ -12,7 +12,7 @@ namespace Vallalia.Steuern
         Tantieme,
         SolmeRexForderung,
         SolmeRexForderungSolz,
-        KoerperschaftsteuerForderung = 7, // guess: appended for 088 BuchungBilanzManager.18.cs
-        SolidaritaetszuschlagForderung = 8, // guess: appended for 088 BuchungBilanzManager.18.cs
+        KoerperschaftsteuerForderung = 7, // guess: appended for 088 BuchungBilanzManager.AutoUmbuchungen.cs
+        SolidaritaetszuschlagForderung = 8, // guess: appended for 088 BuchungBilanzManager.AutoUmbuchungen.cs
     }
 }

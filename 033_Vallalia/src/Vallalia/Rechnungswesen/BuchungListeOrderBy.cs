@@ -25,11 +25,11 @@ namespace Vallalia.Rechnungswesen {
         UStId = 9,
         [Description("OSS (One-Stop-Shop)")]
         OSS = 10,
-        HgbNr = 11, // guess: appended for 088 BuchungBilanzManager.14.cs
-        HBBetrag = 12, // guess: appended for 088 BuchungBilanzManager.14.cs
-        Datum = 13, // guess: appended for 088 BuchungBilanzManager.14.cs
-        UstVASegement = 14, // guess: appended for 088 BuchungBilanzManager.14.cs
-        OssLand = 15, // guess: appended for 088 BuchungBilanzManager.14.cs
+        HgbNr = 11, // guess: appended for 088 BuchungBilanzManager.LoadBuchungenSql.cs
+        HBBetrag = 12, // guess: appended for 088 BuchungBilanzManager.LoadBuchungenSql.cs
+        Datum = 13, // guess: appended for 088 BuchungBilanzManager.LoadBuchungenSql.cs
+        UstVASegement = 14, // guess: appended for 088 BuchungBilanzManager.LoadBuchungenSql.cs
+        OssLand = 15, // guess: appended for 088 BuchungBilanzManager.LoadBuchungenSql.cs
         Faelligdatum = 16, // guess: appended for 090 DauerbuchungenListControl (end of validity of a recurring booking)
     }
 }

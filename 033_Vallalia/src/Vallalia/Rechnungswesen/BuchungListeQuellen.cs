@@ -20,8 +20,8 @@ namespace Vallalia.Rechnungswesen {
         AusFaktura = 0x04,
         [Description("aus vallalia.kasse")]
         AusKasse = 0x08,
-        Anlagenbuchung = 0x10, // guess: appended for 088 BuchungBilanzManager.14.cs
-        AC = 0x20, // guess: appended for 088 BuchungBilanzManager.12.cs
-        Mahnstufen = 0x40, // guess: appended for 088 BuchungBilanzManager.12.cs
+        Anlagenbuchung = 0x10, // guess: appended for 088 BuchungBilanzManager.LoadBuchungenSql.cs
+        AC = 0x20, // guess: appended for 088 BuchungBilanzManager.SqlGrouping.cs
+        Mahnstufen = 0x40, // guess: appended for 088 BuchungBilanzManager.SqlGrouping.cs
     }
 }

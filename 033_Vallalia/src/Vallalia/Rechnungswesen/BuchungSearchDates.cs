@@ -31,19 +31,19 @@ namespace Vallalia.Rechnungswesen {
         /// </summary>
         UStVA = 8,
         Unbenutzt_None = 9, // guess: appended for FilterBuchungenModel (090), which leaves it out of its list
-        EreignisDatumAnlageDatum = 10, // guess: appended for 088 BuchungBilanzManager.10.cs
-        Anlagedatum = 11, // guess: appended for 088 BuchungBilanzManager.10.cs
-        BelegDatumAnlageDatum = 12, // guess: appended for 088 BuchungBilanzManager.10.cs
-        RStart = 13, // guess: appended for 088 BuchungBilanzManager.22.cs
-        NotSet = 14, // guess: appended for 088 BuchungBilanzManager.22.cs
-        AnfangsbestandSoll = 15, // guess: appended for 088 BuchungBilanzManager.22.cs
-        BisSoll = 16, // guess: appended for 088 BuchungBilanzManager.22.cs
-        BisHaben = 17, // guess: appended for 088 BuchungBilanzManager.22.cs
-        AnfangsbestandHaben = 18, // guess: appended for 088 BuchungBilanzManager.22.cs
-        BisOhneJVZ = 19, // guess: appended for 088 BuchungBilanzManager.22.cs
-        AnfangsbestandOhneJVZ = 20, // guess: appended for 088 BuchungBilanzManager.22.cs
-        Stichtag = 21, // guess: appended for 088 BuchungBilanzManager.22.cs
-        GeanderetOderErstelltAm = 22, // guess: appended for 088 BuchungBilanzManager.5.cs
+        EreignisDatumAnlageDatum = 10, // guess: appended for 088 BuchungBilanzManager.Kostenstellenwerte.cs
+        Anlagedatum = 11, // guess: appended for 088 BuchungBilanzManager.Kostenstellenwerte.cs
+        BelegDatumAnlageDatum = 12, // guess: appended for 088 BuchungBilanzManager.Kostenstellenwerte.cs
+        RStart = 13, // guess: appended for 088 BuchungBilanzManager.DeletedFibuBuchungen.cs
+        NotSet = 14, // guess: appended for 088 BuchungBilanzManager.DeletedFibuBuchungen.cs
+        AnfangsbestandSoll = 15, // guess: appended for 088 BuchungBilanzManager.DeletedFibuBuchungen.cs
+        BisSoll = 16, // guess: appended for 088 BuchungBilanzManager.DeletedFibuBuchungen.cs
+        BisHaben = 17, // guess: appended for 088 BuchungBilanzManager.DeletedFibuBuchungen.cs
+        AnfangsbestandHaben = 18, // guess: appended for 088 BuchungBilanzManager.DeletedFibuBuchungen.cs
+        BisOhneJVZ = 19, // guess: appended for 088 BuchungBilanzManager.DeletedFibuBuchungen.cs
+        AnfangsbestandOhneJVZ = 20, // guess: appended for 088 BuchungBilanzManager.DeletedFibuBuchungen.cs
+        Stichtag = 21, // guess: appended for 088 BuchungBilanzManager.DeletedFibuBuchungen.cs
+        GeanderetOderErstelltAm = 22, // guess: appended for 088 BuchungBilanzManager.SaveTeilbuchungen.cs
         Spezifisch = 23, // guess: appended for 090 BuchungenListControl (a date choice it leaves out of its list)
     }
 }

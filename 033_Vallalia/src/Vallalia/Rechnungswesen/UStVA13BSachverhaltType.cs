@@ -23,6 +23,6 @@ namespace Vallalia.Rechnungswesen
         Absatz2Punkt10 = 12,
         Absatz2Punkt11 = 13,
         Absatz2Punkt12 = 14,
-        AlleBuchungen = 15 // guess: appended for 088 BuchungBilanzManager.3.cs
+        AlleBuchungen = 15 // guess: appended for 088 BuchungBilanzManager.ValidateProperties.cs
     }
 }

@@ -754,7 +754,7 @@ namespace Vallalia.Rechnungswesen
 
         /// <summary>
         /// Korrektur aus dem Abschluss (zählt nicht als Korrektur der Buchung). Abgeleitet aus dem Aufrufer
-        /// (BuchungBilanzManager.15).
+        /// (BuchungBilanzManager.LoadUStVAMinderungen).
         /// </summary>
         public virtual bool AbschlussKorrektur
         {
@@ -774,7 +774,7 @@ namespace Vallalia.Rechnungswesen
 
         /// <summary>
         /// Nummer der Buchung (Bilanzbuchung), zu der die Korrektur gehört. Abgeleitet aus dem Aufrufer
-        /// (BuchungBilanzManager.15).
+        /// (BuchungBilanzManager.LoadUStVAMinderungen).
         /// </summary>
         public virtual long BilanzbuchungId
         {
