@@ -38,7 +38,7 @@ namespace Vallalia.Security
 			IntPtr ptr = Marshal.SecureStringToBSTR(password);
 			try
 			{
-				return Marshal.PtrToStringAuto(ptr);
+				return Marshal.PtrToStringBSTR(ptr);
 			}
 			finally
 			{
