@@ -429,7 +429,7 @@ namespace Vallalia.Security
 			
 				// The hash depends on both the Mandant ID and the password, so the same password
 				// yields different hashes for different Mandanten.
-				byte[] passHash = MandantSecurity.ComputeAdminPassHash(mandantId, password);
+				byte[] passHash = MandantSecurity.ComputeAdminPassHash(mandantId, password, mandant.PassHash);
 				return ArrayEquals(mandant.PassHash, passHash);
 			}
 		}

@@ -447,7 +447,7 @@ namespace Vallalia.Security
       if (client.VerifyMandantAdminPassword(mandantId, null, out mand))
         return true;
 
-      using (var dlg = new PasswordForm(mand, x => ArrayHelper.Equals<byte>(mand.PassHash, MandantSecurity.ComputeAdminPassHash(mandantId, x))))
+      using (var dlg = new PasswordForm(mand, x => ArrayHelper.Equals<byte>(mand.PassHash, MandantSecurity.ComputeAdminPassHash(mandantId, x, mand.PassHash))))
         return dlg.ShowDialog(FindAppWindow(parent)) == DialogResult.OK;
     }
 

@@ -26,9 +26,21 @@ namespace Vallalia.Tests.Security
         {
             byte[] stored = MandantSecurity.ComputeAdminPassHash(7, Secure("geheim"));
 
-            Assert.NotEqual(stored, MandantSecurity.ComputeAdminPassHash(7, Secure("gxxxxx")));
+            Assert.Equal(stored, MandantSecurity.ComputeAdminPassHash(7, Secure("geheim"), stored));
+            Assert.NotEqual(stored, MandantSecurity.ComputeAdminPassHash(7, Secure("gxxxxx"), stored));
+            Assert.NotEqual(stored, MandantSecurity.ComputeAdminPassHash(8, Secure("geheim"), stored));
+        }
+
+        [Fact]
+        public void TheSamePasswordIsStoredSaltedAndAHashStoredBeforeStillMatches()
+        {
+            Assert.NotEqual(MandantSecurity.ComputeAdminPassHash(7, Secure("geheim")), MandantSecurity.ComputeAdminPassHash(7, Secure("geheim")));
+
+            byte[] storedBefore;
             using (var sha = SHA512.Create())
-                Assert.Equal(sha.ComputeHash(BitConverter.GetBytes(7L).Concat(Encoding.UTF8.GetBytes("geheim")).ToArray()), stored);
+                storedBefore = sha.ComputeHash(BitConverter.GetBytes(7L).Concat(Encoding.UTF8.GetBytes("geheim")).ToArray());
+            Assert.Equal(storedBefore, MandantSecurity.ComputeAdminPassHash(7, Secure("geheim"), storedBefore));
+            Assert.NotEqual(storedBefore, MandantSecurity.ComputeAdminPassHash(7, Secure("gxxxxx"), storedBefore));
         }
     }
 }
