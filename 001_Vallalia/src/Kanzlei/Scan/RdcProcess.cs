@@ -379,6 +379,11 @@ namespace Vallalia.Kanzlei.Scan
                 {
                     lines[i] = string.Format("alternate full address:s:{0}", ts.AlternateFullAddress);
                 }
+                else if (lines[i].StartsWith("authentication level:i:", StringComparison.OrdinalIgnoreCase))
+                {
+                    // Files written before connected without a warning when the server could not be verified.
+                    lines[i] = "authentication level:i:2";
+                }
             }
 
             string content = string.Empty;
@@ -456,7 +461,7 @@ namespace Vallalia.Kanzlei.Scan
                 "redirectposdevices:i:0" + Environment.NewLine +
                 "redirectdirectx:i:1" + Environment.NewLine +
                 "autoreconnection enabled:i:1" + Environment.NewLine +
-                "authentication level:i:0" + Environment.NewLine +
+                "authentication level:i:2" + Environment.NewLine +
                 "prompt for credentials:i:0" + Environment.NewLine +
                 "negotiate security layer:i:1" + Environment.NewLine +
                 "remoteapplicationmode:i:0" + Environment.NewLine +
