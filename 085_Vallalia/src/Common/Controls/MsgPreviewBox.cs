@@ -360,7 +360,9 @@ namespace Vallalia.Common.Controls
 				{
 					webBrowser.Navigate( "about:blank" );
 					HtmlDocument doc = webBrowser.Document.OpenNew( true );
-					doc.Write( html );
+					// src und background kommen umbenannt ins Dokument, damit beim Einlesen nichts nachgeladen wird;
+					// unten wird zurückgesetzt, was nicht blockiert wird.
+					doc.Write( MailPreviewBox.PrefixSources( html ) );
 					foreach ( HtmlElement element in doc.All )
 					{
 						foreach ( string attribute in new[] { "src", "background" } )
@@ -368,7 +370,7 @@ namespace Vallalia.Common.Controls
 							string link;
 							try
 							{
-								link = element.GetAttribute( attribute );
+								link = element.GetAttribute( blockedSrcPrexif + attribute );
 							}
 							catch ( Exception exc )
 							{
@@ -392,7 +394,7 @@ namespace Vallalia.Common.Controls
 								{
 									if ( string.Equals( attachment.ContentId, contentId ) )
 									{
-										element.SetAttribute( attribute, GetFileName( attachment, true ) );
+										link = GetFileName( attachment, true );
 										inlineAttachments.Add( attachment );
 										break;
 									}
@@ -408,6 +410,7 @@ namespace Vallalia.Common.Controls
 										element.SetAttribute( attribute, string.Empty );
 										element.SetAttribute( blockedSrcPrexif + attribute, link );
 										externalSourcesBlocked = true;
+										continue;
 									}
 								}
 								catch ( UnauthorizedAccessException )
@@ -423,6 +426,9 @@ namespace Vallalia.Common.Controls
 									System.Diagnostics.Trace.TraceWarning( "Ungültige src oder background Uri: {0}", link );
 								}
 							}
+
+							element.SetAttribute( attribute, link );
+							element.SetAttribute( blockedSrcPrexif + attribute, string.Empty );
 						}
 					}
 

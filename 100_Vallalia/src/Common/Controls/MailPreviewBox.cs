@@ -5,6 +5,7 @@ using System.IO;
 using System.Net.Mail;
 using System.Net.Mime;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 using mshtml;
@@ -174,7 +175,9 @@ namespace Vallalia.Common.Controls
                         {
                             webBrowser.Navigate("about:blank");
                             HtmlDocument doc = webBrowser.Document.OpenNew(true);
-                            doc.Write(mailBody);
+                            // src und background kommen umbenannt ins Dokument, damit beim Einlesen nichts nachgeladen
+                            // wird; unten wird zurückgesetzt, was nicht blockiert wird.
+                            doc.Write(PrefixSources(mailBody));
 
                             foreach ( HtmlElement element in doc.All )
                             {
@@ -183,7 +186,7 @@ namespace Vallalia.Common.Controls
                                     string urlStr;
                                     try
                                     {
-                                        urlStr = element.GetAttribute(attName);
+                                        urlStr = element.GetAttribute(blockedSrcPrexif + attName);
                                     }
                                     catch ( Exception ex )
                                     {
@@ -193,13 +196,14 @@ namespace Vallalia.Common.Controls
                                     }
 
                                     if ( !string.IsNullOrEmpty(urlStr) )
+                                    {
                                         if ( urlStr.StartsWith("cid:", StringComparison.OrdinalIgnoreCase) )
                                         {
                                             string cid = urlStr.Substring(4);
                                             foreach ( Attachment att in mail.Attachments )
                                                 if ( string.Equals(att.ContentId, cid) )
                                                 {
-                                                    element.SetAttribute(attName, GetFileName(att));
+                                                    urlStr = GetFileName(att);
                                                     att.ContentDisposition.Inline = true;
                                                     forcedToInline.Add(att);
                                                     break;
@@ -218,6 +222,7 @@ namespace Vallalia.Common.Controls
                                                     element.SetAttribute(blockedSrcPrexif + attName,
                                                                          urlStr);
                                                     externalSourcesBlocked = true;
+                                                    continue;
                                                 }
                                             }
                                             catch ( UnauthorizedAccessException )
@@ -231,6 +236,10 @@ namespace Vallalia.Common.Controls
                                                 Trace.TraceWarning("Ungültige src oder background Uri: {0}", urlStr);
                                             }
                                         }
+
+                                        element.SetAttribute(attName, urlStr);
+                                        element.SetAttribute(blockedSrcPrexif + attName, string.Empty);
+                                    }
                                 }
                             }
 
@@ -417,6 +426,20 @@ namespace Vallalia.Common.Controls
         private string mailFileName;
 
         private ExtendedWebBrowser webBrowser;
+
+        /// <summary>
+        /// Setzt blockedSrcPrexif vor die Attribute src und background jedes Tags, so dass ein Dokument beim
+        /// Einlesen des HTML noch nichts nachlädt. Attributwerte bleiben unverändert.
+        /// </summary>
+        internal static string PrefixSources( string html )
+        {
+            return Regex.Replace(html, @"<[a-zA-Z](?:""[^""]*""|'[^']*'|[^>])*",
+                tag => Regex.Replace(tag.Value, @"([^\s/>""'=]+)(\s*=\s*(?:""[^""]*""|'[^']*'|[^\s>]*))?",
+                    att => string.Equals(att.Groups[1].Value, "src", StringComparison.OrdinalIgnoreCase) ||
+                           string.Equals(att.Groups[1].Value, "background", StringComparison.OrdinalIgnoreCase)
+                               ? blockedSrcPrexif + att.Value
+                               : att.Value));
+        }
 
         private static Encoding GetViewEncoding( ContentType contentType )
         {
