@@ -1,6 +1,9 @@
 namespace Vallalia.Portal.Proxy
 {
+    using System;
     using System.IO;
+    using System.Security.Cryptography;
+    using System.Text;
     using Vallalia.Utils.Ini;
 
     /// <summary>
@@ -108,7 +111,21 @@ namespace Vallalia.Portal.Proxy
             }
 
             User = proxy.GetValue("User");
+            // Files written before hold the password in plain text under "Password".
             Password = proxy.GetValue("Password");
+            string protectedPassword = proxy.GetValue("ProtectedPassword");
+            if (!string.IsNullOrEmpty(protectedPassword))
+            {
+                try
+                {
+                    Password = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(protectedPassword), null, DataProtectionScope.CurrentUser));
+                }
+                catch (CryptographicException)
+                {
+                    // Protected for another user or machine: the password has to be entered again.
+                    Password = string.Empty;
+                }
+            }
             Server = proxy.GetValue("Server");
             if (bool.TryParse(proxy.GetValue("UseIESettings"), out bool res))
             {
@@ -159,7 +176,9 @@ namespace Vallalia.Portal.Proxy
                 sec = new IniSection("Proxy");
             }
 
-            sec.Set("Password", Password);
+            // The password is kept for the current Windows user only (DPAPI), never in plain text.
+            sec.Remove("Password");
+            sec.Set("ProtectedPassword", Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(Password ?? string.Empty), null, DataProtectionScope.CurrentUser)));
             sec.Set("Port", Port.ToString());
             sec.Set("Server", Server);
             sec.Set("UseIESettings", UseIESettings.ToString());

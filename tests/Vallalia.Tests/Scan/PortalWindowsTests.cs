@@ -13,7 +13,7 @@ namespace Vallalia.Tests.Scan
     /// <summary>
     /// The portal connection's windows as they are made from their designer resources: the download dialog lists the
     /// signed-in client's documents from the portal stand-in; the update window, the proxy settings (as the sign-in's
-    /// proxy button opens them) and 101's item list and preview are made.
+    /// proxy button opens them) and 101's item list and preview are made; the proxy settings file keeps its password.
     /// </summary>
     public class PortalWindowsTests : IDisposable
     {
@@ -62,6 +62,38 @@ namespace Vallalia.Tests.Scan
             using (new Vallalia.Kanzlei.DTS.ItemsViewControl())
             using (new Vallalia.Kanzlei.DTS.ItemPreviewControl())
             {
+            }
+        }
+
+        /// <summary>
+        /// The proxy settings (Settings.cfg in the user's application data) keep the password protected for the user,
+        /// and read it back; a file an earlier version wrote, with the password in plain text, still reads.
+        /// </summary>
+        [Fact]
+        public void TheProxyPasswordIsStoredProtectedAndAFileWrittenBeforeStillReads()
+        {
+            var settings = typeof(Vallalia.Portal.Proxy.Settings);
+            var config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_root, "config"));
+            try
+            {
+                var file = Path.Combine(_root, "config", "vallalia", "ASP.Client", "Settings.cfg");
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllLines(file, new[] { "[Proxy]", "Password=geheim", "Port=3128", "Server=proxy.kanzlei.example", "UseIESettings=False", "UsePassword=True", "UseProxy=True", "User=mueller" });
+                settings.TypeInitializer.Invoke(null, null);
+                Assert.Equal("geheim", Vallalia.Portal.Proxy.Settings.Password);
+
+                Vallalia.Portal.Proxy.Settings.Save();
+                Assert.DoesNotContain("geheim", File.ReadAllText(file));
+                settings.TypeInitializer.Invoke(null, null);
+                Assert.Equal("geheim", Vallalia.Portal.Proxy.Settings.Password);
+                Assert.Equal("mueller", Vallalia.Portal.Proxy.Settings.User);
+                Assert.Equal(3128, Vallalia.Portal.Proxy.Settings.Port);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+                settings.TypeInitializer.Invoke(null, null);
             }
         }
     }
