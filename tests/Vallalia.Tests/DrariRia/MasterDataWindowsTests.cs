@@ -181,5 +181,27 @@ namespace Vallalia.Tests.DrariRiaParts
             Assert.Equal(1000m, bearbeitet.LimitBerechtigung);
             Assert.False(entfernt.Geloescht);
         }
+
+        /// <summary>
+        /// The client list's "Mandantentyp bestätigen" asks for the right to edit clients, as its other edit paths do:
+        /// with no clerk signed in who holds it, the selected client stays unconfirmed and nothing is saved.
+        /// </summary>
+        [Fact]
+        public void ConfirmingTheClientTypeNeedsTheRightToEditClients()
+        {
+            var mandant = new Mandant { Id = 7, Nummer = 1001, Bezeichnung = "Müller KG" };
+            using (var form = new MandantListForm("W:", true, true, 0))
+            {
+                var privat = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                var liste = (MandantenControl)typeof(MandantListForm).GetField("mandantenControl", privat).GetValue(form);
+                liste.BindList.Add(mandant);
+                liste.SelectedMandantId = mandant.Id;
+                Assert.Same(mandant, liste.SelectedMandant);
+
+                typeof(MandantListForm).GetMethod("MandantentypOkToolStripMenuItem_Click", privat).Invoke(form, new object[] { null, EventArgs.Empty });
+
+                Assert.False(mandant.TypBestaetigt);
+            }
+        }
     }
 }

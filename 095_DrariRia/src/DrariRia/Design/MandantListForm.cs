@@ -625,6 +625,9 @@ namespace DrariRia.Design
             if (mandant == null)
                 return;
 
+            if (!CheckPermission())
+                return;
+
             // The confirmation is saved directly, bypassing the edit pane.
             mandant.TypBestaetigt = true;
             mandantenControl.GridRefresh();
@@ -636,6 +639,8 @@ namespace DrariRia.Design
 
         private void MandantentypBestaetigenToolStripButton_Click(object sender, EventArgs e)
         {
+            if (!CheckPermission())
+                return;
             // Passes the unfiltered list, so the type filter does not limit which clients are
             // shown for confirmation.
             var mandanten = mandantenControl.UnfilterdList;
