@@ -514,10 +514,10 @@ namespace Vallalia.Anlag.Lib
 
                                 buchungBilanzMgr.SaveBuchungBilanz(fibuBuchungBilanz);
                             }
-                        }
 
-                        // Nach der Buchung, altes löschen
-                        buchHbMgr.RemoveExisting(fb);
+                            // Nach der Buchung, altes löschen
+                            buchHbMgr.RemoveExisting(fb);
+                        }
                     }
                     else if (!bedingtNachvollziehbar && fb.Buchungsdatum >= wg.BeginnAbschreibung)
                     {

@@ -331,9 +331,9 @@ namespace Vallalia.Anlag.Lib
                             }
                             b.SaveBuchungBilanz(afw);
                         }
-                    }
 
-                    mgr.RemoveExisting(oldAfaBuchungSb);
+                        mgr.RemoveExisting(oldAfaBuchungSb);
+                    }
                 }
                 else if (!beginnAfaVorverlegt && oldAfaBuchungSb.Buchungsdatum >= wg.BeginnAbschreibung)
                 {

@@ -435,6 +435,41 @@ namespace Vallalia.Tests.Anlag
             }
         }
 
+        [Fact]
+        public void MovingTheStartOfDepreciationKeepsTheEarlierMonthsWhenTheirReversalCannotBeBooked()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var (_, _, mandant, neu, _, _, _) = CreateAsset(pool);
+                // the direct AfA of April and May (200 each) in the commercial and in the tax view
+                var hbMgr = pool.GetManager<AfaBuchungManager>();
+                var sbMgr = pool.GetManager<AfaBuchungEStGManager>();
+                foreach (var monatsende in new[] { new DateTime(2026, 4, 30), new DateTime(2026, 5, 31) })
+                {
+                    hbMgr.InsertNew(new AfaBuchung { WirtschaftsgutId = neu.Id, AfaBuchungsart = AfaWgBuchungsart.AfaLaufendDirekt, Buchungsherkunft = Buchungsarten.Handelsbilanz, Buchungsdatum = monatsende, AHK = 12000m, AfaLaufend = 200m, AfaGebucht = 200m });
+                    sbMgr.InsertNew(new AfaBuchungEStG { WirtschaftsgutId = neu.Id, AfaBuchungsart = AfaWgBuchungsart.ABSCHREIBUNG_DIREKT, Buchungsherkunft = Buchungsarten.Manuell, Buchungsdatum = monatsende, AHK = 12000m, AfaLaufend = 200m, AfaGebucht = 200m });
+                }
+
+                // the start of depreciation moves to June while the client has no account for running AfA set: no
+                // reversal can be calculated, so both views keep the two months
+                mandant.KZLaufendeAfAId = 0;
+                var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
+                var wg = positionen.FindWirtschaftsgut(neu.Id);
+                wg.BeginnAbschreibung = new DateTime(2026, 6, 15);
+                pool.GetManager<AfaBuchungBilanzFibuManager>().HandleAbgeschriebenesWgBeginnAfaChangedHb(positionen, wg, positionen.Konten.Single());
+                pool.GetManager<AfaBuchungBilanzFibuManager>().HandleAbgeschriebenesWgBeginnAfaChangedSb(positionen, wg, positionen.Konten.Single());
+
+                Assert.Equal(2, hbMgr.LoadList(new long[0]).Values.Count(b => b.AfaBuchungsart == AfaWgBuchungsart.AfaLaufendDirekt && !b.Geloescht));
+                Assert.Equal(2, sbMgr.LoadList(new long[0]).Values.Count(b => b.AfaBuchungsart == AfaWgBuchungsart.ABSCHREIBUNG_DIREKT && !b.Geloescht));
+                Assert.Empty(pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]).Values.Where(b => !b.Geloescht));
+            }
+        }
+
         private sealed class FailOnTracedError : TraceListener
         {
             public override void Write(string message) { }
