@@ -196,7 +196,8 @@ namespace Vallalia.Anlag.Lib
             // Beide Abschaltbar über WerteSpeicher: CREDIT4000GEGENKONTO, DEBIT4000GEGENKONTO
             Sachkonto gegenkonto = GetGegenkontoDirekteAfa(wg.StammMandant, k, positionen);
 
-            Sachkonto kalkulatorischesKonto = null;
+            // Direct AfA is posted on the asset account; the imputed method replaces it below.
+            Sachkonto kalkulatorischesKonto = k.PgSachkonto;
             AfaWgBuchungsart afaArt = AfaWgBuchungsart.AfaLaufendDirekt;
 
             AfaBuchungManager buchHbMgr = GetManager<AfaBuchungManager>();

@@ -436,7 +436,7 @@ namespace Vallalia.Tests.Anlag
         }
 
         [Fact]
-        public void MovingTheStartOfDepreciationKeepsTheEarlierMonthsWhenTheirReversalCannotBeBooked()
+        public void MovingTheStartOfDepreciationReversesTheEarlierMonthsOnlyWhenTheReversalCanBeBooked()
         {
             if (adminConnectionString == null)
                 return;
@@ -445,7 +445,7 @@ namespace Vallalia.Tests.Anlag
             using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
             using (var pool = new ManagerPool("W:", con))
             {
-                var (_, _, mandant, neu, _, _, _) = CreateAsset(pool);
+                var (_, _, mandant, neu, _, anlage, afaKonto) = CreateAsset(pool);
                 // the direct AfA of April and May (200 each) in the commercial and in the tax view
                 var hbMgr = pool.GetManager<AfaBuchungManager>();
                 var sbMgr = pool.GetManager<AfaBuchungEStGManager>();
@@ -467,6 +467,21 @@ namespace Vallalia.Tests.Anlag
                 Assert.Equal(2, hbMgr.LoadList(new long[0]).Values.Count(b => b.AfaBuchungsart == AfaWgBuchungsart.AfaLaufendDirekt && !b.Geloescht));
                 Assert.Equal(2, sbMgr.LoadList(new long[0]).Values.Count(b => b.AfaBuchungsart == AfaWgBuchungsart.ABSCHREIBUNG_DIREKT && !b.Geloescht));
                 Assert.Empty(pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]).Values.Where(b => !b.Geloescht));
+
+                // with the account set, each month is reversed on the asset account against the AfA account (the commercial
+                // view at the end of the new start month, the tax view in the month itself) and leaves the asset
+                mandant.KZLaufendeAfAId = afaKonto;
+                positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
+                wg = positionen.FindWirtschaftsgut(neu.Id);
+                wg.BeginnAbschreibung = new DateTime(2026, 6, 15);
+                pool.GetManager<AfaBuchungBilanzFibuManager>().HandleAbgeschriebenesWgBeginnAfaChangedHb(positionen, wg, positionen.Konten.Single());
+                pool.GetManager<AfaBuchungBilanzFibuManager>().HandleAbgeschriebenesWgBeginnAfaChangedSb(positionen, wg, positionen.Konten.Single());
+
+                Assert.DoesNotContain(hbMgr.LoadList(new long[0]).Values, b => b.AfaBuchungsart == AfaWgBuchungsart.AfaLaufendDirekt && !b.Geloescht);
+                Assert.DoesNotContain(sbMgr.LoadList(new long[0]).Values, b => b.AfaBuchungsart == AfaWgBuchungsart.ABSCHREIBUNG_DIREKT && !b.Geloescht);
+                var storno = pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]).Values.Where(b => !b.Geloescht).ToList();
+                Assert.All(storno, b => Assert.Equal((-200m, anlage, afaKonto), (b.Betrag, b.KontoId, b.GKontoId)));
+                Assert.Equal(new[] { new DateTime(2026, 4, 30), new DateTime(2026, 5, 31), new DateTime(2026, 6, 30), new DateTime(2026, 6, 30) }, storno.Select(b => b.Belegdatum).OrderBy(d => d));
             }
         }
 
