@@ -231,7 +231,7 @@ namespace Vallalia.Anlag.Lib
                 // stored with. For example, a stored -2000 on a cost of 10000 gives 8000.
                 buchungToChange.AHK = neueBuchung.AHK - Math.Abs(buchungToChange.Zugang);
                 if (wg.HasAlternativeAhkSb)
-                    buchungToChange.AHKAlternativ = neueBuchung.AHKAlternativ - -Math.Abs(buchungToChange.Zugang);
+                    buchungToChange.AHKAlternativ = neueBuchung.AHKAlternativ - Math.Abs(buchungToChange.Zugang);
                 if (wg.AlternativeAhkRemovedSb)
                     buchungToChange.AHKAlternativ = 0;
                 buchungToChange.BuchwertAktuell = neueBuchung.BuchwertAktuell - Math.Abs(buchungToChange.AHKAbzugsbetrag);
@@ -334,7 +334,7 @@ namespace Vallalia.Anlag.Lib
 
                 buchungToChange.AHK = neueBuchung.AHK - Math.Abs(buchungToChange.Zugang);
                 if (wg.HasAlternativeAhkSb)
-                    buchungToChange.AHKAlternativ = neueBuchung.AHKAlternativ - -Math.Abs(buchungToChange.Zugang);
+                    buchungToChange.AHKAlternativ = neueBuchung.AHKAlternativ - Math.Abs(buchungToChange.Zugang);
                 if (wg.AlternativeAhkRemovedSb)
                     buchungToChange.AHKAlternativ = 0;
                 buchungToChange.BuchwertAktuell = neueBuchung.BuchwertAktuell - Math.Abs(buchungToChange.AHKAbzugsbetrag);
