@@ -530,7 +530,6 @@ namespace Vallalia.Anlag.Lib
       // in der Berechnung beruecksichtigen.
 
       buchungToChange.AfaKum = neueBuchung.AfaKum;
-      buchungToChange.RestbuchwertEndeW = buchungToChange.BuchwertAktuell;
 
       if (sonderafa != null)
       {
@@ -559,10 +558,9 @@ namespace Vallalia.Anlag.Lib
           neueBuchung.SonderafaGesamt = (int) (neueBuchung.BuchwertAktuell*sonderafa.DegAfaMaxProzent/100);
       }
 
-      // BuchwertAktuell is set only here, after RestbuchwertEndeW was already copied from the old
-      // value above, so the end residual value reflects the book value before the deduction is
-      // applied.
+      // The end residual value is the book value after the deduction.
       buchungToChange.BuchwertAktuell = neueBuchung.BuchwertAktuell - buchungToChange.AHKAbzugsbetrag;
+      buchungToChange.RestbuchwertEndeW = buchungToChange.BuchwertAktuell;
       buchungToChange.Umbuchung = 0;
       buchungToChange.Wirtschaftsgut = wg;
     }

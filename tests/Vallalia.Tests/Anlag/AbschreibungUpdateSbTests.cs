@@ -49,5 +49,19 @@ namespace Vallalia.Tests.Anlag
             Assert.Equal(7000m, uebertrag.AHKAlternativ);
             Assert.Equal(9000m, uebertrag.BuchwertAktuell);
         }
+
+        [Fact]
+        public void AReductionOfTheCostEndsTheYearOnTheBookValueItLeaves()
+        {
+            AfaBuchungEStG anschaffung = Anschaffungsbuchung(out AfaWirtschaftsgut wg);
+            // a reduction of 2,000 on 30 September, stored when the book value before it was still 11,000
+            var minderung = new AfaBuchungEStG { Id = 2, AfaBuchungsart = AfaWgBuchungsart.Teilwert, Buchungsdatum = new DateTime(2024, 9, 30), AHKAbzugsbetrag = 2000m, BuchwertAktuell = 9000m, RestbuchwertEndeW = 9000m };
+
+            // its ledger record was deleted: the entry is recalculated from the acquisition (book value 12,000)
+            Update(wg, new AfaAccessFibuBuchung { AfaWgBuchungsart = AfaWgBuchungsart.AHKMinderung, BuchungHbSb = BetrachtungBilanz.Steuerbilanz, InFibuGeloescht = true }, minderung, anschaffung);
+
+            Assert.Equal(10000m, minderung.BuchwertAktuell);
+            Assert.Equal(10000m, minderung.RestbuchwertEndeW);
+        }
     }
 }
