@@ -68,13 +68,14 @@ namespace Vallalia.Anlag.Lib
         }
 
         /// <summary>
-        /// Unlike IsFibuRunning, transfer protocol maps to MAsch here, so both methods can disagree
-        /// for the same input.
+        /// The window that IsFibuRunning finds for the same client and posting kind.
         /// </summary>
         public static IntPtr GetRunningFibuHandle(uint mandantNr, Buchungsarten buchungsart)
         {
             Interop.Auswertungen.Fibu.Buchungsbereiche bereich = Interop.Auswertungen.Fibu.Buchungsbereiche.KmF;
-            if (buchungsart == Buchungsarten.Uebergabeprotokoll || buchungsart == Buchungsarten.Handelsbilanz)
+            if (buchungsart == Buchungsarten.Uebergabeprotokoll)
+                bereich = Interop.Auswertungen.Fibu.Buchungsbereiche.FA;
+            else if (buchungsart == Buchungsarten.Handelsbilanz)
                 bereich = Interop.Auswertungen.Fibu.Buchungsbereiche.MAsch;
 
             // IntPtr.Zero when no matching window runs.
