@@ -1,9 +1,11 @@
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using Vallalia.IO;
 using Vallalia.Rechnungswesen.Design;
+using Vallalia.Serialization;
 
 namespace Vallalia.Rechnungswesen
 {
@@ -124,6 +126,7 @@ namespace Vallalia.Rechnungswesen
             using (Stream stream = GetContentStream(false))
 			{
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new AllowedTypesBinder(typeof(ReadOnlyCollection<>));
                 return bf.Deserialize(stream);
             }
         }
