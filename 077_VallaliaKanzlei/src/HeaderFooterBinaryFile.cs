@@ -5,6 +5,7 @@ namespace Vallalia.Kanzlei
     using System.ComponentModel;
     using System.IO;
     using System.Runtime.Serialization.Formatters.Binary;
+    using Vallalia.Serialization;
 
     public sealed class HeaderFooterBinaryFile : Vallalia.IO.VallaliaBinaryFile
     {
@@ -51,6 +52,7 @@ namespace Vallalia.Kanzlei
             using (System.IO.Stream str = this.GetContentStream(false))
             {
                 BinaryFormatter formatter = new BinaryFormatter();
+                formatter.Binder = new AllowedTypesBinder();
                 return formatter.Deserialize(str);
             }
         }
