@@ -6,6 +6,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 using Vallalia.IO;
 using Vallalia.Kanzlei;
+using Vallalia.Serialization;
 
 namespace DrariRia
 {
@@ -194,6 +195,7 @@ namespace DrariRia
             using (Stream aStream = this.GetContentStream(false))
             {
                 BinaryFormatter aBinFormatter = new BinaryFormatter();
+                aBinFormatter.Binder = new AllowedTypesBinder(typeof(Stack<>));
                 return (FachbereicheExportData)aBinFormatter.Deserialize(aStream);
             }
         }

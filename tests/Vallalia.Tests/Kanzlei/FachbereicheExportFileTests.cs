@@ -1,14 +1,17 @@
 using System;
 using System.IO;
+using System.Runtime.Serialization;
 using DrariRia;
 using Vallalia.Kanzlei;
+using Vallalia.Tests.Toolkit;
 using Xunit;
 
 namespace Vallalia.Tests.Kanzlei
 {
     /// <summary>
     /// The departments export file (FachbereichListForm's export, read back by its import and the update program):
-    /// a department whose correspondence-block subgroup holds a block is written and read back with the block.
+    /// a department whose correspondence-block subgroup holds a block is written and read back with the block; a file
+    /// that holds a type of no export is refused.
     /// </summary>
     public sealed class FachbereicheExportFileTests
     {
@@ -36,6 +39,9 @@ namespace Vallalia.Tests.Kanzlei
                 Assert.Equal("Lohn", lohn.Bezeichnung);
                 Assert.Equal(fachbereich.FachGuid, lohn.FachGuid);
                 Assert.Equal("Mahnwesen", Assert.Single(Assert.Single(lohn.VorlagenKorrBausteine).Untergruppen).Bezeichnung);
+
+                ForeignContentFile.Write(file, FachbereicheExportFile.HeaderData, new Uri("http://example.invalid/"));
+                Assert.Throws<SerializationException>(() => FachbereicheExportFile.LoadFile(file));
             }
             finally
             {
