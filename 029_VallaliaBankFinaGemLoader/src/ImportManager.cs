@@ -4,6 +4,7 @@ using Vallalia.Common;
 using Vallalia.Common.Controls;
 using Vallalia.Fibu;
 using Vallalia.Fibu.ImportTool;
+using Vallalia.Serialization;
 using Vallalia.Utils.Ini;
 using System;
 using System.Collections.Generic;
@@ -92,6 +93,7 @@ namespace Vallalia.BankFinaGem.Loader
           if (File.Exists(oldFileName))
           {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
+            binaryFormatter.Binder = new AllowedTypesBinder();
             using (FileStream fileStream = new FileStream(oldFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
             {
               this.oldUpdate = binaryFormatter.Deserialize(fileStream) as StammdatenUpdate;

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Threading;
 using Vallalia.BankFinaGem.Loader;
@@ -102,6 +104,44 @@ namespace Vallalia.Tests.Toolkit
                 List<FinanzamtsDaten> ofds;
                 Assert.True(new ImportManager(null, dir, false, null).ImportFADatenXml(xml, out finanzaemter, out ofds));
                 Assert.Equal("Mo 8-12 Do 14-18", finanzaemter[2241u].Oeffnungszeiten);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void AnOldUpdateFileIsTakenOverAndAFileHoldingAnotherTypeIsRefused()
+        {
+            var dir = TempDir();
+            try
+            {
+                var saetze = new GemeindeHebesaetze();
+                saetze.AddHebesatz(new GemeindeHebesatz { Ags = 9162000u, GueltigAbSet = new DateTime(2020, 1, 1), HebesatzGewerbe = 490 });
+                var update = new StammdatenUpdate
+                {
+                    GemAdressen = new Dictionary<uint, GemeindeAdresse> { { 9162000u, new GemeindeAdresse { Ags = 9162000u, GemeindeName = "München" } } },
+                    GemHebesaetze = new Dictionary<uint, GemeindeHebesaetze> { { 9162000u, saetze } },
+                    Finanzaemter = new Dictionary<uint, FinanzamtsDaten> { { 2241u, new FinanzamtsDaten() } },
+                    Banken = new Dictionary<BankKey, BankDaten> { { new BankKey(70050000u, "BYLADEMMXXX"), new BankDaten { Bezeichnung = "BayernLB" } } },
+                    LetzteBereitstellung = new DateTime(2024, 1, 31),
+                };
+                var old = Path.Combine(dir, "alt.upd");
+                using (var stream = File.Create(old))
+                    new BinaryFormatter().Serialize(stream, update);
+
+                var manager = new ImportManager(null, dir, true, old);
+                Dictionary<uint, GemeindeAdresse> gemeinden = null;
+                manager.UebernehmeGemeindeAdressenAlt(ref gemeinden);
+                Assert.Equal("München", gemeinden[9162000u].GemeindeName);
+                Dictionary<uint, GemeindeHebesaetze> hebesaetze = null;
+                manager.UebernehmeHebesaetzeAlt(ref hebesaetze);
+                Assert.Equal(490u, hebesaetze[9162000u].GetHebesatz(new GemeindeHebesatz { Ags = 9162000u, GueltigAbSet = new DateTime(2020, 1, 1) }).HebesatzGewerbe);
+
+                using (var stream = File.Create(old))
+                    new BinaryFormatter().Serialize(stream, new System.Collections.ArrayList { update });
+                Assert.Throws<SerializationException>(() => new ImportManager(null, dir, true, old));
             }
             finally
             {
