@@ -5,6 +5,7 @@ namespace DrariRia.Update.HeaderFooter {
     using System.Runtime.Serialization.Formatters.Binary;
 
     using Vallalia.IO;
+    using Vallalia.Serialization;
 
     /// <summary>
     /// Format, in dem die Kopf-/Fußzeilen serialisiert gespeichert werden. 
@@ -46,6 +47,7 @@ namespace DrariRia.Update.HeaderFooter {
         public HeaderFooterFileDatas GetContentData() {
             using(Stream contentStream = this.GetContentStream(false)) {
                 var formatter = new BinaryFormatter();
+                formatter.Binder = new AllowedTypesBinder();
                 return (HeaderFooterFileDatas)formatter.Deserialize(contentStream);
             }
         }

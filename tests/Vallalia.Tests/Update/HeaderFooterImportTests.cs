@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using DrariRia;
 using DrariRia.Update.HeaderFooter;
 using Npgsql;
@@ -70,6 +71,15 @@ namespace Vallalia.Tests.Update
                 Assert.Equal("Briefkopf neu", stored[0].Bezeichnung);
                 Assert.Equal("links neu", stored[0].GetAllLanguages().Single(l => !l.Geloescht).BoxLeft);
             }
+        }
+
+        [Fact]
+        public void AFileHoldingAnotherTypeIsRefused()
+        {
+            using (var writer = new HeaderFooterFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+            using (var reader = new HeaderFooterFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Throws<SerializationException>(() => reader.GetContentData());
         }
 
         public void Dispose()
