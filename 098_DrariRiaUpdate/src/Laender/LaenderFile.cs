@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.Serialization.Formatters.Binary;
 using Vallalia.IO;
+using Vallalia.Serialization;
 
 namespace DrariRia.Update.Laender
 {
@@ -44,6 +45,7 @@ namespace DrariRia.Update.Laender
 		{
 			using(var contentStream = GetContentStream(false)) {
 				BinaryFormatter formatter = new BinaryFormatter();
+				formatter.Binder = new AllowedTypesBinder();
 				return (LandFileDatas) formatter.Deserialize(contentStream);
 			}
 		}

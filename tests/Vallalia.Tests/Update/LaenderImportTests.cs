@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using DrariRia;
 using DrariRia.Update.Laender;
 using Npgsql;
@@ -88,6 +89,16 @@ namespace Vallalia.Tests.Update
                 pool.GetManager<LandManager>().LoadUmsatzsteuerList(land);
                 Assert.Equal(19m, Assert.Single(land.UmsatzsteuerCollection.Cast<UmsatzsteuerLand>()).Prozentsatz);
             }
+        }
+
+        [Fact]
+        public void AFileHoldingAnotherTypeIsRefused()
+        {
+            string file = Path.Combine(laufwerk, "fremd.hbf");
+            using (var writer = new LaenderFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+            using (var reader = new LaenderFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Throws<SerializationException>(() => reader.GetContentData());
         }
 
         public void Dispose()
