@@ -8,6 +8,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using Vallalia;
 using Vallalia.Data;
 using Vallalia.IO;
+using Vallalia.Serialization;
 
 using Vallalia.Rechnungswesen;
 
@@ -148,6 +149,7 @@ namespace DrariRia.Update.Vorlagen
             using (var stream = GetContentStream(false))
             {
                 var bf = new BinaryFormatter();
+                bf.Binder = new AllowedTypesBinder();
                 return (List<ReweVorlageData>)bf.Deserialize(stream);
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using DrariRia.Update.Vorlagen;
 using Npgsql;
 using Vallalia.Data;
@@ -74,6 +75,15 @@ namespace Vallalia.Tests.Update
             var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
             var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database);
             return new ManagerPool("W:", con);
+        }
+
+        [Fact]
+        public void AFileHoldingAnotherTypeIsRefused()
+        {
+            using (var writer = new VorlagenUpdateFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+            using (var reader = new VorlagenUpdateFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Throws<SerializationException>(() => reader.LoadReweVorlagen("W:"));
         }
 
         public void Dispose()
