@@ -4,6 +4,7 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using Vallalia;
 using Vallalia.IO;
+using Vallalia.Serialization;
 
 namespace DrariRia.Update.UStVAKontenzuordnungen
 {
@@ -54,6 +55,7 @@ namespace DrariRia.Update.UStVAKontenzuordnungen
       using (Stream ctStream = GetContentStream(false))
       {
         BinaryFormatter formatter = new BinaryFormatter();
+        formatter.Binder = new AllowedTypesBinder();
         return (UStVAArchivKontoZuordnungen)formatter.Deserialize(ctStream);
       }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using DrariRia.Update.UStVAKontenzuordnungen;
 using DrariRia.Update.UStVAVerbuchung;
 using Npgsql;
@@ -99,6 +100,15 @@ namespace Vallalia.Tests.Update
                 Assert.NotEqual(0, test.Id);
                 Assert.Equal(forderung.Id, test.KontoForderungId);
             }
+        }
+
+        [Fact]
+        public void AFileHoldingAnotherTypeIsRefused()
+        {
+            using (var writer = new UStVAArchivKontenFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+            using (var reader = new UStVAArchivKontenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Throws<SerializationException>(() => reader.LoadArchivKontenZuordnungen());
         }
 
         public void Dispose()
