@@ -2,6 +2,7 @@ using Vallalia;
 using Vallalia.Data;
 using Vallalia.IO;
 using Vallalia.Rechnungswesen;
+using Vallalia.Serialization;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -97,6 +98,7 @@ namespace DrariRia.Update.UStVAVerbuchung
             using (var stream = GetContentStream(false))
             {
                 var serializer = new BinaryFormatter();
+                serializer.Binder = new AllowedTypesBinder();
                 return (UStVAVerbuchung)serializer.Deserialize(stream);
             }
         }

@@ -109,6 +109,9 @@ namespace Vallalia.Tests.Update
                 UpdateFileContent.Write(writer, new Uri("http://localhost/"));
             using (var reader = new UStVAArchivKontenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 Assert.Throws<SerializationException>(() => reader.LoadArchivKontenZuordnungen());
+            // the posting accounts file carries the same file kind
+            using (var reader = new UStVAVerbuchungFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Throws<SerializationException>(() => reader.LoadArchivKontenZuordnungen());
         }
 
         public void Dispose()
