@@ -7,6 +7,7 @@ using DrariRia.Update.UStVAKontenzuordnungen;
 using Vallalia;
 using Vallalia.IO;
 using Vallalia.Rechnungswesen;
+using Vallalia.Serialization;
 using Vallalia.Steuern;
 
 namespace DrariRia.Update.Kontenzuordnungen
@@ -38,7 +39,7 @@ namespace DrariRia.Update.Kontenzuordnungen
         {
             using (Stream ctStream = GetContentStream(false))
             {
-                return (UStVAArchivKontoZuordnungen)new BinaryFormatter().Deserialize(ctStream);
+                return (UStVAArchivKontoZuordnungen)new BinaryFormatter { Binder = new AllowedTypesBinder() }.Deserialize(ctStream);
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
+using DrariRia.Update.Kontenzuordnungen;
 using DrariRia.Update.UStVAKontenzuordnungen;
 using DrariRia.Update.UStVAVerbuchung;
 using Npgsql;
@@ -109,9 +110,25 @@ namespace Vallalia.Tests.Update
                 UpdateFileContent.Write(writer, new Uri("http://localhost/"));
             using (var reader = new UStVAArchivKontenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 Assert.Throws<SerializationException>(() => reader.LoadArchivKontenZuordnungen());
-            // the posting accounts file carries the same file kind
+            // the posting accounts file and the tax programs' assignment file carry the same file kind
             using (var reader = new UStVAVerbuchungFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 Assert.Throws<SerializationException>(() => reader.LoadArchivKontenZuordnungen());
+            using (var reader = new ArchivKontenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Throws<SerializationException>(() => reader.LoadArchivKontenZuordnungen());
+        }
+
+        [Fact]
+        public void TheTaxProgramsAssignmentFileReadsTheAssignmentsTheUStVAFileWrote()
+        {
+            var datas = new UStVAArchivKontoZuordnungen();
+            var box = new UStVAArchivKontenZuordnungData(ArchivKennzeichnen.Vallalia, 2024, KontenzuordnungProgram.UmsatzsteuerVoranmeldung, 81);
+            box.AddKonto("8400");
+            datas.Add(box);
+            using (var writer = new UStVAArchivKontenFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                writer.Save(datas);
+
+            using (var reader = new ArchivKontenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Equal(new[] { "8400" }, reader.LoadArchivKontenZuordnungen().GetZuordnungen().Single().KontenIndexe);
         }
 
         public void Dispose()
