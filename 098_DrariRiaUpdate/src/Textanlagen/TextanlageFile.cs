@@ -7,6 +7,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using Vallalia.Kanzlei;
 using Vallalia.Steuern;
 using Vallalia.Data;
+using Vallalia.Serialization;
 
 namespace DrariRia.Update.Textanlagen
 {
@@ -107,6 +108,7 @@ namespace DrariRia.Update.Textanlagen
         using (Stream ctStream = GetContentStream(false))
       {
         BinaryFormatter formatter = new BinaryFormatter();
+        formatter.Binder = new AllowedTypesBinder();
         return (TextanlagenAufbau)formatter.Deserialize(ctStream);
       }
     }

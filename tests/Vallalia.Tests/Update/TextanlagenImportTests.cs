@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using DrariRia.Update.Textanlagen;
 using Npgsql;
 using Vallalia.Data;
@@ -51,6 +52,15 @@ namespace Vallalia.Tests.Update
                 Assert.Equal(new[] { "a.rtf", "b.rtf" }, elemente.Select(e => e.FileName).OrderBy(n => n));
                 Assert.Equal(new byte[] { 3 }, ((Dokument)elemente.Single(e => e.FileName == "b.rtf").Dokument).Chunks);
             }
+        }
+
+        [Fact]
+        public void AFileHoldingAnotherTypeIsRefused()
+        {
+            using (var writer = new TextanlageFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+            using (var reader = new TextanlageFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Throws<SerializationException>(() => reader.LoadAufbau());
         }
 
         public void Dispose()
