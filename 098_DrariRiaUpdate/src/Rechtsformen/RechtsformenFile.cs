@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.Serialization.Formatters.Binary;
 using Vallalia.IO;
+using Vallalia.Serialization;
 
 namespace DrariRia.Update.Rechtsformen
 {
@@ -45,6 +47,7 @@ namespace DrariRia.Update.Rechtsformen
 		{
 			using(System.IO.Stream contentStream = GetContentStream(false)) {
 				BinaryFormatter formatter = new BinaryFormatter();
+				formatter.Binder = new AllowedTypesBinder(typeof(Stack<>));
 				return (RechtsformDatas) formatter.Deserialize(contentStream);
 			}
 		}

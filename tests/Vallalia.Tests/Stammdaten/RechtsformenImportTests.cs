@@ -1,10 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using DrariRia;
 using DrariRia.Update.Rechtsformen;
 using Npgsql;
 using Vallalia.Data;
+using Vallalia.Tests.Update;
 using Xunit;
 
 namespace Vallalia.Tests.Stammdaten
@@ -42,6 +44,15 @@ namespace Vallalia.Tests.Stammdaten
                 Assert.Equal(new[] { Vallalia.Rechtsformen.OHG, Vallalia.Rechtsformen.GmbH }, formen.Select(r => r.RF).ToArray());
                 Assert.Equal("Gesellschaft mit beschränkter Haftung", formen[1].Bezeichnung);
             }
+        }
+
+        [Fact]
+        public void AFileHoldingAnotherTypeIsRefused()
+        {
+            using (var writer = new RechtsformenFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+            using (var reader = new RechtsformenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Throws<SerializationException>(() => reader.GetContentData());
         }
 
         private void Import(params Rechtsform[] formen)
