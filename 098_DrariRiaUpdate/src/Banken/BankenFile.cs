@@ -4,6 +4,7 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using Vallalia.BankFinaGem.Loader;
 using Vallalia.IO;
+using Vallalia.Serialization;
 
 namespace DrariRia.Update.Banken
 {
@@ -48,6 +49,7 @@ namespace DrariRia.Update.Banken
 
             contentStream.Position = 0L;
             BinaryFormatter binaryFormatter = new BinaryFormatter();
+            binaryFormatter.Binder = new AllowedTypesBinder();
             StammdatenUpdate fileDatas = (StammdatenUpdate)binaryFormatter.Deserialize(contentStream);
             return fileDatas.Banken;
         }

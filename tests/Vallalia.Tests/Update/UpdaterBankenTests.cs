@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using DrariRia;
 using DrariRia.Update;
+using DrariRia.Update.Banken;
 using Npgsql;
 using Vallalia.BankFinaGem.Loader;
 using Vallalia.Data;
@@ -121,6 +123,23 @@ namespace Vallalia.Tests.Update
                 Assert.Empty(errors);
                 Assert.True(pool.GetManager<BankManager>().LoadList(new[] { alt.Id })[alt.Id].Geloescht);
             }
+        }
+
+        [Fact]
+        public void TheBankFileReadsTheBanksOfTheUpdateAndRefusesAnotherType()
+        {
+            var update = new StammdatenUpdate { Banken = new Dictionary<BankKey, BankDaten>() };
+            update.Banken.Add(new BankKey(10020030, "BELADEBEXXX"), new BankDaten { Bankleitzahl = "10020030", BIC = "BELADEBEXXX", Bezeichnung = "Landesbank Berlin" });
+            string file = Path.Combine(laufwerk, "bank.hbf");
+            using (var writer = new UpdateWriter(file))
+                writer.Save(update);
+            using (var reader = new BankenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Equal("Landesbank Berlin", reader.GetContentData().Values.Single().Bezeichnung);
+
+            using (var writer = new UpdateWriter(file))
+                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+            using (var reader = new BankenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Throws<SerializationException>(() => reader.GetContentData());
         }
 
         public void Dispose()
