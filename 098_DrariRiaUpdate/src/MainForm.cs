@@ -3,6 +3,7 @@ using Vallalia.Anlag.Stammdaten.Updater;
 using Vallalia.BankFinaGem.Loader;
 using Vallalia.Common;
 using Vallalia.Common.Controls;
+using Vallalia.Serialization;
 using DrariRia.Update.HeaderFooter;
 using DrariRia.Update.Konten;
 using DrariRia.Update.Kontenzuordnungen;
@@ -407,6 +408,7 @@ namespace DrariRia.Update
                             using (BfgBinaryFile f = new BfgBinaryFile(UpdateFile.Banken.GetFileName(vallaliaLw), FileMode.Open, FileAccess.Read, FileShare.Read))
                             {
                                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                                bf.Binder = new AllowedTypesBinder();
                                 su = bf.Deserialize(f.GetContentData(), StammdatenUpdateHeaderHandler.HeaderHandlerDelegate()) as StammdatenUpdate;
                             }
                         }
@@ -438,6 +440,7 @@ namespace DrariRia.Update
                             using (BfgBinaryFile f = new BfgBinaryFile(UpdateFile.Finanzaemter.GetFileName(vallaliaLw), FileMode.Open, FileAccess.Read, FileShare.Read))
                             {
                                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                                bf.Binder = new AllowedTypesBinder();
                                 su = bf.Deserialize(f.GetContentData(), StammdatenUpdateHeaderHandler.HeaderHandlerDelegate()) as StammdatenUpdate;
                             }
                         }
@@ -469,6 +472,7 @@ namespace DrariRia.Update
                             using (BfgBinaryFile f = new BfgBinaryFile(UpdateFile.Gemeinden.GetFileName(vallaliaLw), FileMode.Open, FileAccess.Read, FileShare.Read))
                             {
                                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                                bf.Binder = new AllowedTypesBinder();
                                 su = bf.Deserialize(f.GetContentData(), StammdatenUpdateHeaderHandler.HeaderHandlerDelegate()) as StammdatenUpdate;
                             }
                         }
@@ -500,6 +504,7 @@ namespace DrariRia.Update
                             using (BfgBinaryFile f = new BfgBinaryFile(UpdateFile.Gemeinden.GetFileName(vallaliaLw), FileMode.Open, FileAccess.Read, FileShare.Read))
                             {
                                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                                bf.Binder = new AllowedTypesBinder();
                                 su = bf.Deserialize(f.GetContentData(), StammdatenUpdateHeaderHandler.HeaderHandlerDelegate()) as StammdatenUpdate;
                             }
                         }

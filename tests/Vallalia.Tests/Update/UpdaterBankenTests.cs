@@ -10,6 +10,7 @@ using DrariRia.Update.Banken;
 using Npgsql;
 using Vallalia.BankFinaGem.Loader;
 using Vallalia.Data;
+using Vallalia.Serialization;
 using Xunit;
 
 namespace Vallalia.Tests.Update
@@ -74,7 +75,7 @@ namespace Vallalia.Tests.Update
 
                 StammdatenUpdate su;
                 using (var reader = new BfgBinaryFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
-                    su = new BinaryFormatter().Deserialize(reader.GetContentData(), StammdatenUpdateHeaderHandler.HeaderHandlerDelegate()) as StammdatenUpdate;
+                    su = new BinaryFormatter { Binder = new AllowedTypesBinder() }.Deserialize(reader.GetContentData(), StammdatenUpdateHeaderHandler.HeaderHandlerDelegate()) as StammdatenUpdate;
                 new Updater(pool).Update(su, Updater.StammdatenBereiche.Banken, out List<string> errors);
 
                 Assert.Empty(errors);
@@ -117,7 +118,7 @@ namespace Vallalia.Tests.Update
 
                 StammdatenUpdate su;
                 using (var reader = new BfgBinaryFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
-                    su = new BinaryFormatter().Deserialize(reader.GetContentData(), StammdatenUpdateHeaderHandler.HeaderHandlerDelegate()) as StammdatenUpdate;
+                    su = new BinaryFormatter { Binder = new AllowedTypesBinder() }.Deserialize(reader.GetContentData(), StammdatenUpdateHeaderHandler.HeaderHandlerDelegate()) as StammdatenUpdate;
                 new Updater(pool).Update(su, Updater.StammdatenBereiche.Banken, out List<string> errors);
 
                 Assert.Empty(errors);
