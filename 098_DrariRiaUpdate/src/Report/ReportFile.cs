@@ -1,9 +1,11 @@
 using System;
+using System.Collections.ObjectModel;
 using Vallalia.IO;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using Vallalia.Rechnungswesen.Design;
+using Vallalia.Serialization;
 
 namespace DrariRia.Update.Report
 {
@@ -54,6 +56,7 @@ namespace DrariRia.Update.Report
       using (Stream ctStream = GetContentStream(false))
       {
         BinaryFormatter formatter = new BinaryFormatter();
+        formatter.Binder = new AllowedTypesBinder(typeof(ReadOnlyCollection<>));
         return (ReportFileDatas)formatter.Deserialize(ctStream);
       }
     }

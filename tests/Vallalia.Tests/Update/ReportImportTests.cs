@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using DrariRia.Update.Report;
 using Npgsql;
 using Vallalia.Data;
@@ -81,6 +82,15 @@ namespace Vallalia.Tests.Update
                 Assert.Equal((eigener.Id, "Meine Kontenliste", ReportBilanzTypes.Umbuchungsliste), (gespeichert.Id, gespeichert.Bezeichnung, gespeichert.BilanzType));
                 Assert.Equal(2L, Convert.ToInt64(VallaliaDataConnector.ExecuteScalar(pool.Connection, "SELECT COUNT(*) FROM reportbase")));
             }
+        }
+
+        [Fact]
+        public void AFileHoldingAnotherTypeIsRefused()
+        {
+            using (var writer = new ReportFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+            using (var reader = new ReportFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Throws<SerializationException>(() => reader.GetContentData());
         }
 
         public void Dispose()
