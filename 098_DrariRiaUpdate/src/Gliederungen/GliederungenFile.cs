@@ -5,6 +5,7 @@ namespace DrariRia.Update.Gliederungen {
     using System.Runtime.Serialization.Formatters.Binary;
 
     using Vallalia.IO;
+    using Vallalia.Serialization;
 
     /// <summary>
     /// Format, in dem die Gliederungen serialisiert gespeichert werden.
@@ -46,6 +47,10 @@ namespace DrariRia.Update.Gliederungen {
         public GliederungenFileDatas GetContentData() {
             using(Stream contentStream = this.GetContentStream(false)) {
                 var formatter = new BinaryFormatter();
+                // Die Positionsdaten tragen ihre Ereignis-Abonnements mit; der Formatter schreibt jeden Delegaten als
+                // DelegateSerializationHolder mit seiner Methode als MemberInfoSerializationHolder.
+                formatter.Binder = new AllowedTypesBinder(Type.GetType("System.DelegateSerializationHolder"),
+                    Type.GetType("System.DelegateSerializationHolder+DelegateEntry"), Type.GetType("System.Reflection.MemberInfoSerializationHolder"));
                 return (GliederungenFileDatas)formatter.Deserialize(contentStream);
             }
         }

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using DrariRia.Update.Gliederungen;
 using Npgsql;
 using Vallalia.Data;
@@ -52,6 +54,30 @@ namespace Vallalia.Tests.Update
                 Assert.Equal("Bilanz neu", importer.LoadGliederung(neue).Bezeichnung);
                 Assert.Null(importer.LoadGliederung(erste));
                 Assert.Equal(kanzlei, importer.ExistsGliederung(79010, ArchivKennzeichnen.Kanzlei));
+            }
+        }
+
+        [Fact]
+        public void TheLayoutFileReadsItsLayoutsAndRefusesAnotherType()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".upd");
+            try
+            {
+                Gliederung bilanz = Layout(79010, 1, "Bilanz");
+                bilanz.AddPosition(100).AddDaten(new DateTime(2020, 1, 1)).Gliederungstext = "Anlagevermögen";
+                using (var writer = new GliederungenFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                    writer.Save(Datei(bilanz));
+                using (var reader = new GliederungenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    Assert.Equal("Anlagevermögen", reader.GetContentData().Gliederungen.Single().FindPosition(100).Gliederungstext);
+
+                using (var writer = new GliederungenFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                    UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+                using (var reader = new GliederungenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    Assert.Throws<SerializationException>(() => reader.GetContentData());
+            }
+            finally
+            {
+                File.Delete(file);
             }
         }
 
