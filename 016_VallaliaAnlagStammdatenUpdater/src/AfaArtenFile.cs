@@ -7,6 +7,7 @@ using Vallalia.Anlag.Lib;
 using Vallalia.Data;
 using Vallalia.IO;
 using Vallalia.Rechnungswesen;
+using Vallalia.Serialization;
 
 namespace Vallalia.Anlag.Stammdaten.Updater
 {
@@ -57,6 +58,7 @@ namespace Vallalia.Anlag.Stammdaten.Updater
 			this.contentStream.Position = 0;
 
 			var bf = new BinaryFormatter();
+			bf.Binder = new AllowedTypesBinder(typeof(Stack<>));
 			return (AfaGesetzDatas)bf.Deserialize(this.contentStream);
 		}
 

@@ -1,7 +1,10 @@
 using System;
+using System.IO;
+using System.Runtime.Serialization;
 using Vallalia.Anlag.Lib;
 using Vallalia.Anlag.Stammdaten.Updater;
 using Vallalia.Rechnungswesen;
+using Vallalia.Tests.Update;
 using Xunit;
 
 namespace Vallalia.Tests.Anlag
@@ -44,6 +47,34 @@ namespace Vallalia.Tests.Anlag
             Assert.Equal(sonder.AfaArtGuid, erlaubt.SAfaArtGuid);
             Assert.Equal(Guid.Empty, ohneSonderArt.AfaArtGuid);
             Assert.Equal(Guid.Empty, ohneSonderArt.SAfaArtGuid);
+        }
+
+        [Fact]
+        public void TheFileReadsTheLawsWithTheirTypesAndRefusesAnotherType()
+        {
+            AfaAfaArt linear = Art(10);
+            var estg = new AfaGesetz { Paragraph = "§ 7 Abs. 1 EStG" };
+            estg.GesetzAfaArten.Add(new StichtagZuordnung<AfaArt>(linear));
+            var datas = new AfaGesetzDatas();
+            datas.Gesetze.Add(estg);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".hbf");
+            try
+            {
+                // SetContentData serializes the laws it loads, Save writes them into the file.
+                using (var writer = new AfaArtenFile("W:", file, FileMode.Create, FileAccess.Write, FileShare.None))
+                    UpdateFileContent.Write(writer, datas);
+                using (var reader = new AfaArtenFile("W:", file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    Assert.Equal(linear.AfaArtGuid, reader.GetContentData().Gesetze[0].GesetzAfaArten[0].Eigenschaft.AfaArtGuid);
+
+                using (var writer = new AfaArtenFile("W:", file, FileMode.Create, FileAccess.Write, FileShare.None))
+                    UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+                using (var reader = new AfaArtenFile("W:", file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    Assert.Throws<SerializationException>(() => reader.GetContentData());
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]
