@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 
@@ -6,6 +7,7 @@ using Vallalia.Anlag.Lib;
 using Vallalia.Data;
 using Vallalia.IO;
 using Vallalia.Rechnungswesen;
+using Vallalia.Serialization;
 
 namespace Vallalia.Anlag.Stammdaten.Updater
 {
@@ -71,6 +73,7 @@ namespace Vallalia.Anlag.Stammdaten.Updater
 			this.contentStream.Position = 0;
 
 			var bf = new BinaryFormatter();
+			bf.Binder = new AllowedTypesBinder(typeof(Stack<>));
 			return (AfaWgPositionCollection)bf.Deserialize(this.contentStream);
 		}
 
