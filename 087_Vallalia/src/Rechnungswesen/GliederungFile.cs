@@ -3,6 +3,7 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using Vallalia.IO;
+using Vallalia.Serialization;
 
 namespace Vallalia.Rechnungswesen
 {
@@ -167,6 +168,10 @@ namespace Vallalia.Rechnungswesen
 			using (Stream stream = this.GetContentStream(false))
 			{
 				BinaryFormatter formatter = new BinaryFormatter();
+				// Die Positionsdaten tragen ihre Ereignis-Abonnements mit; der Formatter schreibt jeden Delegaten als
+				// DelegateSerializationHolder mit seiner Methode als MemberInfoSerializationHolder.
+				formatter.Binder = new AllowedTypesBinder(Type.GetType("System.DelegateSerializationHolder"),
+					Type.GetType("System.DelegateSerializationHolder+DelegateEntry"), Type.GetType("System.Reflection.MemberInfoSerializationHolder"));
 				return ((Gliederung)formatter.Deserialize(stream));
 			}
 		}

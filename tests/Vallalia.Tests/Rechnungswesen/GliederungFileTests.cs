@@ -1,14 +1,17 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using Vallalia.Rechnungswesen;
+using Vallalia.Tests.Toolkit;
 using Xunit;
 
 namespace Vallalia.Tests.Rechnungswesen
 {
     /// <summary>
     /// An outline written to an outline file (087 GliederungFile) and read back: the file holds a copy without the
-    /// client, its outline group and the deleted positions, the outline in memory keeps all of them.
+    /// client, its outline group and the deleted positions, the outline in memory keeps all of them; a file holding
+    /// another type is refused.
     /// </summary>
     public sealed class GliederungFileTests
     {
@@ -16,7 +19,7 @@ namespace Vallalia.Tests.Rechnungswesen
         public void AnOutlineFileHoldsTheOutlineWithoutClientGroupAndDeletedPositions()
         {
             var gliederung = new Gliederung(7L);
-            gliederung.AddPosition(10);
+            gliederung.AddPosition(10).AddDaten(new DateTime(2020, 1, 1)).Gliederungstext = "Anlagevermögen";
             gliederung.AddPosition(20);
             gliederung.AddPosition(30).Geloescht = true;
             gliederung.Verbund.Add(new GliederungVerbund());
@@ -32,6 +35,10 @@ namespace Vallalia.Tests.Rechnungswesen
                 Assert.Equal(7L, gliederung.MandantId);
                 Assert.Single(gliederung.Verbund);
                 Assert.Equal(3, gliederung.PositionenAll.Count());
+                Assert.Equal("Anlagevermögen", gelesen.FindPosition(10).Gliederungstext);
+
+                ForeignContentFile.Write(fileName, "ABSCHLpro", new Uri("http://example.invalid/"));
+                Assert.Throws<SerializationException>(() => GliederungFile.ReadFile(fileName));
             }
             finally
             {
