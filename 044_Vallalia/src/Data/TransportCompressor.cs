@@ -1,12 +1,15 @@
 #region Using Directives
 
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using C1.C1Zip;
 using Vallalia.BusinessObjects;
+using Vallalia.Serialization;
 
 #endregion
 
@@ -17,6 +20,20 @@ namespace Vallalia.Data
     /// </summary>
     public static class TransportCompressor
     {
+        /// <summary>
+        /// Lässt beim Entpacken der übertragenen Daten nur die Typen des Programms, die einfachen und die zu,
+        /// die dessen übertragene Objekte halten (Tupel, Sammlungen, Bilder).
+        /// </summary>
+        internal static readonly SerializationBinder TransportBinder = new AllowedTypesBinder(
+            typeof(Tuple<,>), typeof(Tuple<,,>), typeof(Tuple<,,,>), typeof(ValueTuple<,>), typeof(ValueTuple<,,>), typeof(ValueTuple<,,,,,>),
+            typeof(ReadOnlyCollection<>), typeof(ReadOnlyDictionary<,>), typeof(HashSet<>), typeof(Stack<>), typeof(System.Drawing.Bitmap),
+            // als Typargument, etwa von Dictionary<long, IList<...>>
+            typeof(IList<>), typeof(IEnumerable<>),
+            // Ein SortedDictionary wird als Baum mit dem Standardvergleich seiner Schlüssel geschrieben.
+            typeof(SortedDictionary<,>), typeof(SortedDictionary<,>).Assembly.GetType("System.Collections.Generic.TreeSet`1"),
+            typeof(SortedDictionary<,>).GetNestedType("KeyValuePairComparer", System.Reflection.BindingFlags.NonPublic),
+            Comparer<int>.Default.GetType().GetGenericTypeDefinition(), Comparer<DayOfWeek>.Default.GetType().GetGenericTypeDefinition());
+
         #region Statische Methoden
 
         /// <summary>
@@ -150,7 +167,7 @@ namespace Vallalia.Data
 
             using (MemoryStream stream = new MemoryStream(box.Content))
             {
-                IFormatter formatter = new BinaryFormatter();
+                IFormatter formatter = new BinaryFormatter { Binder = TransportBinder };
                 using (C1ZStreamReader reader = new C1ZStreamReader(stream))
                 {
                     return formatter.Deserialize(reader);
@@ -168,7 +185,7 @@ namespace Vallalia.Data
 
             using (MemoryStream stream = new MemoryStream(brei))
             {
-                IFormatter formatter = new BinaryFormatter();
+                IFormatter formatter = new BinaryFormatter { Binder = TransportBinder };
                 using (C1ZStreamReader reader = new C1ZStreamReader(stream))
                 {
                     return formatter.Deserialize(reader);

@@ -1,5 +1,9 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using Vallalia.Data;
+using Vallalia.Rechnungswesen;
 using Xunit;
 
 namespace Vallalia.Tests.C1
@@ -21,6 +25,26 @@ namespace Vallalia.Tests.C1
             byte[] packed = new string('x', 5000).Pack();
             Assert.True(packed.Length < 5000);
             Assert.Equal(new string('x', 5000), packed.UnPack<string>());
+        }
+
+        /// <summary>
+        /// What the services transport (the program's objects, with the collections they hold) still reads,
+        /// from a box and packed bytes; any other type is refused.
+        /// </summary>
+        [Fact]
+        public void TransportedDataReadsOnlyTheProgramsTypes()
+        {
+            var buchung = new BuchungBilanz { Belegnummer = "RE-4711", Betrag = 119.00m };
+            Assert.Equal("RE-4711", buchung.Box().UnBox<BuchungBilanz>().Belegnummer);
+            var saldi = new SortedDictionary<DateTime, decimal> { [new DateTime(2026, 1, 31)] = 100m, [new DateTime(2026, 2, 28)] = -20m };
+            Assert.Equal(saldi, saldi.Pack().UnPack<SortedDictionary<DateTime, decimal>>());
+            var steuern = new Dictionary<long, IList<string>> { [1] = new List<string> { "19 %" } };
+            Assert.Equal("19 %", steuern.Box().UnBox<IDictionary<long, IList<string>>>()[1][0]);
+            using (var logo = new System.Drawing.Bitmap(3, 2))
+                Assert.Equal(3, logo.Box<System.Drawing.Image>().UnBox<System.Drawing.Image>().Width);
+
+            Assert.Throws<SerializationException>(() => new Uri("http://localhost/").Box().UnBox<Uri>());
+            Assert.Throws<SerializationException>(() => new ArrayList { 1 }.Pack().UnPack<ArrayList>());
         }
     }
 }
