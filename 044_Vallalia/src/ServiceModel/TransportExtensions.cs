@@ -146,7 +146,7 @@ namespace Vallalia.ServiceModel
             {
                 cancellationToken.ThrowIfCancellationRequested();
 
-                BinaryFormatter deserializer = new BinaryFormatter(null, new StreamingContext(StreamingContextStates.Remoting));
+                BinaryFormatter deserializer = new BinaryFormatter(null, new StreamingContext(StreamingContextStates.Remoting)) { Binder = Vallalia.Data.TransportCompressor.TransportBinder };
                 using (DeflateStream ds = new DeflateStream(stream, CompressionMode.Decompress))
                     return (T)deserializer.Deserialize(ds);
             }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
+using Vallalia.ServiceModel;
 using Xunit;
 
 namespace Vallalia.Tests.C1
@@ -28,8 +29,8 @@ namespace Vallalia.Tests.C1
         }
 
         /// <summary>
-        /// What the services transport (the program's objects, with the collections they hold) still reads,
-        /// from a box and packed bytes; any other type is refused.
+        /// What the services transport (the program's objects, with the tuples and collections they hold) still reads,
+        /// from a box, packed bytes and a transport stream; any other type is refused.
         /// </summary>
         [Fact]
         public void TransportedDataReadsOnlyTheProgramsTypes()
@@ -42,9 +43,12 @@ namespace Vallalia.Tests.C1
             Assert.Equal("19 %", steuern.Box().UnBox<IDictionary<long, IList<string>>>()[1][0]);
             using (var logo = new System.Drawing.Bitmap(3, 2))
                 Assert.Equal(3, logo.Box<System.Drawing.Image>().UnBox<System.Drawing.Image>().Width);
+            var ergebnis = Tuple.Create(true, 4711L, new List<string> { "gebucht" });
+            Assert.Equal(4711L, ergebnis.ToStream().ToObject<Tuple<bool, long, List<string>>>().Item2);
 
             Assert.Throws<SerializationException>(() => new Uri("http://localhost/").Box().UnBox<Uri>());
             Assert.Throws<SerializationException>(() => new ArrayList { 1 }.Pack().UnPack<ArrayList>());
+            Assert.Throws<SerializationException>(() => new Uri("http://localhost/").ToStream().ToObject<Uri>());
         }
     }
 }
