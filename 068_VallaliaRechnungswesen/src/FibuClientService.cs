@@ -1413,7 +1413,7 @@ namespace Vallalia.Rechnungswesen
             {
                 using (Stream writeStream = Client.GetAfaBuchungBilanzContainer(f))
                 {
-                    BinaryFormatter bf = new BinaryFormatter();
+                    BinaryFormatter bf = new BinaryFormatter { Binder = TransportCompressor.TransportBinder };
                     return (AfaBuchungBilanzContainer)bf.Deserialize(writeStream);
                 }
             }

@@ -12,7 +12,7 @@ namespace Vallalia.Rechnungswesen
         /// </summary>
         public static T Read<T>(this Stream stream)
         {
-            return (T)new BinaryFormatter().Deserialize(stream);
+            return (T)new BinaryFormatter { Binder = Vallalia.Data.TransportCompressor.TransportBinder }.Deserialize(stream);
         }
 
         /// <summary>

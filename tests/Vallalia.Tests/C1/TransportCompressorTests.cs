@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
 using Vallalia.ServiceModel;
@@ -30,7 +32,7 @@ namespace Vallalia.Tests.C1
 
         /// <summary>
         /// What the services transport (the program's objects, with the tuples and collections they hold) still reads,
-        /// from a box, packed bytes and a transport stream; any other type is refused.
+        /// from a box, packed bytes, a service's stream answer and a transport stream; any other type is refused.
         /// </summary>
         [Fact]
         public void TransportedDataReadsOnlyTheProgramsTypes()
@@ -45,10 +47,22 @@ namespace Vallalia.Tests.C1
                 Assert.Equal(3, logo.Box<System.Drawing.Image>().UnBox<System.Drawing.Image>().Width);
             var ergebnis = Tuple.Create(true, 4711L, new List<string> { "gebucht" });
             Assert.Equal(4711L, ergebnis.ToStream().ToObject<Tuple<bool, long, List<string>>>().Item2);
+            using (var answer = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(answer, new object[] { buchung, ergebnis });
+                answer.Position = 0;
+                Assert.Equal(119.00m, ((BuchungBilanz)answer.Read<object[]>()[0]).Betrag);
+            }
 
             Assert.Throws<SerializationException>(() => new Uri("http://localhost/").Box().UnBox<Uri>());
             Assert.Throws<SerializationException>(() => new ArrayList { 1 }.Pack().UnPack<ArrayList>());
             Assert.Throws<SerializationException>(() => new Uri("http://localhost/").ToStream().ToObject<Uri>());
+            using (var answer = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(answer, new Uri("http://localhost/"));
+                answer.Position = 0;
+                Assert.Throws<SerializationException>(() => answer.Read<Uri>());
+            }
         }
     }
 }
