@@ -5,6 +5,7 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using C1.C1Zip;
+using Vallalia.Serialization;
 
 namespace Vallalia.Messaging
 {
@@ -82,7 +83,7 @@ namespace Vallalia.Messaging
                     isCompressed = msSource.ReadByte() == 1;
                     using (var readZipStream = isCompressed ? new C1ZStreamReader(msSource) : null)
                     {
-                        BinaryFormatter formatterR = new BinaryFormatter();
+                        BinaryFormatter formatterR = new BinaryFormatter { Binder = new AllowedTypesBinder() };
                         if (isCompressed)
                         {
                             target = formatterR.Deserialize(readZipStream);
