@@ -4,6 +4,7 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using C1.C1Zip;
+using Vallalia.Serialization;
 
 namespace Vallalia.DirectCopy.Messages
 {
@@ -25,7 +26,7 @@ namespace Vallalia.DirectCopy.Messages
             try
             {
                 object obj = null;
-                BinaryFormatter formatter = new BinaryFormatter();
+                BinaryFormatter formatter = new BinaryFormatter { Binder = new AllowedTypesBinder(typeof(Exception)) };
                 using (MemoryStream sin = new MemoryStream(data))
                 {
                     using (C1ZStreamReader rin = new C1ZStreamReader(sin))

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
+using Vallalia.Serialization;
 
 namespace Vallalia.Net.Messages
 {
@@ -50,7 +51,7 @@ namespace Vallalia.Net.Messages
                     stream.Position = 0;
                 }
 
-                message = new BinaryFormatter().Deserialize(stream) as T;
+                message = new BinaryFormatter { Binder = new AllowedTypesBinder(typeof(Exception)) }.Deserialize(stream) as T;
             }
             catch (Exception ex)
             {

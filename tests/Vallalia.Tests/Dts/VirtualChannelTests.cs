@@ -190,6 +190,29 @@ namespace Vallalia.Tests.Dts
             }
         }
 
+        /// <summary>
+        /// A reply reads back as the other side wrote it, with the error of its file access; an error that carries a type
+        /// the program does not send is refused (the session side's older direct copy alike).
+        /// </summary>
+        [Fact]
+        public void RepliesReadOnlyTheProgramsTypesAndFileErrors()
+        {
+            var fremd = new IOException("Fremd");
+            fremd.Data["Adresse"] = new Uri("http://example.invalid/");
+            VirtualChannelReplyMessage reply;
+            using (var stream = new MemoryStream(new VirtualChannelErrorMessage(7, new FileNotFoundException("Nicht gefunden", "beleg.pdf")).Serialize()))
+                Assert.True(VirtualChannelMessage.TryDeserialize(stream, out reply));
+            Assert.Equal("beleg.pdf", Assert.IsType<FileNotFoundException>(((VirtualChannelErrorMessage)reply).Error).FileName);
+            using (var stream = new MemoryStream(new VirtualChannelErrorMessage(8, fremd).Serialize()))
+                Assert.False(VirtualChannelMessage.TryDeserialize(stream, out reply));
+
+            var error = Vallalia.DirectCopy.Messages.VirtualChannelMessage.FromCompressedData(
+                new Vallalia.DirectCopy.Messages.ErrorMessage(new UnauthorizedAccessException("Zugriff verweigert")).ToCompressedData());
+            Assert.IsType<UnauthorizedAccessException>(Assert.IsType<Vallalia.DirectCopy.Messages.ErrorMessage>(error).Exception);
+            Assert.Null(Vallalia.DirectCopy.Messages.VirtualChannelMessage.FromCompressedData(
+                new Vallalia.DirectCopy.Messages.ErrorMessage(fremd).ToCompressedData()));
+        }
+
         [Fact]
         public void SessionCopiesClientFileThroughDirectCopyChannel()
         {
