@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -8,6 +9,7 @@ using System.Security.Principal;
 using System.Diagnostics;
 using System.Runtime.Remoting.Messaging;
 using System.Security;
+using Vallalia.Serialization;
 
 namespace Vallalia.ApplicationServices
 {
@@ -56,7 +58,7 @@ namespace Vallalia.ApplicationServices
             if (sameUser) {
                 this.messageGotWaitHandle.Set();
 
-                BinaryFormatter formatter = new BinaryFormatter();
+                BinaryFormatter formatter = new BinaryFormatter { Binder = new AllowedTypesBinder(typeof(ReadOnlyCollection<>)) };
                 ApplicationMessage message;
 
                 using (MemoryStream ms = new MemoryStream(serializedMessage)) {

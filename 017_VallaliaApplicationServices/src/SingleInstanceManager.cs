@@ -111,7 +111,7 @@ namespace Vallalia.ApplicationServices
             properties["name"] = this.key;
             properties["portName"] = this.key;
             properties["exclusiveAddressUse"] = false;
-            var provider = new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full };
+            var provider = new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Low };
             this.channel = new IpcServerChannel(properties, provider);
             ChannelServices.RegisterChannel(this.channel, false);
 

@@ -7,6 +7,12 @@ namespace Vallalia.Tests.Toolkit
 {
     public class SingleInstanceManagerTests
     {
+        [Serializable]
+        private sealed class NoteMessage : ApplicationMessage
+        {
+            public object Note;
+        }
+
         [Fact]
         public void SecondStartHandsOverToTheFirst()
         {
@@ -52,6 +58,22 @@ namespace Vallalia.Tests.Toolkit
                     var commandLine = Assert.IsType<CommandLineMessage>(received);
                     Assert.Equal(message.Id, commandLine.Id);
                     Assert.Equal("/mandant:4711", commandLine.Arguments[1]);
+
+                    // A message holding a type that is no message's is not handed on; the next one is.
+                    var notes = 0;
+                    first.ApplicationMessageReceived += (s, e) =>
+                    {
+                        if (e.Message is NoteMessage)
+                            Interlocked.Increment(ref notes);
+                    };
+                    arrived.Reset();
+                    second.SendApplicationMessage(new NoteMessage { Note = new Uri("http://localhost/") });
+                    var next = new CommandLineMessage(new[] { "fibu.exe" });
+                    Assert.True(second.SendApplicationMessage(next));
+                    Assert.True(arrived.Wait(TimeSpan.FromSeconds(10)));
+                    Thread.Sleep(500);
+                    Assert.Equal(0, notes);
+                    Assert.Equal(next.Id, received.Id);
                 }
             }
 
