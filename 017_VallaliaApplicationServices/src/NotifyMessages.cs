@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using C1.C1Zip;
+using Vallalia.Serialization;
 
 namespace Vallalia.ApplicationServices
 {
@@ -204,7 +205,7 @@ namespace Vallalia.ApplicationServices
                 using (MemoryStream ms = new MemoryStream(data))
                 using (C1ZStreamReader br = new C1ZStreamReader(ms))
                 {
-                    BinaryFormatter formatter = new BinaryFormatter();
+                    BinaryFormatter formatter = new BinaryFormatter { Binder = new AllowedTypesBinder() };
                     result = formatter.Deserialize(br);
                 }
 

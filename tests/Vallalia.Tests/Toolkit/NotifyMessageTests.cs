@@ -1,3 +1,4 @@
+using System;
 using Vallalia.ApplicationServices;
 using Xunit;
 
@@ -5,6 +6,26 @@ namespace Vallalia.Tests.Toolkit
 {
     public class NotifyMessageTests
     {
+#pragma warning disable CS0618 // the older broadcast message of this library is marked obsolete
+        [Serializable]
+        private sealed class NoteBroadcastMessage : BroadcastMessage
+        {
+            public object Note;
+        }
+
+        /// <summary>
+        /// A broadcast message another program sends reads back as it wrote it, unless it holds a type that is no message's.
+        /// </summary>
+        [Fact]
+        public void BroadcastMessageReadsOnlyTheProgramsTypes()
+        {
+            var received = BroadcastMessage.FromCompressedData(new NoteBroadcastMessage { Note = 4711L }.Serialize());
+            Assert.Equal(4711L, Assert.IsType<NoteBroadcastMessage>(received).Note);
+
+            Assert.Null(BroadcastMessage.FromCompressedData(new NoteBroadcastMessage { Note = new Uri("http://localhost/") }.Serialize()));
+        }
+#pragma warning restore CS0618
+
         [Fact]
         public void CreatedAttachmentNoticeTravelsAsBytesAndGivesBackTheAttachment()
         {
