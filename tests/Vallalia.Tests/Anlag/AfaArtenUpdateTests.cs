@@ -5,6 +5,7 @@ using Vallalia.Anlag.Lib;
 using Vallalia.Anlag.Stammdaten.Updater;
 using Vallalia.Rechnungswesen;
 using Vallalia.Tests.Update;
+using Vallalia.Tests.Toolkit;
 using Xunit;
 
 namespace Vallalia.Tests.Anlag
@@ -62,12 +63,12 @@ namespace Vallalia.Tests.Anlag
             {
                 // SetContentData serializes the laws it loads, Save writes them into the file.
                 using (var writer = new AfaArtenFile("W:", file, FileMode.Create, FileAccess.Write, FileShare.None))
-                    UpdateFileContent.Write(writer, datas);
+                    ForeignContentFile.Write(writer, datas);
                 using (var reader = new AfaArtenFile("W:", file, FileMode.Open, FileAccess.Read, FileShare.Read))
                     Assert.Equal(linear.AfaArtGuid, reader.GetContentData().Gesetze[0].GesetzAfaArten[0].Eigenschaft.AfaArtGuid);
 
                 using (var writer = new AfaArtenFile("W:", file, FileMode.Create, FileAccess.Write, FileShare.None))
-                    UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+                    ForeignContentFile.Write(writer, new Uri("http://localhost/"));
                 using (var reader = new AfaArtenFile("W:", file, FileMode.Open, FileAccess.Read, FileShare.Read))
                     Assert.Throws<SerializationException>(() => reader.GetContentData());
             }

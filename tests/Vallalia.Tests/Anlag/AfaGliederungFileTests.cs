@@ -4,6 +4,7 @@ using System.Runtime.Serialization;
 using Vallalia.Anlag.Lib;
 using Vallalia.Anlag.Stammdaten.Updater;
 using Vallalia.Tests.Update;
+using Vallalia.Tests.Toolkit;
 using Xunit;
 
 namespace Vallalia.Tests.Anlag
@@ -34,7 +35,7 @@ namespace Vallalia.Tests.Anlag
             }
 
             using (var writer = new AfaGliederungFile("W:", file, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
-                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+                ForeignContentFile.Write(writer, new Uri("http://localhost/"));
             using (var reader = new AfaGliederungFile("W:", file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 Assert.Throws<SerializationException>(() => reader.GetContentData());
         }

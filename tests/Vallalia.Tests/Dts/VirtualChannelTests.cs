@@ -195,7 +195,7 @@ namespace Vallalia.Tests.Dts
         /// the program does not send is refused (the session side's older direct copy alike).
         /// </summary>
         [Fact]
-        public void RepliesReadOnlyTheProgramsTypesAndFileErrors()
+        public void RepliesReadOnlyTheProgramsTypesAndTheirErrors()
         {
             var fremd = new IOException("Fremd");
             fremd.Data["Adresse"] = new Uri("http://example.invalid/");

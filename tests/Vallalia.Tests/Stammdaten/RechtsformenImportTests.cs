@@ -7,6 +7,7 @@ using DrariRia.Update.Rechtsformen;
 using Npgsql;
 using Vallalia.Data;
 using Vallalia.Tests.Update;
+using Vallalia.Tests.Toolkit;
 using Xunit;
 
 namespace Vallalia.Tests.Stammdaten
@@ -50,7 +51,7 @@ namespace Vallalia.Tests.Stammdaten
         public void AFileHoldingAnotherTypeIsRefused()
         {
             using (var writer = new RechtsformenFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
-                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+                ForeignContentFile.Write(writer, new Uri("http://localhost/"));
             using (var reader = new RechtsformenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 Assert.Throws<SerializationException>(() => reader.GetContentData());
         }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using Vallalia.IO;
 
@@ -6,7 +7,8 @@ namespace Vallalia.Tests.Toolkit
 {
     /// <summary>
     /// A vallalia binary file of a given kind whose content is whatever object the binary formatter is given, written
-    /// as the program's own file classes write theirs: the tests put there a type that the file's reader does not expect.
+    /// as the program's own file classes write theirs (binary formatter into the file's content stream): the tests put
+    /// there a type that the file's reader does not expect.
     /// </summary>
     internal sealed class ForeignContentFile : VallaliaBinaryFile
     {
@@ -26,6 +28,14 @@ namespace Vallalia.Tests.Toolkit
         {
             using (var file = new ForeignContentFile(fileName, header))
             using (var stream = file.GetContentStream(true))
+                new BinaryFormatter().Serialize(stream, content);
+        }
+
+        /// <summary>Writes the content into a file that a file class has opened for writing.</summary>
+        public static void Write(VallaliaBinaryFile file, object content)
+        {
+            MethodInfo getContentStream = typeof(VallaliaBinaryFile).GetMethod("GetContentStream", BindingFlags.Instance | BindingFlags.NonPublic);
+            using (var stream = (Stream)getContentStream.Invoke(file, new object[] { true }))
                 new BinaryFormatter().Serialize(stream, content);
         }
     }

@@ -6,6 +6,7 @@ using DrariRia.Update.Gliederungen;
 using Npgsql;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
+using Vallalia.Tests.Toolkit;
 using Xunit;
 
 namespace Vallalia.Tests.Update
@@ -71,7 +72,7 @@ namespace Vallalia.Tests.Update
                     Assert.Equal("Anlagevermögen", reader.GetContentData().Gliederungen.Single().FindPosition(100).Gliederungstext);
 
                 using (var writer = new GliederungenFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
-                    UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+                    ForeignContentFile.Write(writer, new Uri("http://localhost/"));
                 using (var reader = new GliederungenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                     Assert.Throws<SerializationException>(() => reader.GetContentData());
             }

@@ -8,6 +8,7 @@ using DrariRia;
 using DrariRia.Update.HeaderFooter;
 using Npgsql;
 using Vallalia.Data;
+using Vallalia.Tests.Toolkit;
 using Xunit;
 
 namespace Vallalia.Tests.Update
@@ -77,7 +78,7 @@ namespace Vallalia.Tests.Update
         public void AFileHoldingAnotherTypeIsRefused()
         {
             using (var writer = new HeaderFooterFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
-                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+                ForeignContentFile.Write(writer, new Uri("http://localhost/"));
             using (var reader = new HeaderFooterFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 Assert.Throws<SerializationException>(() => reader.GetContentData());
         }

@@ -6,6 +6,7 @@ using DrariRia;
 using DrariRia.Update.Laender;
 using Npgsql;
 using Vallalia.Data;
+using Vallalia.Tests.Toolkit;
 using Xunit;
 
 namespace Vallalia.Tests.Update
@@ -96,7 +97,7 @@ namespace Vallalia.Tests.Update
         {
             string file = Path.Combine(laufwerk, "fremd.hbf");
             using (var writer = new LaenderFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
-                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+                ForeignContentFile.Write(writer, new Uri("http://localhost/"));
             using (var reader = new LaenderFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 Assert.Throws<SerializationException>(() => reader.GetContentData());
         }

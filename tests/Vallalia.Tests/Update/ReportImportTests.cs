@@ -9,6 +9,7 @@ using Vallalia.Data;
 using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Design;
 using ReportFile = DrariRia.Update.Report.ReportFile;
+using Vallalia.Tests.Toolkit;
 using Xunit;
 
 namespace Vallalia.Tests.Update
@@ -88,7 +89,7 @@ namespace Vallalia.Tests.Update
         public void AFileHoldingAnotherTypeIsRefused()
         {
             using (var writer = new ReportFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
-                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+                ForeignContentFile.Write(writer, new Uri("http://localhost/"));
             using (var reader = new ReportFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 Assert.Throws<SerializationException>(() => reader.GetContentData());
         }

@@ -7,6 +7,7 @@ using Npgsql;
 using Vallalia.Data;
 using Vallalia.Kanzlei;
 using Vallalia.Rechnungswesen;
+using Vallalia.Tests.Toolkit;
 using Xunit;
 
 namespace Vallalia.Tests.Update
@@ -81,7 +82,7 @@ namespace Vallalia.Tests.Update
         public void AFileHoldingAnotherTypeIsRefused()
         {
             using (var writer = new VorlagenUpdateFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
-                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+                ForeignContentFile.Write(writer, new Uri("http://localhost/"));
             using (var reader = new VorlagenUpdateFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 Assert.Throws<SerializationException>(() => reader.LoadReweVorlagen("W:"));
         }

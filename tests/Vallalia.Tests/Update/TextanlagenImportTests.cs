@@ -7,6 +7,7 @@ using Npgsql;
 using Vallalia.Data;
 using Vallalia.Kanzlei;
 using Vallalia.Steuern;
+using Vallalia.Tests.Toolkit;
 using Xunit;
 
 namespace Vallalia.Tests.Update
@@ -58,7 +59,7 @@ namespace Vallalia.Tests.Update
         public void AFileHoldingAnotherTypeIsRefused()
         {
             using (var writer = new TextanlageFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
-                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+                ForeignContentFile.Write(writer, new Uri("http://localhost/"));
             using (var reader = new TextanlageFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 Assert.Throws<SerializationException>(() => reader.LoadAufbau());
         }

@@ -9,6 +9,7 @@ using Npgsql;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
 using Vallalia.Steuern;
+using Vallalia.Tests.Toolkit;
 using Xunit;
 
 namespace Vallalia.Tests.Update
@@ -107,7 +108,7 @@ namespace Vallalia.Tests.Update
         public void AFileHoldingAnotherTypeIsRefused()
         {
             using (var writer = new UStVAArchivKontenFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
-                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+                ForeignContentFile.Write(writer, new Uri("http://localhost/"));
             using (var reader = new UStVAArchivKontenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 Assert.Throws<SerializationException>(() => reader.LoadArchivKontenZuordnungen());
             // the posting accounts file and the tax programs' assignment file carry the same file kind

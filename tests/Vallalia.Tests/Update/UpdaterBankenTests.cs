@@ -11,6 +11,7 @@ using Npgsql;
 using Vallalia.BankFinaGem.Loader;
 using Vallalia.Data;
 using Vallalia.Serialization;
+using Vallalia.Tests.Toolkit;
 using Xunit;
 
 namespace Vallalia.Tests.Update
@@ -138,7 +139,7 @@ namespace Vallalia.Tests.Update
                 Assert.Equal("Landesbank Berlin", reader.GetContentData().Values.Single().Bezeichnung);
 
             using (var writer = new UpdateWriter(file))
-                UpdateFileContent.Write(writer, new Uri("http://localhost/"));
+                ForeignContentFile.Write(writer, new Uri("http://localhost/"));
             using (var reader = new BankenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 Assert.Throws<SerializationException>(() => reader.GetContentData());
         }
