@@ -54,7 +54,10 @@ namespace Vallalia.Tests.Online
             _database.Dispose();
         }
 
-        /// <summary>The online data factory as the program registers it (once per process), with 046's repository added.</summary>
+        /// <summary>
+        /// The online data factory as the program registers it (once per process), with 046's repository added; the test's
+        /// windows are then made under <see cref="Vallalia.Tests.Scan.ScanClientTests.ThisThreadsContext"/>.
+        /// </summary>
         private void RegisterFactory()
         {
             var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
@@ -71,6 +74,8 @@ namespace Vallalia.Tests.Online
                     factory.RegisterWebservice(service);
             }
             factory.AddRepository(typeof(IArtikelRepository), typeof(ArtikelRepository));
+            // the dialogs' background workers report on the test's thread, as under the program's Application.Run
+            SynchronizationContext.SetSynchronizationContext(new Vallalia.Tests.Scan.ScanClientTests.ThisThreadsContext());
         }
 
         [Fact]

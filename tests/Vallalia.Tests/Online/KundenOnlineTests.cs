@@ -176,6 +176,8 @@ namespace Vallalia.Tests.Online
         /// <summary>Shows the list and waits until it has loaded (at most half a minute).</summary>
         private static void Anzeigen(KundenListControl liste)
         {
+            // the list's background worker reports on the window's thread, as under the program's Application.Run
+            SynchronizationContext.SetSynchronizationContext(new Vallalia.Tests.Scan.ScanClientTests.ThisThreadsContext());
             liste.Display();
             for (var i = 0; i < 600 && !liste.Enabled; i++)
             {

@@ -59,12 +59,17 @@ namespace Vallalia.Tests.Scan
         /// <summary>
         /// Hands the background workers' reports to this thread's messages, as the program's one UI thread gets them:
         /// Mono's WindowsFormsSynchronizationContext posts to the thread that made the first one, an earlier test's.
+        /// A window made after it no longer puts Mono's context in its place.
         /// </summary>
         internal sealed class ThisThreadsContext : SynchronizationContext
         {
             private readonly Control _target = new Control();
 
-            public ThisThreadsContext() => _target.CreateControl();
+            public ThisThreadsContext()
+            {
+                _target.CreateControl();
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+            }
 
             public override void Post(SendOrPostCallback d, object state) => _target.BeginInvoke(d, state);
 
