@@ -202,7 +202,8 @@ namespace Vallalia.Tests.Online
                 var gewaehlt = new Dictionary<BuchungBilanz, bool>();
                 var geklickt = false;
                 var ende = DateTime.Now.AddMinutes(3);
-                System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+                // the timer below ticks among this thread's messages, which the context's control makes
+                System.Threading.SynchronizationContext.SetSynchronizationContext(new Vallalia.Tests.Scan.ScanClientTests.ThisThreadsContext());
                 using (var gen = management.CreateUStVAGenerator())
                 using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
                 {
