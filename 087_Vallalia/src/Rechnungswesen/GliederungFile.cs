@@ -168,10 +168,8 @@ namespace Vallalia.Rechnungswesen
 			using (Stream stream = this.GetContentStream(false))
 			{
 				BinaryFormatter formatter = new BinaryFormatter();
-				// Die Positionsdaten tragen ihre Ereignis-Abonnements mit; der Formatter schreibt jeden Delegaten als
-				// DelegateSerializationHolder mit seiner Methode als MemberInfoSerializationHolder.
-				formatter.Binder = new AllowedTypesBinder(Type.GetType("System.DelegateSerializationHolder"),
-					Type.GetType("System.DelegateSerializationHolder+DelegateEntry"), Type.GetType("System.Reflection.MemberInfoSerializationHolder"));
+				// Die Positionsdaten tragen ihre Ereignis-Abonnements mit.
+				formatter.Binder = new AllowedTypesBinder(AllowedTypesBinder.DelegateTypes);
 				return ((Gliederung)formatter.Deserialize(stream));
 			}
 		}

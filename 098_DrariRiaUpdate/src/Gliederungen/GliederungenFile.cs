@@ -47,10 +47,8 @@ namespace DrariRia.Update.Gliederungen {
         public GliederungenFileDatas GetContentData() {
             using(Stream contentStream = this.GetContentStream(false)) {
                 var formatter = new BinaryFormatter();
-                // Die Positionsdaten tragen ihre Ereignis-Abonnements mit; der Formatter schreibt jeden Delegaten als
-                // DelegateSerializationHolder mit seiner Methode als MemberInfoSerializationHolder.
-                formatter.Binder = new AllowedTypesBinder(Type.GetType("System.DelegateSerializationHolder"),
-                    Type.GetType("System.DelegateSerializationHolder+DelegateEntry"), Type.GetType("System.Reflection.MemberInfoSerializationHolder"));
+                // Die Positionsdaten tragen ihre Ereignis-Abonnements mit.
+                formatter.Binder = new AllowedTypesBinder(AllowedTypesBinder.DelegateTypes);
                 return (GliederungenFileDatas)formatter.Deserialize(contentStream);
             }
         }

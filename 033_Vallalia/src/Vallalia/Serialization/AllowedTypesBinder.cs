@@ -12,6 +12,16 @@ namespace Vallalia.Serialization
 	/// </summary>
 	internal sealed class AllowedTypesBinder : SerializationBinder
 	{
+		/// <summary>
+		/// Die Typen, als die der Formatter Delegaten schreibt: jeden als DelegateSerializationHolder mit seiner
+		/// Methode als MemberInfoSerializationHolder.
+		/// </summary>
+		public static readonly Type[] DelegateTypes =
+		{
+			Type.GetType("System.DelegateSerializationHolder"), Type.GetType("System.DelegateSerializationHolder+DelegateEntry"),
+			Type.GetType("System.Reflection.MemberInfoSerializationHolder")
+		};
+
 		private readonly Type[] extraTypes;
 
 		/// <param name="extraTypes">Weitere zugelassene Typen, auch offene generische Definitionen; eine Klasse lässt
@@ -23,8 +33,8 @@ namespace Vallalia.Serialization
 
 		public override Type BindToType(string assemblyName, string typeName)
 		{
-			// false returns null instead of throwing for an unknown type, so an unresolvable
-			// name is reported by the same exception as a disallowed one.
+			// Mit false kommt für einen unbekannten Typ null statt eines Fehlers, so dass ein nicht
+			// auflösbarer Name mit demselben Fehler abgewiesen wird wie ein nicht zugelassener.
 			Type type = Type.GetType(typeName + ", " + assemblyName, false);
 			if (type == null || !IsAllowedType(type))
 				throw new SerializationException("Unerwarteter Typ in den Daten: " + typeName);
@@ -36,8 +46,8 @@ namespace Vallalia.Serialization
 			if (type.IsArray)
 				return IsAllowedType(type.GetElementType());
 
-			// For a closed generic type every type argument must be allowed; then the open
-			// definition is checked below.
+			// Bei einem geschlossenen generischen Typ muss jedes Typargument zugelassen sein; geprüft
+			// wird dann unten die offene Definition.
 			if (type.IsGenericType && !type.IsGenericTypeDefinition)
 			{
 				foreach (Type arg in type.GetGenericArguments())
@@ -69,8 +79,8 @@ namespace Vallalia.Serialization
 
 			if (type.Assembly == typeof(object).Assembly)
 			{
-				// Serialized dictionaries carry their comparer, so the comparer types of the core
-				// library have to bind.
+				// Ein serialisiertes Dictionary trägt seinen Vergleich mit, also müssen die Vergleichstypen
+				// der Kernbibliothek binden.
 				if (typeof(StringComparer).IsAssignableFrom(type) || type == typeof(CompareInfo))
 					return true;
 				if (type.IsGenericTypeDefinition && type.BaseType != null && type.BaseType.IsGenericType
