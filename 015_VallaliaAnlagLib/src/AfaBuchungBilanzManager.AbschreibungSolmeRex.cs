@@ -628,6 +628,11 @@ namespace Vallalia.Anlag.Lib
                         buchungsListe.AddRange(KontoSAfa(mandant, sts99, zr, betrachtung, gKontoKZS, kontoSAfa, afaBuchungenBilanzBase, kontoSAfaBuchungenVorhanden, out sbetrag));
                         GesS += sbetrag;
                     }
+                    if (kontoMinderungAHK.Count > 0)
+                    {
+                        buchungsListe.AddRange(KontoAhkMinderung(mandant, sts99, zr, betrachtung, gKontoKZMin, kontoMinderungAHK, afaBuchungenBilanzBase, kontoMinderungAHKBuchungenVorhanden, out abzugsbetrag));
+                        GesIabMin += abzugsbetrag;
+                    }
                     #endregion
                 }
 
@@ -800,6 +805,68 @@ namespace Vallalia.Anlag.Lib
                     afabetrag += pair.Value;
 
                     SetBuchungBilanz(Pool, betrachtung, bilanz, zr, pair.Key, false, false);
+                }
+            }
+
+            return liste;
+        }
+
+        /// <summary>
+        /// Generiert AHK-Minderungs-Bilanzbuchungen der Anlagenkonten ohne Kostenstelle
+        /// </summary>
+        private List<BuchungBilanz> KontoAhkMinderung(AfaMandant mandant, Steuerschluessel sts99, AfaZeitraum zr, BetrachtungBilanz betrachtung, Sachkonto gkontoAhkMind, Dictionary<AfaWgKonto, decimal> kontoBetraege, Dictionary<long, BuchungBilanz> afaBuchungenBilanzBase, Dictionary<AfaWgKonto, BuchungBilanz> dictKontoBuchungen, out decimal betragAhkMinderung)
+        {
+            BuchungBilanzManager buchBilMgr = GetManager<BuchungBilanzManager>();
+            BuchungBilanz bilanz = null;
+            List<BuchungBilanz> liste = new List<BuchungBilanz>();
+            betragAhkMinderung = decimal.Zero;
+
+            foreach (KeyValuePair<AfaWgKonto, decimal> pair in kontoBetraege)
+            {
+                if (pair.Value != decimal.Zero)
+                {
+                    dictKontoBuchungen.TryGetValue(pair.Key, out bilanz);
+                    if (bilanz == null)
+                    {
+                        bilanz = new BuchungBilanz
+                            {
+                                Quelle = Buchungsquellen.automatisch_erzeugt
+                            };
+                    }
+
+                    bilanz.Belegdatum = zr.Ende;
+                    bilanz.Betrag = pair.Value;
+                    bilanz.BetragTyp = BuchungswertKennzeichen.absolut;
+                    bilanz.Buchungscode = Buchungscodes.sonstige;
+                    bilanz.GKontoId = gkontoAhkMind.Id;
+                    bilanz.KontoId = pair.Key.PgSachkonto.Id;
+                    bilanz.MandantId = mandant.Id;
+                    bilanz.SbExport = zr.BasisWirtschaftsjahr.AbschlussBilanz.Length != 2;
+                    bilanz.SollHaben = SollHabenKennzeichen.Haben;
+                    bilanz.SteuerschluesselId = sts99.Id;
+                    bilanz.Typ = zr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 1 ? zr.BasisWirtschaftsjahr.AbschlussBilanz[0] : BuchungBilanzTypen.Handelsbilanz;
+                    bilanz.Ueberleitungsart = BuchungUeberleitungsarten.ohneUeberleitung;
+                    bilanz.WirtschaftsjahrId = zr.BasisWirtschaftsjahr.Id;
+                    bilanz.Zusatztext = "AHK-Minderung " + zr.Ende.ToString("dd.MM.yyyy");
+
+                    if (buchBilMgr.Berechnung(bilanz, zr.Ende) == BuchungBilanzManager.BerechnungResults.None)
+                    {
+                        if (bilanz.Id == 0 || bilanz.Changed)
+                        {
+                            if (bilanz.Id != 0 && bilanz.Geloescht)
+                            {
+                                bilanz.Geloescht = false;
+                                buchBilMgr.Undelete(bilanz.Id);
+                            }
+
+                            buchBilMgr.SaveBuchungBilanz(new BuchungBilanz[] { bilanz }, BuchungBilanzManager.CalculationActions.None);
+                            liste.Add(bilanz);
+                        }
+                        afaBuchungenBilanzBase.Remove(bilanz.Id);
+                    }
+                    betragAhkMinderung += pair.Value;
+
+                    SetBuchungBilanz(Pool, betrachtung, bilanz, zr, pair.Key, false, true);
                 }
             }
 
