@@ -222,9 +222,9 @@ namespace Vallalia.Anlag.Lib
 			// Returns an empty dictionary, never null, when no ids are found. The pool is not
 			// checked for null here.
 			Dictionary<long, AfaBuchung> bkDict = new Dictionary<long, AfaBuchung>();
-			List<long> bkIds = SqlStatementManager.GetAfaBuchungenIds(
+			List<long> bkIds = SqlStatementManager.GetZeitraumAfaBuchungenIds(
 				pool.Connection,
-				(long)zrNr);
+				zrNr);
 			if (bkIds.Count > 0)
 			{
 				bkDict = pool.GetManager<AfaBuchungManager>().LoadList(bkIds);

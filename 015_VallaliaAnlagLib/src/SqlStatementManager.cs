@@ -261,6 +261,19 @@ namespace Vallalia.Anlag.Lib
 			return labIds;
 		}
 
+		public static List<long> GetZeitraumAfaBuchungenIds(VallaliaDbConnection con, int zrNr)
+		{
+			List<long> labIds = new List<long>();
+            using (DbDataReader labIdsReader = VallaliaDataConnector.ExecuteReader(con, "SELECT DISTINCT id FROM afabuchung WHERE geloescht=FALSE AND zeitraumnummer =@zeitraumnummer", zrNr))
+			{
+				while (labIdsReader.Read())
+				{
+					labIds.Add(VallaliaSQLValues.GetLong(labIdsReader, 0));
+				}
+			}
+			return labIds;
+		}
+
 		public static List<long> GetAfaBuchungenSBIds(VallaliaDbConnection con, long wirtschaftsgutId)
 		{
 			if (con == null)

@@ -12,7 +12,8 @@ namespace Vallalia.Tests.Anlag
     /// The depreciation laws that the master-data update file (016's AfaArtenFile) is made from: 015's
     /// AfaLoader.LoadAfaGesetze reads every law that is not deleted with its depreciation types, their validities
     /// and each validity's tax calculation with its cycles, against the PostgreSQL server that VALLALIA_TEST_PG
-    /// names (a database of its own; without the variable the test does nothing).
+    /// names (a database of its own; without the variable the test does nothing). AfaLoader.LoadZeitraumAfaBuchungen reads
+    /// the postings of one period.
     /// </summary>
     public sealed class AfaGesetzeLoaderTests : IDisposable
     {
@@ -71,6 +72,28 @@ namespace Vallalia.Tests.Anlag
                 Assert.Null(geladeneGueltigkeit.BerechnungHGB);
                 Assert.Equal(1, geladeneGueltigkeit.BerechnungEStG.Zyklen.Count);
                 Assert.Equal(25m, geladeneGueltigkeit.BerechnungEStG.Zyklen[0].Eigenschaft.ZyklusProzent);
+            }
+        }
+
+        [Fact]
+        public void ThePostingsOfOnePeriodAreLoadedByThePeriodNumber()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                // disposals of two assets as Abschreibung books them, in April and in May 2026
+                var manager = pool.GetManager<AfaBuchungManager>();
+                var april = new AfaBuchung { WirtschaftsgutId = 7, AfaBuchungsart = AfaWgBuchungsart.Abgang, Buchungsdatum = new DateTime(2026, 4, 30), ZeitraumNummer = 202604 };
+                manager.InsertNew(april);
+                manager.InsertNew(new AfaBuchung { WirtschaftsgutId = 8, AfaBuchungsart = AfaWgBuchungsart.Abgang, Buchungsdatum = new DateTime(2026, 5, 31), ZeitraumNummer = 202605 });
+
+                var geladen = AfaLoader.LoadZeitraumAfaBuchungen(pool, 202604);
+
+                Assert.Equal(april.Id, Assert.Single(geladen.Values).Id);
             }
         }
 
