@@ -983,7 +983,7 @@ namespace Vallalia.Anlag.Lib
                 bool checkStatus = true;
 
                 if (hb1Buchungen != null &&
-                    !CheckExistingAnlagBuchung(hb1Buchungen, (int)BuchungsartOptions.Hb1Buchungen, afaKonto,
+                    !CheckExistingAnlagBuchung(hb1Buchungen.FindAll(b => b.KontoNummer == afaKonto.Kontonummer || b.GegenKontoNummer == afaKonto.Kontonummer), (int)BuchungsartOptions.Hb1Buchungen, afaKonto,
                         this.verknuepfteBuchungen, progressChanged, cancel))
                 {
                     checkStatus = false;
@@ -993,7 +993,7 @@ namespace Vallalia.Anlag.Lib
                     hb2Buchungen != null &&
                     mandant.AktuellerAfaZeitraum.IsBilmog &&
                     betrachtung == BetrachtungBilanz.Handelsbilanz &&
-                    !CheckExistingAnlagBuchung(hb2Buchungen, (int)BuchungsartOptions.Hb2Buchungen, afaKonto,
+                    !CheckExistingAnlagBuchung(hb2Buchungen.FindAll(b => b.KontoNummer == afaKonto.Kontonummer || b.GegenKontoNummer == afaKonto.Kontonummer), (int)BuchungsartOptions.Hb2Buchungen, afaKonto,
                         this.verknuepfteBuchungen, progressChanged, cancel))
                 {
                     checkStatus = false;
@@ -1002,7 +1002,7 @@ namespace Vallalia.Anlag.Lib
                 if (checkStatus &&
                     stBuchungen != null &&
                     betrachtung == BetrachtungBilanz.Steuerbilanz &&
-                    !CheckExistingAnlagBuchung(stBuchungen, (int)BuchungsartOptions.SteuerBuchungen, afaKonto,
+                    !CheckExistingAnlagBuchung(stBuchungen.FindAll(b => b.KontoNummer == afaKonto.Kontonummer || b.GegenKontoNummer == afaKonto.Kontonummer), (int)BuchungsartOptions.SteuerBuchungen, afaKonto,
                         this.verknuepfteBuchungen, progressChanged, cancel))
                 {
                     checkStatus = false;

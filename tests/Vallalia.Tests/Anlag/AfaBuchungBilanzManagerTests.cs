@@ -505,7 +505,7 @@ namespace Vallalia.Tests.Anlag
 
         // the client with fiscal years from 2026 and one asset bought on 15.04.2026 for 12,000, by default linear over
         // 60 months (HGB); with estg the same kind also holds the tax calculation, and the asset its tax acquisition
-        private static (DrariRia.Mandant, DrariRia.Wirtschaftsjahr, AfaMandant, AfaWirtschaftsgut, Steuerschluessel, long, long) CreateAsset(ManagerPool pool, AfaBerechnungHGB hgb = null, int jahre = 1, AfaBerechnungEStG estg = null, bool anschaffungSb = true, bool verlustkontoNurImArchiv = false)
+        internal static (DrariRia.Mandant, DrariRia.Wirtschaftsjahr, AfaMandant, AfaWirtschaftsgut, Steuerschluessel, long, long) CreateAsset(ManagerPool pool, AfaBerechnungHGB hgb = null, int jahre = 1, AfaBerechnungEStG estg = null, bool anschaffungSb = true, bool verlustkontoNurImArchiv = false, bool bilmog = false)
         {
             CreateTables(pool);
             // tax key 99 of the program's own archive, with its data since 2000
@@ -514,7 +514,7 @@ namespace Vallalia.Tests.Anlag
             pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { sts99 });
 
             // the client with fiscal year 2026 and its accounts: asset 0490, depreciation 4830, special AfA 4850,
-            // AHK reduction 4860, book loss on disposals 2310
+            // AHK reduction 4860, book loss on disposals 2310, a second asset account 0480
             var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
             pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
             var wjs = Enumerable.Range(2026, jahre).Select(j => new DrariRia.Wirtschaftsjahr { Kontenplan = plan, Beginndatum = new DateTime(j, 1, 1), Endedatum = new DateTime(j, 12, 31), Status = WirtschaftsjahrStatus.Aktuell }).ToList();
@@ -523,7 +523,7 @@ namespace Vallalia.Tests.Anlag
             wjs.ForEach(stamm.Wirtschaftsjahre.Add);
             stamm.WirtschaftsjahreLoaded = true;
             pool.GetManager<DrariRia.MandantManager>().SaveMandant(stamm);
-            pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0490", "4830", "4850", "4860", "2310" }.Take(verlustkontoNurImArchiv ? 4 : 5).Select(n => Archivkonto(plan, n)).ToArray());
+            pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0490", "4830", "4850", "4860", "2310" }.Take(verlustkontoNurImArchiv ? 4 : 5).Concat(new[] { "0480" }).Select(n => Archivkonto(plan, n)).ToArray());
             pool.GetManager<SachkontenManager>().ImportSachkontenMandant(stamm.Id);
             if (verlustkontoNurImArchiv)
             {
@@ -533,7 +533,7 @@ namespace Vallalia.Tests.Anlag
             }
 
             var mandant = new AfaMandant { Id = stamm.Id };
-            wjs.ForEach(w => mandant.AddAfaZeitraum(new AfaZeitraum(w, false, false, false, false, false), false));
+            wjs.ForEach(w => mandant.AddAfaZeitraum(new AfaZeitraum(w, false, bilmog, false, false, false), false));
             mandant.SetAktuellesWirtschafsjahr(new DateTime(2026, 12, 31));
             pool.GetManager<AfaMandantManager>().LoadMandantenSachkonten(mandant);
             long anlage = KontoId(mandant, "0490"), afaKonto = KontoId(mandant, "4830");
