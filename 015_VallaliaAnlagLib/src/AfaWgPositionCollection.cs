@@ -2112,7 +2112,7 @@ namespace Vallalia.Anlag.Lib
           }
           else
           {
-            if (wg.BuchungHbCollection.Count > 1)
+            if (wg.BuchungSbCollection.Count > 1)
             {
               // Further bookings block deletion only when at least one of them is dated after the
               // source booking.
