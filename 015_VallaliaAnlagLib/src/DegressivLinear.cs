@@ -423,7 +423,7 @@ namespace Vallalia.Anlag.Lib
 
             if (wg.IsUnterjaehrigerAltbestandHb && AfaZeitraum.IsDatuminZeitraum(anschaffungZr, neueBuchung.Buchungsdatum))
             {
-                afaKum += wg.AnschaffungsbuchungSb.AfaLaufend;
+                afaKum += wg.AnschaffungsbuchungHb.AfaLaufend;
             }
 
             bool diffLin = false;

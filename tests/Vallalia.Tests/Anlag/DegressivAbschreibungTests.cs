@@ -102,6 +102,27 @@ namespace Vallalia.Tests.Anlag
         }
 
         [Fact]
+        public void AnAssetTakenOverInTheYearCountsTheCommercialAfaBookedBeforeTheTakeOver()
+        {
+            // Bought 1 January 2022 for 12,000, 10 years, declining 2 x 10 % capped at 20 % with the switch; taken over on
+            // 1 July 2024 at a book value of 7,680 with 96 months left, the first half of 2024 already written off by
+            // 768 in the commercial and by 384 in the tax balance.
+            var mandant = new AfaMandant();
+            mandant.AddAfaZeitraum(new AfaZeitraum(1, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31)), false);
+            var uebernahme = new AfaBuchung { Id = 1, AfaBuchungsart = AfaWgBuchungsart.Uebernahme, Buchungsdatum = new DateTime(2024, 7, 1), AHK = 12000m, AHKUrspruenglich = 12000m, BuchwertAktuell = 7680m, AfaLaufend = 768m, MonateRestnutzung = 96 };
+            var wg = new AfaWirtschaftsgut { Id = 1, AfaArtHGB = new AfaArt(), AfaMonateHGB = 120, Anschaffungsdatum = new DateTime(2022, 1, 1), BeginnAbschreibung = new DateTime(2022, 1, 1), ErinnerungswertHGB = AfaErinnerungswert.man1Eur, StammMandant = mandant };
+            wg.RefreshAfaBuchungenHb(new[] { uebernahme });
+            wg.RefreshAfaBuchungenSb(new[] { new AfaBuchungEStG { Id = 2, AfaBuchungsart = AfaWgBuchungsart.Uebernahme, Buchungsdatum = new DateTime(2024, 7, 1), AHK = 12000m, BuchwertAktuell = 8064m, AfaLaufend = 384m, MonateRestnutzung = 96 } });
+            var hgb = new AfaBerechnungHGB { ErstesJahr = AfaErstesJahr.Zeitanteilig, Abschreibungsdauer = 120, Folgejahre = ArtenAfa.WechselDegLin, Satz = 2m, DegAfaMaxProzent = 20m };
+            var afa2024 = new AfaBuchung { AfaBuchungsart = AfaWgBuchungsart.Abschreibung, Buchungsdatum = new DateTime(2024, 12, 31), AHK = 12000m, BuchwertAktuell = 7680m, MonateRestnutzung = 96 };
+            var art = ArtenAfa.Undefiniert;
+            int monate = 0;
+
+            // the year's 20 % of 7,680 is 1,536, of which the commercial balance has booked 768 before the take-over
+            Assert.Equal(768m, DegressivLinear.GetAbschreibung(uebernahme, afa2024, wg, hgb, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), mandant.ZeitraumCollection.GetZeitraumByDate(uebernahme.Buchungsdatum), ref art, ref monate));
+        }
+
+        [Fact]
         public void WithTheHalfYearRuleAJulyAcquisitionGetsHalfAYear()
         {
             // Income tax, bought 15 July 2024 for 12,000, 10 years, 25 %: July is in the second half of the year.
