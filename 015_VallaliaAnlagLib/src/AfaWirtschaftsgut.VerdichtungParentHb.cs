@@ -455,9 +455,7 @@ namespace Vallalia.Anlag.Lib
 			AfaBuchung beschlussBu = FindBuchungHb(start, ende, AfaWgBuchungsart.BeschlussSonderAfa);
 
 			// When a special-depreciation resolution falls in the period, the previous period is
-			// condensed into the same line bu by recursion, and the cost change against it is
-			// recorded. That recursion also overwrites fields of bu, and the AHK used in the
-			// subtraction is the one it left behind.
+			// condensed into a new line by recursion, and the cost change against it is recorded.
 			if ((beschlussBu != null) && (zr != null))
 			{
 				AfaZeitraum zrvorher = this.stammMand.ZeitraumCollection.GetPreviousZeitraum(zr);
@@ -465,7 +463,7 @@ namespace Vallalia.Anlag.Lib
 				if (zrvorher != null)
 				{
 					AfaBerichtsBuchung busummVorjahr = GetVerdichtungParentHb
-						(zrvorher.Beginn, zrvorher.Ende, bu, AuswertungMonatlichEnum.NichtMonatlich,
+						(zrvorher.Beginn, zrvorher.Ende, null, AuswertungMonatlichEnum.NichtMonatlich,
 						 reloadChildBuchungen);
 
 					if (busummVorjahr != null)

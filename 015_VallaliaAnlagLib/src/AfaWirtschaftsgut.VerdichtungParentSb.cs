@@ -367,7 +367,7 @@ namespace Vallalia.Anlag.Lib
 				AfaZeitraum previousZeitraum = stammMand.ZeitraumCollection.GetPreviousZeitraum(zeitraumByDate);
 				if (previousZeitraum != null)
 				{
-					AfaBerichtsBuchung verdichtungParentHb = GetVerdichtungParentHb(previousZeitraum.Beginn, previousZeitraum.Ende, bu, AuswertungMonatlichEnum.NichtMonatlich, reloadChildBuchungen);
+					AfaBerichtsBuchung verdichtungParentHb = GetVerdichtungParentHb(previousZeitraum.Beginn, previousZeitraum.Ende, null, AuswertungMonatlichEnum.NichtMonatlich, reloadChildBuchungen);
 					if (verdichtungParentHb != null)
 					{
 						if (AfaZeitraum.IsDatuminZeitraum(Anschaffungszeitraum, previousZeitraum.Ende))
