@@ -221,8 +221,8 @@ namespace Vallalia.Anlag.Lib
                 }
                 else
                 {
-                    if (basisWg.ErstesJahr != AfaErstesJahr.Unbekannt)
-                        return basisWg.ErstesJahr;
+                    if (basisWg.ErstesJahrHGB != AfaErstesJahr.Unbekannt)
+                        return basisWg.ErstesJahrHGB;
 
                     if (basisWg.AfaArtHGB != null)
                     {
