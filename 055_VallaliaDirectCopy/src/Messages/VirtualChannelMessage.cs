@@ -57,8 +57,8 @@ namespace Vallalia.DirectCopy.Messages
                 using (C1ZStreamWriter wout = new C1ZStreamWriter(sout, CompressionLevelEnum.BestCompression))
                 {
                     formatter.Serialize(wout, this);
-                    buffer = sout.ToArray();
                 }
+                buffer = sout.ToArray();
             }
 
             return buffer;
