@@ -1342,11 +1342,10 @@ namespace Vallalia.Rechnungswesen
 						{
 							rw.Write(reportFile.Inhalt);
 							rw.Flush();
-							// The zip writer is still open when ms is read, so this relies on
-							// Flush having pushed every compressed byte into ms.
-							reportFile.Inhalt = Convert.ToBase64String(ms.ToArray());
 						}
 					}
+					// ms is read once the zip writer is closed, so it holds every compressed byte.
+					reportFile.Inhalt = Convert.ToBase64String(ms.ToArray());
 				}
 			}
 				
