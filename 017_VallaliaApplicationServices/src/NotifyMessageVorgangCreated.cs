@@ -500,13 +500,13 @@ namespace Vallalia.ApplicationServices
 
 		internal override byte[] Serialize()
 		{
-			// Base size for the fixed fields, plus one per string character.
+			// Base size for the fixed fields, plus the encoded bytes of each string.
 			int sz = 150; // grobe Abschaetzung
 
 			foreach (var str in new[] { Adresscode, Text, Gespraechspartner, Auftragscode, ArtikelNr })
 			{
 				if (string.IsNullOrEmpty(str)) continue;
-				sz += str.Length;
+				sz += System.Text.Encoding.Default.GetByteCount(str);
 			}
 
 			var result = new byte[sz];

@@ -46,5 +46,25 @@ namespace Vallalia.Tests.Toolkit
             // Bytes without a state give no notice.
             Assert.Null(AttachmentNotifyMessage.Deserialize(NotifyMessageIds.AttachmentCreated, new byte[10]));
         }
+
+        [Fact]
+        public void CreatedRecordNoticeWithUmlautsTravelsAsBytesAndReadsBackWhole()
+        {
+            var message = new NotifyMessageVorgangCreated
+            {
+                BereichNr = 3, VorgangId = 4711, Kostenstelle = 120, Kostentraeger = 7, Einzelbetrag = 85.5m,
+                Text = "Beratungsgespräch zur Umsatzsteuer", Gespraechspartner = "Frau Müller", ArtikelNr = "B-10"
+            };
+
+            var received = new NotifyMessageVorgangCreated();
+            Assert.True(received.Deserialize(message.GetBytes()));
+            Assert.Equal(4711, received.VorgangId);
+            Assert.Equal(120UL, received.Kostenstelle);
+            Assert.Equal(7UL, received.Kostentraeger);
+            Assert.Equal(85.5m, received.Einzelbetrag);
+            Assert.Equal("Beratungsgespräch zur Umsatzsteuer", received.Text);
+            Assert.Equal("Frau Müller", received.Gespraechspartner);
+            Assert.Equal("B-10", received.ArtikelNr);
+        }
     }
 }
