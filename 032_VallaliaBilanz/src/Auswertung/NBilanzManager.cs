@@ -98,6 +98,9 @@ namespace Vallalia.Bilanz.Auswertung
                         {
                             BilanzAuswertungPosition posToSplit = (BilanzAuswertungPosition)BilanzAuswertungHelper.CopyPosition(pos);
                             posToSplit.Konten.Clear();
+                            // The copy carries the full position values; they start again from its
+                            // (still empty) accounts, so a skipped empty first part adds nothing.
+                            BuildSumme(posToSplit);
                             posToSplit.IsSplitPos = true;
                             posToSplit.ParentPosition = pos.ParentPosition;
                             Dictionary<uint, decimal> caluculationWerteFirst = new Dictionary<uint, decimal>();

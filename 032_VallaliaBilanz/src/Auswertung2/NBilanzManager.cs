@@ -126,6 +126,9 @@ namespace Vallalia.Bilanz.Auswertung2
                             BilanzAuswertungPosition posToSplit = (BilanzAuswertungPosition)BilanzAuswertungHelper.CopyPosition(pos);
 
                             posToSplit.Konten.Clear();
+                            // The copy carries the full position values; they start again from its
+                            // (still empty) accounts, so a skipped empty first part adds nothing.
+                            this.BuildSumme(posToSplit);
                             posToSplit.IsSplitPos = true;
                             // Parent setzen, da notwendig zur Berechnung der Summenzeilen-Werte...
                             posToSplit.ParentPosition = pos.ParentPosition;
