@@ -133,6 +133,9 @@ namespace Vallalia.Bilanz.Auswertung
                                     {
                                         BuildSumme(posToSplit);
                                         MergeWerte(caluculationWerteFirst, posToSplit.Werte);
+                                        // The part's values hold all parts so far, so they are added to
+                                        // the carry-forward as it stood before the split.
+                                        ubertrag = new Dictionary<uint, decimal>(oldUbertrag);
                                         DrawPosition(ref i, ubertrag, ref table, ref first, posToSplit, level);
                                     }
 

@@ -166,6 +166,9 @@ namespace Vallalia.Bilanz.Auswertung2
                                     {
                                         this.BuildSumme(posToSplit);
                                         this.MergeWerte(subWerte, posToSplit.Werte);
+                                        // The part's values hold all parts so far, so they are added to
+                                        // the carry-forward as it stood before the split.
+                                        ubertrag = new Dictionary<CalcZeitraum, decimal>(curUebertrag);
                                         DrawPosition(ref row, ubertrag, ref table, ref firstSpalte, posToSplit, level);
                                     }
 
@@ -174,10 +177,9 @@ namespace Vallalia.Bilanz.Auswertung2
 
                                     // nun den Übertrag anpassen
                                     subWerte.Clear();
-                                    // Clearing and merging resets the copy's values to the sum of
-                                    // the accounts just printed. Because BuildSumme later sets
-                                    // every period to zero first, this carry has no effect on the
-                                    // totals.
+                                    // Clearing and merging keeps the copy's values, the sum of all
+                                    // parts printed so far; BuildSumme sets the next part's own sum
+                                    // and this carry is added to it.
                                     this.MergeWerte(posToSplit.Werte, subWerte);
                                     posToSplit.Konten.Clear();
                                     if (!isforceSplit)

@@ -41,6 +41,16 @@ namespace Vallalia.Tests.Reports
             Assert.All(summen, s => Assert.True(decimal.Parse(s) <= 10000m, s));
         }
 
+        [Fact]
+        public void TheCarryForwardOfAPositionOverSeveralPagesCountsEachAccountOnce()
+        {
+            List<string> zeilen = Drucke(0, 100);
+            List<string> summen = zeilen.Where(z => !z.StartsWith("Übertrag")).ToList();
+
+            Assert.True(summen.Count > 2);
+            Assert.Equal(summen.Take(summen.Count - 1), zeilen.Where(z => z.StartsWith("Übertrag")).Select(z => z.Substring("Übertrag ".Length)));
+        }
+
         /// <summary>Prints the given number of one-line positions of 1.00 and then one of as many accounts of 100.00 on an
         /// A5 landscape page; returns the split position's sums and the carry-forward lines, in print order.</summary>
         private static List<string> Drucke(int positionen, int konten)
