@@ -19,7 +19,7 @@ namespace Vallalia
       ///     Anpassung für Wirtschaftsplan
       /// </summary>
       [Description("Anpassung für Wirtschaftsplan")]
-      Wirtschaftsplan = 0,
+      Wirtschaftsplan = 2,
 
       /// <summary>
       ///     Anpassung für Jahresabrechnung

@@ -33,6 +33,16 @@ namespace Vallalia.Tests.Entities
         }
 
         [Fact]
+        public void ACostAdjustmentForThePlanAndTheStatementKeepsBoth()
+        {
+            var fuer = TypeDescriptor.GetConverter(typeof(HvKostenanpassungFuer));
+            var beide = (HvKostenanpassungFuer)fuer.ConvertFromString("Anpassung für Wirtschaftsplan, Jahresabrechnung");
+
+            Assert.Equal("Jahresabrechnung, Anpassung für Wirtschaftsplan", fuer.ConvertToString(beide));
+            Assert.False(HvKostenanpassungFuer.Jahresabrechnung.HasFlag(HvKostenanpassungFuer.Wirtschaftsplan));
+        }
+
+        [Fact]
         public void EveryEnumThatCarriesTheDescriptiveConverterGetsItMade()
         {
             Type[] types;
