@@ -93,14 +93,14 @@ namespace Vallalia.Fibu.Payments.UI.Helpers
             // Each pass moves exactly one unit. Ordering is by Modulo, with larger weights first
             // on ties.
             if (smallestPartialAmountDifference < 0)
-                foreach (var valueItem in _values.OrderByDescending(x => x.Modulo).ThenByDescending(x => x.Value))
+                foreach (var valueItem in _values.OrderBy(x => x.Modulo).ThenByDescending(x => x.Value))
                 {
                     if (smallestPartialAmountDifference == 0) break;
                     valueItem.CalcedValue = valueItem.CalcedValue + decimal.One / (decimal) Math.Pow(10, decimalPlaces);
                     ++smallestPartialAmountDifference;
                 }
             else if (smallestPartialAmountDifference > 0)
-                foreach (var valueItem in _values.OrderBy(x => x.Modulo).ThenByDescending(x => x.Value))
+                foreach (var valueItem in _values.OrderByDescending(x => x.Modulo).ThenByDescending(x => x.Value))
                 {
                     if (smallestPartialAmountDifference == 0) break;
                     valueItem.CalcedValue = valueItem.CalcedValue - decimal.One / (decimal) Math.Pow(10, decimalPlaces);

@@ -141,5 +141,34 @@ namespace Vallalia.Tests.Payments
             Assert.True(items[0].IsAssigned);
             Assert.False(items[1].IsAssigned);
         }
+
+        [Fact]
+        public void ADiscountSplitOverTaxKeysGivesTheRoundingCentToTheLineThatLostMost()
+        {
+            var ausfuehrung = DateTime.Today.AddDays(1);
+            var schuld = Lieferant("4711");
+            var gutschrift = Lieferant("G7");
+            gutschrift.Id = 70002;
+            var items = PaymentPreviewDataItem.CreateFromOposKonto(schuld).Concat(PaymentPreviewDataItem.CreateFromOposKonto(gutschrift)).ToList();
+            // an invoice of three tax keys and a credit note of the same lines, each with 3 % discount: 6.39 of 213.00
+            foreach (var item in items)
+            {
+                var sign = item == items[0] ? -1m : 1m;
+                item.OposBeleg.RemainingAmount = sign * 213m;
+                item.OposBeleg.DiscountDate = ausfuehrung.AddDays(5);
+                item.OposBeleg.SkontoInProzent = 3m;
+                item.OposBelegBuchungen.Add(new OposBelegBuchungSummaryModel { SteuerschluesselId = 9, BetragRechnung = sign * 100m });
+                item.OposBelegBuchungen.Add(new OposBelegBuchungSummaryModel { SteuerschluesselId = 8, BetragRechnung = sign * 59.50m });
+                item.OposBelegBuchungen.Add(new OposBelegBuchungSummaryModel { SteuerschluesselId = 2, BetragRechnung = sign * 53.50m });
+                item.ResetPaymentDetails();
+            }
+
+            new PaymentAssignmentService(1, new Konto(), ausfuehrung, null, PaymentAssignmentExecutionDateBehavior.UeberweisungLiquidityOptimized, 0)
+                .AssignPaymentInformation(items);
+
+            // the line of 100.00 has an exact share of 3.00; one of the others, rounded by half a cent, gives up the cent
+            Assert.Equal(new decimal?[] { -3.00m, -1.79m, -1.60m }, items[0].DetailedPaymentItems.Select(x => x.DiscountAmount));
+            Assert.Equal(new decimal?[] { 3.00m, 1.78m, 1.61m }, items[1].DetailedPaymentItems.Select(x => x.DiscountAmount));
+        }
     }
 }

@@ -86,9 +86,9 @@ namespace Vallalia.Common.OsTools.Math
 			if (diff < 0)
 			{
 				// A negative diff means the total is short. One unit goes to each item in turn,
-				// highest Modulo first, with larger weights winning ties. In the example the
-				// result is 3.34, 3.33, 3.33.
-				foreach (ValueSplitItem value in _values.OrderByDescending(x => x.Modulo).ThenByDescending(x => x.Value))
+				// lowest Modulo (rounded down most) first, with larger weights winning ties. In the
+				// example the result is 3.34, 3.33, 3.33.
+				foreach (ValueSplitItem value in _values.OrderBy(x => x.Modulo).ThenByDescending(x => x.Value))
 				{
 					if (diff == 0)
 					{
@@ -101,7 +101,7 @@ namespace Vallalia.Common.OsTools.Math
 			}
 			else if (diff > 0)
 			{
-				foreach (ValueSplitItem value in _values.OrderBy(x => x.Modulo).ThenByDescending(x => x.Value))
+				foreach (ValueSplitItem value in _values.OrderByDescending(x => x.Modulo).ThenByDescending(x => x.Value))
 				{
 					if (diff == 0)
 					{
