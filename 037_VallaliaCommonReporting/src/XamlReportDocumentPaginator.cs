@@ -124,8 +124,9 @@ namespace Vallalia.Common.Reporting
                 throw new ArgumentNullException(nameof(creator));
             }
 
-            // Heights of the page header and footer, taken from their DesiredSize after GetContent
-            // has measured them, so the caller can take them away from the usable content height.
+            // Heights of the page header and footer, taken from their DesiredSize once they are
+            // measured at the page width inside the margins, so the caller can take them away from
+            // the usable content height.
             reservedHeight = 0;
 
             Grid grid = new Grid();
@@ -148,6 +149,7 @@ namespace Vallalia.Common.Reporting
             if (header != null)
             {
                 // The header stays in row 0 because Grid.Row defaults to 0 and is not set here.
+                header.Measure(new Size(PageSize.Width - grid.Margin.Left - grid.Margin.Right, double.PositiveInfinity));
                 reservedHeight += header.DesiredSize.Height;
 
                 grid.Children.Add(header);
@@ -157,6 +159,7 @@ namespace Vallalia.Common.Reporting
 
             if (footer != null)
             {
+                footer.Measure(new Size(PageSize.Width - grid.Margin.Left - grid.Margin.Right, double.PositiveInfinity));
                 reservedHeight += footer.DesiredSize.Height;
 
                 grid.Children.Add(footer);

@@ -67,7 +67,7 @@ namespace Vallalia.Common.Reporting
             }
 
             // The element is measured with no size limit, so DesiredSize gives its natural height.
-            // The page layout adds this height to its reserved space.
+            // The page layout measures its header and footer again at the page width.
             var max = new Size(double.PositiveInfinity, double.PositiveInfinity);
             content.Measure(max);
             return content;
