@@ -54,7 +54,7 @@ namespace Vallalia.Common.Ui.Behaviors
             // incoming args belong to the preview event.
             var rea = new MouseButtonEventArgs(e.MouseDevice, e.Timestamp, e.ChangedButton)
             {
-                RoutedEvent = UIElement.MouseDownEvent
+                RoutedEvent = UIElement.MouseUpEvent
             };
             listbox.RaiseEvent(rea);
         }
@@ -93,7 +93,7 @@ namespace Vallalia.Common.Ui.Behaviors
 
             var rea = new MouseButtonEventArgs(e.MouseDevice, e.Timestamp, e.ChangedButton)
             {
-                RoutedEvent = UIElement.MouseUpEvent
+                RoutedEvent = UIElement.MouseDownEvent
             };
 
 
