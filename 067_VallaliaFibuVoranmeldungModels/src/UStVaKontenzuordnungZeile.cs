@@ -322,18 +322,17 @@ namespace Vallalia.Fibu.Voranmeldung.Models
 
         private void SetSummenzeile(IEnumerable<UStVaKontenzuordnungZeile> uStVaKontenzuordnungZeilen)
         {
-            // The tuple works like this: Addieren adds the dependent tax, and neither flag
-            // subtracts it. Subtrahieren replaces the running total with the dependent tax, so the
-            // order of DependsOnZeilen matters. Lines not found in the list are skipped.
-            foreach ((long Zeile, bool Subtrahieren, bool Addieren) dependsOnZeile in Zeile.DependsOnZeilen)
+            // The tuple works like this: IsPositiv and Addieren add the dependent tax, and neither
+            // flag subtracts it. Lines not found in the list are skipped.
+            foreach ((long Zeile, bool IsPositiv, bool Addieren) dependsOnZeile in Zeile.DependsOnZeilen)
             {
                 UStVaKontenzuordnungZeile kLineDepends = uStVaKontenzuordnungZeilen.FirstOrDefault(x => x.Zeile.Zeile == dependsOnZeile.Zeile);
 
                 if (kLineDepends == null)
                     continue;
 
-                if (dependsOnZeile.Subtrahieren)
-                    BetragSteuer = kLineDepends.BetragSteuer;
+                if (dependsOnZeile.IsPositiv)
+                    BetragSteuer += kLineDepends.BetragSteuer;
                 else if (dependsOnZeile.Addieren)
                     BetragSteuer += kLineDepends.BetragSteuer;
                 else

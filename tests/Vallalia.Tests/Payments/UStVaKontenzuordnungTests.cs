@@ -38,5 +38,24 @@ namespace Vallalia.Tests.Payments
             Assert.False(kontenzuordnungen[66].ContainsKey(3));
             Assert.Equal(new long[] { 10, 39, 29, 26, 23 }, zuordnung.ManuellBearbeitbareKennziffern.Keys);
         }
+
+        [Fact]
+        public void ATotalLineTakesEachPositiveLineInWhereverItStands()
+        {
+            var zeilen = UStVaZeilen.GetUStVaZeilen(2024).DictNachZeilennummer;
+            UStVaKontenzuordnungZeile Vorsteuer(int zeile, long kontoId, decimal steuer)
+            {
+                var z = new UStVaKontenzuordnungZeile(zeilen[zeile], new Dictionary<long, UStVaKontoArt> { [kontoId] = UStVaKontoArt.Steuer });
+                z.UStVaSecondBuchungen.Add(new UStVASecondBuchung { KontoId = kontoId, BetragKonto = steuer, Zusaetze = new List<UStVASecondBuchungZusatz>() });
+                z.SetKzBetraegeBuchungen(null, false);
+                return z;
+            }
+            // input tax of 190.00 (line 37) and 70.00 (line 38), both taken in positively
+            var summe = new UStVaKontenzuordnungZeile(new UStVaZeile(1000, 1000, "Vorsteuer", "Vorsteuer", null, new (long, bool, bool)[] { (37, true, false), (38, true, false) }, true), null);
+
+            summe.SetKzBetraegeBuchungen(new[] { Vorsteuer(37, 1, 190m), Vorsteuer(38, 2, 70m) }, false);
+
+            Assert.Equal(260m, summe.BetragSteuer);
+        }
     }
 }
