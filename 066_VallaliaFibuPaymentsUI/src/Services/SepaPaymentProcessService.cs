@@ -446,7 +446,7 @@ namespace Vallalia.Fibu.Payments.UI.Services
                         throw new SepaPaymentException("Unbekanntes Interimskonto hinterlegt: " + id);
                     }
 
-                    if (sk.Funktion != Kontenfunktionen.KundenInterimskonto)
+                    if (sk.Funktion != Kontenfunktionen.Interimskonto)
                     {
                         // If the chart of accounts is null, 4 is passed to format the account
                         // number.
