@@ -234,7 +234,7 @@ namespace Vallalia.Fibu.Payments.Sepa
             }
 
             // Instant transfers check the creditor interim account, while the other types check
-            // the debtor one. All of them are checked against the KF_INTERIMS_DEBITOR function.
+            // the debtor one. All of them are checked against the one Interimskonto function.
             List<long> interimIds;
             switch (_settings.PaymentType)
             {
@@ -258,7 +258,7 @@ namespace Vallalia.Fibu.Payments.Sepa
             }
 
             // Wir prüfen, ob die den Bankkonten hinterlegten Interimskonten vorhanden sind
-            // bzw. eine gültige FibuFunktion (KF_INTERIMS_DEBITOR) haben.
+            // bzw. eine gültige FibuFunktion (Interimskonto) haben.
             using (var repo = DataFactoryRegistrar.ResolveRepository<IKontoRepository>())
             {
                 foreach (var interimId in interimIds)
