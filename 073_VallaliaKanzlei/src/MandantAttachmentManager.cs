@@ -267,12 +267,11 @@ namespace Vallalia.Kanzlei
 			// A null sequence leaves idList null and selects all rows, filtered only by extraCrit.
 			if (attachmentIds != null) {
 				idList = attachmentIds as List<int>;
-				if (idList == null) {
+				if (idList == null)
 					idList = new List<int>(attachmentIds);
-					// An empty copied sequence also falls back to all rows.
-					if (idList.Count == 0) 
-						idList = null;
-				}
+				// An empty sequence, copied or the caller's list, also falls back to all rows.
+				if (idList.Count == 0) 
+					idList = null;
 			}
 
 			// extraCrit is inserted into the SQL text unchanged, so it must be a complete
