@@ -98,11 +98,9 @@ namespace Vallalia
 				if (ranks[i] > maxRank)
 				{
 					maxRank = ranks[i];
-					// Once a tie at the maximum was seen (-2), a later higher rank raises MaxRank
-					// but keeps the tie marker, so BestIndex stays -1; e.g. ranks 2,2,3 give
-					// MaxRank 3 and BestIndex -1.
-					if (newBestIndex != -2)
-						newBestIndex = i;
+					// A higher rank ends any earlier tie (-2), which was at a lower maximum; e.g.
+					// ranks 2,2,3 give MaxRank 3 and BestIndex 2.
+					newBestIndex = i;
 				}
 				else if (ranks[i] == maxRank)
 				{
