@@ -242,14 +242,14 @@ namespace Vallalia.Kanzlei.Text20
                 else // RundungEnum.Aufrunden
                 {
                     // Rounds toward positive infinity. Exact multiples are kept as they are. With
-                    // stellen 2, 12.341 → 1234.1 → 1235 → 12.35, while -12.341 → -1234.1 → -1234 +
-                    // 1 → -12.33.
+                    // stellen 2, 12.341 → 1234.1 → 1235 → 12.35, while -12.341 → -1234.1 → -1234
+                    // → -12.34.
                     StringBuilder faktorStr = new StringBuilder("1");
                     for (int i = 0; i < stellen; i++)
                         faktorStr.Append("0");
                     decimal faktor = decimal.Parse(faktorStr.ToString());
                     decimal temp = result * faktor;
-                    result = temp == Math.Truncate(temp) ? temp / faktor : (Math.Truncate(temp) + decimal.One) / faktor;
+                    result = temp == Math.Truncate(temp) ? temp / faktor : Math.Ceiling(temp) / faktor;
                 }
             }
 
