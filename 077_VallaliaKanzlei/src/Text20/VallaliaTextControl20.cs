@@ -455,7 +455,7 @@ namespace Vallalia.Kanzlei.Text20
 		[BrowsableAttribute(false)]
 		public bool CanCopy
 		{
-			get { return this.internalControl.CanRedo; }
+			get { return this.internalControl.CanCopy; }
 		}
 
 		[BrowsableAttribute(false)]

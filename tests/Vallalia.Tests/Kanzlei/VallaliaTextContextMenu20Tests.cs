@@ -30,6 +30,18 @@ namespace Vallalia.Tests.Kanzlei
             }
         }
 
+        [Fact]
+        public void ASelectionCanBeCopied()
+        {
+            using (var textControl = new VallaliaTextControl20 { Size = new Size(400, 200) })
+            {
+                var box = (RichTextBox)textControl.InternalControl;
+                box.Text = "Hallo Welt";
+                box.Select(6, 4);
+                Assert.True(textControl.CanCopy);
+            }
+        }
+
         private static ToolStripItem Item(ToolStrip menu, string text) => menu.Items.Cast<ToolStripItem>().Single(i => i.Text == text);
     }
 }
