@@ -103,7 +103,7 @@ namespace Vallalia.Beratung
         /// <summary>
         /// Baustein erkennen an aktueller Cursorposition im Editier-Feld.
         /// </summary>
-        public void CheckSelectBaustein()
+        public virtual void CheckSelectBaustein()
         {
             // While disabled, nothing is searched or selected, no event is raised and Selected
             // keeps its previous value.

@@ -66,6 +66,21 @@ namespace Vallalia.Beratung
         }
 
         /// <summary>
+        /// While a cell editor is open, the check runs in the inner detection, so Selected returns
+        /// what it found and its SelectionChanged is passed on.
+        /// </summary>
+        public override void CheckSelectBaustein()
+        {
+            if (this.cellTxtDetection != null)
+            {
+                this.cellTxtDetection.CheckSelectBaustein();
+                return;
+            }
+
+            base.CheckSelectBaustein();
+        }
+
+        /// <summary>
         /// Cell editor text is plain text, never RTF.
         /// </summary>
         public override TextTyp Texttyp
