@@ -352,9 +352,9 @@ namespace Vallalia.Kanzlei
 		{
 			int att = VallaliaSQLValues.GetInt(reader, 1); // Erfassungsart
 			MandantAttachment res;
-			// Only these three kinds become a FibuAttachment with booking data. All other rows get
-			// only ZR and Kontonummer in addition to the common fields.
-			if (att == (int)FibuAttachment.Erfassungsarten.Storno || att == (int)FibuAttachment.Erfassungsarten.Original || att == (int)FibuAttachment.Erfassungsarten.Reserviert1)
+			// Only the booking kinds that the period query selects (1, 3, 4, 5) become a FibuAttachment
+			// with booking data. All other rows get only ZR and Kontonummer in addition to the common fields.
+			if (att == (int)FibuAttachment.Erfassungsarten.Normal || att == (int)FibuAttachment.Erfassungsarten.Umbuchung || att == (int)FibuAttachment.Erfassungsarten.JVZ_EB || att == (int)FibuAttachment.Erfassungsarten.SteuerbilanzUmbuchung)
 				res = new FibuAttachment {
 					Erfassungsart = (FibuAttachment.Erfassungsarten)att,
 					Erfassungsnummer = VallaliaSQLValues.GetLong(reader, 2),

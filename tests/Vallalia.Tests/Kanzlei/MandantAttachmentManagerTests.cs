@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Npgsql;
+using Vallalia.ApplicationServices;
 using Vallalia.Data;
 using Vallalia.Kanzlei;
 using Xunit;
@@ -39,6 +40,25 @@ namespace Vallalia.Tests.Kanzlei
                 int fromArray = MandantAttachmentManager.LoadAttachments(con, new int[0]).Count();
                 int fromList = MandantAttachmentManager.LoadAttachments(con, new List<int>()).Count();
                 Assert.Equal(fromArray, fromList);
+            }
+        }
+
+        [Fact]
+        public void ABookingAttachmentOfAPeriodIsLoadedWithItsBooking()
+        {
+            if (adminConnectionString == null)
+                return;
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString) { Database = database };
+            Execute(server.ConnectionString, "CREATE TABLE Anlagen (ID integer, Buchungsart integer, Erfassungsnummer bigint, ZR integer, "
+                + "Kontonummer bigint, Gegenkonto bigint, WGut integer, SolmeRex integer, BelegNr text, Datum timestamp, Sachbearbeiter integer, "
+                + "Dateiname text, ASize integer, Ratio integer, ServTableNr integer, Herkunft integer, CRC32 integer)");
+            Execute(server.ConnectionString, "INSERT INTO Anlagen VALUES (7, 1, 42, 1, 1200, 8400, 0, 0, 'RE-17', '2024-05-02', 1, 'Beleg.pdf', 10, 100, 0, 0, 0)");
+
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            {
+                FibuAttachment anhang = Assert.Single(MandantAttachmentManager.LoadAttachments(3u, con, new uint[] { 1 }));
+                Assert.Equal(FibuAttachment.Erfassungsarten.Normal, anhang.Erfassungsart);
+                Assert.Equal("RE-17", anhang.Belegnummer);
             }
         }
 
