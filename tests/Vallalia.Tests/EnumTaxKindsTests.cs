@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using Npgsql;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
@@ -33,6 +34,18 @@ namespace Vallalia.Tests
             Assert.Equal("Einkommensteuer 12/345/67890", steuerpflicht.ToString().TrimEnd());
             SteuerNummer nummer = SteuerNummer.FromSteuerPflicht(steuerpflicht);
             Assert.Equal("Einkommensteuer 12/345/67890", nummer.SteuerArt + " " + nummer.Steuernummer);
+        }
+
+        [Fact]
+        public void TaxOfficeOfATaxLiabilityKeepsItsTaxKindForLetters()
+        {
+            // 078's BausteinPersonFinanzamt, as the tax office placeholders list a client's tax liabilities
+            Type typ = typeof(Vallalia.Beratung.Objects.BausteinPersonFinanzamt);
+            foreach (var (art, erwartet) in new[] { (Steuerarten.Einkommensteuer, MandantFinanzamtSteuerArt.Einkommensteuer), (Steuerarten.Koerperschaftsteuer, MandantFinanzamtSteuerArt.Koerperschaftsteuer) })
+            {
+                object finanzamt = Activator.CreateInstance(typ, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { new Steuerpflicht { Steuerart = art } }, null);
+                Assert.Equal(erwartet, typ.GetProperty("SteuerArt", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(finanzamt));
+            }
         }
 
         [Fact]

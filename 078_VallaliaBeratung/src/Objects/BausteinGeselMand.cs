@@ -78,9 +78,9 @@ namespace Vallalia.Beratung.Objects
 						switch(pgSteuerpflicht.Steuerart)
 						{
 							case Steuerarten.Einkommensteuer:
-								return Vallalia.Stamm.MandantFinanzamtSteuerArt.Koerperschaftsteuer;
+								return Vallalia.Stamm.MandantFinanzamtSteuerArt.Einkommensteuer;
 							case Steuerarten.Koerperschaftsteuer:
-								return Vallalia.Stamm.MandantFinanzamtSteuerArt.ÜSt;
+								return Vallalia.Stamm.MandantFinanzamtSteuerArt.Koerperschaftsteuer;
 							case Steuerarten.Gewerbesteuer:
 								return Vallalia.Stamm.MandantFinanzamtSteuerArt.Gewerbesteuer;
 							case Steuerarten.GewStMg:
