@@ -93,11 +93,23 @@ namespace Vallalia.Beratung.Editable
 
                     // The asset schedule list works by schedule kind instead of balance area. The
                     // area is hidden and also cleared, so an old area value is not stored with it.
+                    // The same holds for the column, prior-year and "davon" options of the other
+                    // evaluations.
                     if (NETAuswertungstypHelper == Auswertung.AnlagenspiegelKontoList)
                     {
                         list.Add("NETAnlagenSpiegelArtHelper");
                         list.Remove("NETBilanzBereichHelper");
                         NETBilanzBereichHelper = BilanzBereich.None;
+                        NETDifferenz = false;
+                        NETProzent = false;
+                        NETProzentZurSumme = false;
+                        NETVorjahreSummieren = false;
+                        NETHauptspalteAnpassen = false;
+                        NETProzentZurGruppe = false;
+                        NETDavonPositionVorjahr = false;
+                        NETDavonPosition = false;
+                        NETAnzahlVorjahre = 0;
+                        NETVorspalte = false;
 
                         // The movement and opening-balance filters only make sense once a schedule
                         // kind is chosen.

@@ -56,5 +56,23 @@ namespace Vallalia.Tests.Beratung
 
             Assert.Equal(new[] { "USt" }, (string[])wert);
         }
+
+        [Fact]
+        public void AssetScheduleListClearsTheColumnOptionsItHides()
+        {
+            // im Eigenschaftenfenster des Bausteins "Ber Bilanzauswertung": erst Bilanz mit Vorspalte, Vorjahren und Prozent, dann Anlagenspiegel-Kontenliste
+            var kuerzel = new BausteinKuerzelCollection(string.Empty, false).First(k => k.Typ == BausteinKuerzelTyp.BerBilanzauswertung);
+            var baustein = Vallalia.Beratung.Editable.BausteinEditableBase.GetEditableBaustein(new Bausteintext(TextTyp.Normal, kuerzel), string.Empty);
+            var props = System.ComponentModel.TypeDescriptor.GetProperties(baustein);
+            props["NETAuswertungstypHelper"].SetValue(baustein, Vallalia.Bilanz.Auswertung2.Auswertung.BilanzGliederung);
+            foreach (var name in new[] { "NETVorspalte", "NETDifferenz", "NETProzent" })
+                props[name].SetValue(baustein, true);
+            props["NETAnzahlVorjahre"].SetValue(baustein, 2m);
+            Assert.Contains("NETDifferenz", baustein.VisibleProperties());
+
+            props["NETAuswertungstypHelper"].SetValue(baustein, Vallalia.Bilanz.Auswertung2.Auswertung.AnlagenspiegelKontoList);
+            Assert.DoesNotContain("NETDifferenz", baustein.VisibleProperties());
+            Assert.Equal(new object[] { false, false, false, 0m }, new[] { "NETVorspalte", "NETDifferenz", "NETProzent", "NETAnzahlVorjahre" }.Select(n => props[n].GetValue(baustein)));
+        }
     }
 }
