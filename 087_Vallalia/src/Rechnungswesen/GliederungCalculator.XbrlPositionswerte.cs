@@ -206,12 +206,12 @@ namespace Vallalia.Rechnungswesen
                             break;
                         case GliederungPositionstyp.BeginnPassiva:
                         case GliederungPositionstyp.SummePassiva:
-                        case GliederungPositionstyp.GuVaAnfang:
-                        case GliederungPositionstyp.GuVaEnde:
-                            section = new XBRLSections?(XBRLSections.Bilanz);
-                            break;
                         case GliederungPositionstyp.PassivaSaldoAnfang:
                         case GliederungPositionstyp.PassivaSaldoEnde:
+                            section = new XBRLSections?(XBRLSections.Bilanz);
+                            break;
+                        case GliederungPositionstyp.GuVaAnfang:
+                        case GliederungPositionstyp.GuVaEnde:
                         case GliederungPositionstyp.GuVkAnfang:
                         case GliederungPositionstyp.GuVkEnde:
                             section = new XBRLSections?(XBRLSections.GewinnUndVerlustrechnung);
