@@ -556,7 +556,7 @@ public partial class GliederungCalculator : IDisposable
                                     add = this.XbrlPosition.Bereich == GliederungBereich.Bilanz || this.XbrlPosition.Bereich == GliederungBereich.Guv || this.XbrlPosition.Bereich == GliederungBereich.FibuGuv;
                                     break;
                                 case Anzeigebereiche.GundV:
-                                    add = this.XbrlPosition.Bereich == GliederungBereich.Bilanz || this.XbrlPosition.Bereich == GliederungBereich.GuV;
+                                    add = this.XbrlPosition.Bereich == GliederungBereich.GuV;
                                     break;
                                 case Anzeigebereiche.FibuGuV:
                                     add = this.XbrlPosition.Bereich == GliederungBereich.Guv || this.XbrlPosition.Bereich == GliederungBereich.FibuGuv;
