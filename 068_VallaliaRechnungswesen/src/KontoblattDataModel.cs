@@ -102,28 +102,31 @@ namespace Vallalia.Rechnungswesen
             {
                 // Only a fiscal year that is already cached is refreshed; otherwise nothing is
                 // loaded and true is still returned.
-                if (_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out var kontenImWj))
+                lock (_wirtschaftsJahrKontenDict)
                 {
-                    // On a miss FirstOrDefault gives the default pair with Key 0, so an uncached
-                    // id makes the server request ask for id 0.
-                    var konto = kontenImWj.FirstOrDefault(k => k.Key == kontoId);
-
-                    foreach (var k in _fibuClientService.LoadKonten(wirtschaftsjahr.MandantId, new long[] { konto.Key }, true)) // guess: with the number assignments GetKontonummer reads
+                    if (_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out var kontenImWj))
                     {
-                        var sk = k.Value as Sachkonto;
-                        // For general-ledger accounts, number and name depend on the
-                        // chart-of-accounts number of the year, with 0 when the year has none.
-                        // Other account types use their own fields.
-                        var kontoNummer = sk != null ? sk.GetKontonummer(wirtschaftsjahr.Kontenplan?.Nummer ?? 0) : k.Value.Nummer;
-                        var kontoBezeichnung = sk != null
-                            ? sk.GetKontoBezeichnungFibu((wirtschaftsjahr.Kontenplan?.Nummer ?? 0), false)
-                            : k.Value.BezeichnungFibu;
-                        var newKonto = new KontoSearchResult(k.Key, kontoNummer, kontoBezeichnung, k.Value.Typ, false,
-                            (k.Value as Sachkonto)?.Funktion ?? Vallalia.Kontenfunktionen.Undefiniert, k.Value.BeginnKonto, k.Value.EndeKonto);
+                        // On a miss FirstOrDefault gives the default pair with Key 0, so an uncached
+                        // id makes the server request ask for id 0.
+                        var konto = kontenImWj.FirstOrDefault(k => k.Key == kontoId);
 
-                        // The cached entry is replaced rather than updated, so older references to
-                        // the previous result keep the old values.
-                        kontenImWj[newKonto.Id] = newKonto;
+                        foreach (var k in _fibuClientService.LoadKonten(wirtschaftsjahr.MandantId, new long[] { konto.Key }, true)) // guess: with the number assignments GetKontonummer reads
+                        {
+                            var sk = k.Value as Sachkonto;
+                            // For general-ledger accounts, number and name depend on the
+                            // chart-of-accounts number of the year, with 0 when the year has none.
+                            // Other account types use their own fields.
+                            var kontoNummer = sk != null ? sk.GetKontonummer(wirtschaftsjahr.Kontenplan?.Nummer ?? 0) : k.Value.Nummer;
+                            var kontoBezeichnung = sk != null
+                                ? sk.GetKontoBezeichnungFibu((wirtschaftsjahr.Kontenplan?.Nummer ?? 0), false)
+                                : k.Value.BezeichnungFibu;
+                            var newKonto = new KontoSearchResult(k.Key, kontoNummer, kontoBezeichnung, k.Value.Typ, false,
+                                (k.Value as Sachkonto)?.Funktion ?? Vallalia.Kontenfunktionen.Undefiniert, k.Value.BeginnKonto, k.Value.EndeKonto);
+
+                            // The cached entry is replaced rather than updated, so older references to
+                            // the previous result keep the old values.
+                            kontenImWj[newKonto.Id] = newKonto;
+                        }
                     }
                 }
             }
@@ -577,17 +580,20 @@ namespace Vallalia.Rechnungswesen
             Dictionary<long, ISearchResult> kontenImWj;
             // A year seen for the first time gets an empty cache entry before any server call, so
             // later lookups reuse it.
-            if (_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out kontenImWj))
+            lock (_wirtschaftsJahrKontenDict)
             {
-                ret = kontenImWj.Where(kv => kontoIds.Contains(kv.Key)).ToDictionary(k => k.Key, k => k.Value);
-                kontoIdsNichtImCache = kontoIds.Where(i => !kontenImWj.ContainsKey(i)).ToList();
-            }
-            else
-            {
-                ret = new Dictionary<long, ISearchResult>();
-                kontoIdsNichtImCache = kontoIds.ToList();
-                kontenImWj = new Dictionary<long, ISearchResult>();
-                _wirtschaftsJahrKontenDict[wirtschaftsjahr.Id] = kontenImWj;
+                if (_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out kontenImWj))
+                {
+                    ret = kontenImWj.Where(kv => kontoIds.Contains(kv.Key)).ToDictionary(k => k.Key, k => k.Value);
+                    kontoIdsNichtImCache = kontoIds.Where(i => !kontenImWj.ContainsKey(i)).ToList();
+                }
+                else
+                {
+                    ret = new Dictionary<long, ISearchResult>();
+                    kontoIdsNichtImCache = kontoIds.ToList();
+                    kontenImWj = new Dictionary<long, ISearchResult>();
+                    _wirtschaftsJahrKontenDict[wirtschaftsjahr.Id] = kontenImWj;
+                }
             }
 
             // If everything came from the cache, no server call is made.
@@ -607,7 +613,10 @@ namespace Vallalia.Rechnungswesen
                     (konto.Value as Sachkonto)?.Funktion ?? Vallalia.Kontenfunktionen.Undefiniert, konto.Value.BeginnKonto, konto.Value.EndeKonto);
 
                 ret[konto.Key] = newKonto;
-                kontenImWj[konto.Key] = newKonto;
+                lock (_wirtschaftsJahrKontenDict)
+                {
+                    kontenImWj[konto.Key] = newKonto;
+                }
             }
 
             return ret;
@@ -622,17 +631,20 @@ namespace Vallalia.Rechnungswesen
             List<string> kontoNrsNichtImCache;
             List<ISearchResult> ret;
             Dictionary<long, ISearchResult> kontenImWj;
-            if (_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out kontenImWj))
+            lock (_wirtschaftsJahrKontenDict)
             {
-                ret = kontenImWj.Values.Where(v => kontoNummern.Contains(v.Number)).ToList();
-                kontoNrsNichtImCache = kontoNummern.Where(i => kontenImWj.Values.All(v => v.Number != i)).ToList();
-            }
-            else
-            {
-                ret = new List<ISearchResult>();
-                kontoNrsNichtImCache = kontoNummern.ToList();
-                kontenImWj = new Dictionary<long, ISearchResult>();
-                _wirtschaftsJahrKontenDict[wirtschaftsjahr.Id] = kontenImWj;
+                if (_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out kontenImWj))
+                {
+                    ret = kontenImWj.Values.Where(v => kontoNummern.Contains(v.Number)).ToList();
+                    kontoNrsNichtImCache = kontoNummern.Where(i => kontenImWj.Values.All(v => v.Number != i)).ToList();
+                }
+                else
+                {
+                    ret = new List<ISearchResult>();
+                    kontoNrsNichtImCache = kontoNummern.ToList();
+                    kontenImWj = new Dictionary<long, ISearchResult>();
+                    _wirtschaftsJahrKontenDict[wirtschaftsjahr.Id] = kontenImWj;
+                }
             }
 
             if (!kontoNrsNichtImCache.Any())
@@ -645,7 +657,10 @@ namespace Vallalia.Rechnungswesen
             foreach (var konto in _fibuClientService.Search(wirtschaftsjahr.Id, null, 500, new KontoSearchParameters {IncludeDebitoren = true, IncludeKreditoren = true, IncludeSachkontenArchiv = true, Nummern = kontoNrsNichtImCache}))
             {
                 ret.Add(konto.Value);
-                kontenImWj[konto.Key] = konto.Value;
+                lock (_wirtschaftsJahrKontenDict)
+                {
+                    kontenImWj[konto.Key] = konto.Value;
+                }
             }
 
             return ret;
@@ -669,10 +684,13 @@ namespace Vallalia.Rechnungswesen
 
             Dictionary<long, ISearchResult> kontenImMandant;
             ISearchResult ret;
-            if (_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out kontenImMandant) &&
-                kontenImMandant.TryGetValue(kontoId, out ret))
+            lock (_wirtschaftsJahrKontenDict)
             {
-                return ret;
+                if (_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out kontenImMandant) &&
+                    kontenImMandant.TryGetValue(kontoId, out ret))
+                {
+                    return ret;
+                }
             }
 
             // On a miss the single-id Konten call returns an empty dictionary, and FirstOrDefault
@@ -693,14 +711,17 @@ namespace Vallalia.Rechnungswesen
                     return null;
                 }
 
-                if (!_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out var kontenImWj))
+                lock (_wirtschaftsJahrKontenDict)
                 {
-                    kontenImWj = _wirtschaftsJahrKontenDict[wirtschaftsjahr.Id] = new Dictionary<long, ISearchResult>();
-                }
+                    if (!_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out var kontenImWj))
+                    {
+                        kontenImWj = _wirtschaftsJahrKontenDict[wirtschaftsjahr.Id] = new Dictionary<long, ISearchResult>();
+                    }
 
-                if (kontenImWj.TryGetValue(kontoId, out var ret))
-                {
-                    return ret;
+                    if (kontenImWj.TryGetValue(kontoId, out var ret))
+                    {
+                        return ret;
+                    }
                 }
 
                 // The loader thread is started once, on the first cache miss, and marked as
@@ -764,14 +785,18 @@ namespace Vallalia.Rechnungswesen
                 {
 
 
-                    // Konten fills the per-year cache as well; it runs on this background thread
-                    // and touches the same dictionaries as the UI-thread callers.
+                    // Konten fills the per-year cache as well; it runs on this background thread,
+                    // so every use of the cache dictionaries takes their lock, but no server call
+                    // or callback runs under it.
                     var newKonten = Konten(substituteForKontenGrouping.Key,
                         substituteForKontenGrouping.Select(g => g.kontoId).ToList());
 
                     foreach (var konto in newKonten)
                     {
-                        _wirtschaftsJahrKontenDict[substituteForKontenGrouping.Key.Id][konto.Key] = konto.Value;
+                        lock (_wirtschaftsJahrKontenDict)
+                        {
+                            _wirtschaftsJahrKontenDict[substituteForKontenGrouping.Key.Id][konto.Key] = konto.Value;
+                        }
                         // Every request for the same account gets its callback, so two views
                         // asking for one id are both served. Ids the server does not return get no
                         // callback at all.
@@ -794,11 +819,14 @@ namespace Vallalia.Rechnungswesen
             }
 
             Dictionary<long, ISearchResult> kontenImMandant;
-            if (_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out kontenImMandant))
+            lock (_wirtschaftsJahrKontenDict)
             {
-                // Falls back to a server search when the number is not yet cached for this year.
-                return kontenImMandant.Values.FirstOrDefault(v => v.Number == kontoNummer) ??
-                       KontenByNummer(wirtschaftsjahr, new string[] { kontoNummer }).FirstOrDefault();
+                if (_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out kontenImMandant))
+                {
+                    // Falls back to a server search when the number is not yet cached for this year.
+                    return kontenImMandant.Values.FirstOrDefault(v => v.Number == kontoNummer) ??
+                           KontenByNummer(wirtschaftsjahr, new string[] { kontoNummer }).FirstOrDefault();
+                }
             }
 
             return KontenByNummer(wirtschaftsjahr, new string[] { kontoNummer }).FirstOrDefault();
@@ -811,27 +839,30 @@ namespace Vallalia.Rechnungswesen
             {
                 List<ISearchResult> ret = new List<ISearchResult>();
                 Dictionary<long, ISearchResult> kontenImJahr;
-                if (!_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out kontenImJahr))
+                lock (_wirtschaftsJahrKontenDict)
                 {
-                    kontenImJahr = new Dictionary<long, ISearchResult>();
-                    _wirtschaftsJahrKontenDict[wirtschaftsjahr.Id] = kontenImJahr;
-                }
-
-                // Server hits already cached are replaced in the result by the cached instance, so
-                // callers share one object per account id.
-                foreach (
-                    var kvkstsr in
-                        _fibuClientService.SearchKonto(wirtschaftsjahr.Id, searchText, maxResults, sachkonten, debitoren,
-                            kreditoren))
-                {
-                    if (!kontenImJahr.ContainsKey(kvkstsr.Key))
+                    if (!_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out kontenImJahr))
                     {
-                        kontenImJahr[kvkstsr.Key] = kvkstsr.Value;
-                        ret.Add(kvkstsr.Value);
+                        kontenImJahr = new Dictionary<long, ISearchResult>();
+                        _wirtschaftsJahrKontenDict[wirtschaftsjahr.Id] = kontenImJahr;
                     }
-                    else
+
+                    // Server hits already cached are replaced in the result by the cached instance, so
+                    // callers share one object per account id.
+                    foreach (
+                        var kvkstsr in
+                            _fibuClientService.SearchKonto(wirtschaftsjahr.Id, searchText, maxResults, sachkonten, debitoren,
+                                kreditoren))
                     {
-                        ret.Add(kontenImJahr[kvkstsr.Key]);
+                        if (!kontenImJahr.ContainsKey(kvkstsr.Key))
+                        {
+                            kontenImJahr[kvkstsr.Key] = kvkstsr.Value;
+                            ret.Add(kvkstsr.Value);
+                        }
+                        else
+                        {
+                            ret.Add(kontenImJahr[kvkstsr.Key]);
+                        }
                     }
                 }
 
@@ -845,7 +876,10 @@ namespace Vallalia.Rechnungswesen
         /// </summary>
         public ISearchResult SearchKontoById(DrariRia.Wirtschaftsjahr wirtschaftsjahr, long id)
         {
-            if (_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out var kontenImJahr)) return kontenImJahr.Values.FirstOrDefault(v => v.Id == id);
+            lock (_wirtschaftsJahrKontenDict)
+            {
+                if (_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out var kontenImJahr)) return kontenImJahr.Values.FirstOrDefault(v => v.Id == id);
+            }
             return null;
         }
 
@@ -854,8 +888,11 @@ namespace Vallalia.Rechnungswesen
         /// </summary>
         public ISearchResult SearchKontoUnique(DrariRia.Wirtschaftsjahr wirtschaftsjahr, string searchText)
         {
-            if (_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out var kontenImJahr))
-                return kontenImJahr.Values.FirstOrDefault(v => v.Number.Equals(searchText, StringComparison.CurrentCultureIgnoreCase));
+            lock (_wirtschaftsJahrKontenDict)
+            {
+                if (_wirtschaftsJahrKontenDict.TryGetValue(wirtschaftsjahr.Id, out var kontenImJahr))
+                    return kontenImJahr.Values.FirstOrDefault(v => v.Number.Equals(searchText, StringComparison.CurrentCultureIgnoreCase));
+            }
             return null;
         }
 

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
+using System.Threading;
 using Vallalia.Rechnungswesen;
 using Vallalia.Stubs.OnlineServer;
 using Vallalia.Web;
@@ -12,6 +14,7 @@ namespace Vallalia.Tests.Kontenblatt
     /// The account sheet's data model (068 KontoblattDataModel, as KontoblattWindowManager opens it) loads the bookings of
     /// one account through the WebFibu client (FibuClientService) from the online stand-in: a booking on the account and
     /// one on its counter account both become rows of the account, from the account's side, in entry-number order.
+    /// Accounts its loader thread fetches while the sheet looks up the cache all arrive.
     /// </summary>
     public sealed class KontoblattDataModelTests : IDisposable
     {
@@ -71,6 +74,40 @@ namespace Vallalia.Tests.Kontenblatt
                 Assert.Equal(new[] { "R-1", "K-2", "R-3" }, zeilen.Select(z => z.BelegNummer));
                 Assert.Equal(new[] { "Soll", "Haben", "Soll" }, zeilen.Select(z => z.BuchungBilanzSeperated.SollHaben.ToString()));
                 Assert.Equal(1000, zeilen[1].BuchungBilanzSeperated.GKontoId);
+            }
+        }
+
+        [Fact]
+        public void AccountsTheLoaderFetchesWhileTheSheetLooksUpAccountsAllArrive()
+        {
+            if (_server == null)
+                return;
+            var kontoIds = new List<long>();
+            var db = new Npgsql.NpgsqlConnectionStringBuilder(_database.ConnectionString);
+            using (var con = new Vallalia.Data.VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database))
+            using (var pool = new Vallalia.ManagerPool("W:", con))
+                for (var nr = 10000; nr < 10300; nr++)
+                {
+                    var konto = new Sachkonto { MandantId = 12, Nummer = nr.ToString() };
+                    pool.GetManager<SachkontenManager>().InsertNew(konto);
+                    kontoIds.Add(konto.Id);
+                }
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+
+            using (var fibu = FibuClientService.Create(environment))
+            using (var model = new KontoblattDataModel(fibu, new DrariRia.Mandant { Id = 12 }, 0, ""))
+            {
+                var jahr = new DrariRia.Wirtschaftsjahr();
+                var geladen = 0;
+                foreach (var id in kontoIds)
+                    Assert.Null(model.LazyKonto(jahr, id, k => Interlocked.Increment(ref geladen)));
+                // the sheet's own look-ups in the cache while the loader thread fills it
+                var bis = DateTime.Now.AddMinutes(1);
+                while (Volatile.Read(ref geladen) < kontoIds.Count && DateTime.Now < bis)
+                    model.SearchKontoById(jahr, 0);
+
+                Assert.Equal(kontoIds.Count, geladen);
+                Assert.NotNull(model.SearchKontoById(jahr, kontoIds.Last()));
             }
         }
     }
