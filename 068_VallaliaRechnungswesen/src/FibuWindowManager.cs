@@ -94,8 +94,8 @@ namespace Vallalia.Rechnungswesen
 
             BuchungForm form;
 
-            // A new window opens at stichtag. Moving to erfassungsId and opening it for correction
-            // only happen when an already open window is reused.
+            // A new window opens at stichtag. It loads its year as it is shown, so moving to
+            // erfassungsId and opening it for correction follow afterwards as in an open window.
             if (!this.buchungForms.TryGetValue(mandant.Id, out form) || form.IsDisposed)
             {
                 form = new BuchungForm(this.fibuService, this.oposService, this.documentService, this, mandant, stichtag);
@@ -106,6 +106,9 @@ namespace Vallalia.Rechnungswesen
                     this.buchungForms.Add(mandant.Id, form);
 
                 form.Show();
+
+                if (erfassungsId > 0 && !form.IsDisposed)
+                    form.BeginInvoke(new System.Windows.Forms.MethodInvoker(() => { if (!form.IsDisposed) ShowFibu(mandant, stichtag, bilanzTyp, erfassungsId, korrektur); }));
             }
             else
             {
