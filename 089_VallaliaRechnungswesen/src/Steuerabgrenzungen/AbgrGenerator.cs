@@ -341,7 +341,7 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
             error = string.Empty;
 
             List<BuchungBilanz> ret = new List<BuchungBilanz>();
-            foreach (var t in new (DateTime dt, bool isAbbuchung, string abgrText, Buchungscodes Code, Kontenfunktionen kFunc)[] { (ausbuchungSteuer, true, "Steuerausbuchung", Buchungscodes.SteuerabgrenzungAusbuchung, trueUStFalseVSt ? Kontenfunktionen.VStAbgrenzung : Kontenfunktionen.UStAbgrenzung), (einbuchungSteuer, false, "Steuereinbuchung", Buchungscodes.SteuerabgrenzungEinbuchung, trueUStFalseVSt ? Kontenfunktionen.VStAbgrenzung : Kontenfunktionen.UStAbgrenzung) })
+            foreach (var t in new (DateTime dt, bool isAbbuchung, string abgrText, Buchungscodes Code, Kontenfunktionen kFunc)[] { (ausbuchungSteuer, true, "Steuerausbuchung", Buchungscodes.SteuerabgrenzungAusbuchung, trueUStFalseVSt ? Kontenfunktionen.UStAbgrenzung : Kontenfunktionen.VStAbgrenzung), (einbuchungSteuer, false, "Steuereinbuchung", Buchungscodes.SteuerabgrenzungEinbuchung, trueUStFalseVSt ? Kontenfunktionen.UStAbgrenzung : Kontenfunktionen.VStAbgrenzung) })
             {
                 DateTime dt = t.dt;
                 bool isAbbuchung = t.isAbbuchung;

@@ -159,7 +159,7 @@ namespace Vallalia.Tests.Fibu
             Sachkonto[] archiv = new[] { "1200", "1400", "1576", "1600", "1776", "1778", "4930", "4940", "4945", "4950", "8400", "8401", "8736" }.Select(nummer =>
             {
                 var konto = new Sachkonto { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia,
-                    Funktion = nummer == "1200" ? Kontenfunktionen.Bank : nummer == "1778" ? Kontenfunktionen.UStAbgrenzung : Kontenfunktionen.Undefiniert };
+                    Funktion = nummer == "1200" ? Kontenfunktionen.Bank : nummer == "1778" ? Kontenfunktionen.VStAbgrenzung : Kontenfunktionen.Undefiniert };
                 konto.SetKontonummer(plan, nummer);
                 konto.AddDaten(new DateTime(2020, 1, 1)).BezeichnungFibu = nummer;
                 return konto;

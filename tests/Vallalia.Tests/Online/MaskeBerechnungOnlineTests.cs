@@ -85,7 +85,7 @@ namespace Vallalia.Tests.Online
                 var sperreKanzlei = new Steuerschluessel { Nummer = 99, ArchivKz = ArchivKennzeichnen.Kanzlei, ArchivStsId = sperre.Id };
                 sperreKanzlei.AddDaten(new DateTime(2020, 1, 1)).Steuerbereich = Steuerbereiche.Steuersperre;
                 pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { sperreKanzlei });
-                var abgrenzung = new Sachkonto { Nummer = "1548", ArchivKz = ArchivKennzeichnen.Kanzlei, Funktion = Kontenfunktionen.UStAbgrenzung };
+                var abgrenzung = new Sachkonto { Nummer = "1548", ArchivKz = ArchivKennzeichnen.Kanzlei, Funktion = Kontenfunktionen.VStAbgrenzung };
                 abgrenzung.SetKontonummer(plan, "1548");
                 abgrenzung.AddDaten(new DateTime(2020, 1, 1)).BezeichnungFibu = "Abgrenzung";
                 pool.GetManager<SachkontenManager>().SaveSachkonto(abgrenzung);
@@ -212,7 +212,7 @@ namespace Vallalia.Tests.Online
                     var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
                     using (var pool = new ManagerPool("W:", new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database)))
                     {
-                        var kopie = pool.GetManager<SachkontenManager>().LoadSachkontenMandant(_mandantId).Single(k => k.Funktion == Kontenfunktionen.UStAbgrenzung);
+                        var kopie = pool.GetManager<SachkontenManager>().LoadSachkontenMandant(_mandantId).Single(k => k.Funktion == Kontenfunktionen.VStAbgrenzung);
                         Assert.Equal(_kanzleiAbgrenzungId, kopie.ArchivKontoId);
                         Assert.Equal(new[] { (kopie.Id, Konto("1576")), (Konto("1576"), kopie.Id) }, speichern.Single().Value.Select(b => (b.KontoId, b.GKontoId)));
                         // both carry the tax block 99 the booking window lists, and the account sheet's keys (074 SystemModel.SteuerSchluessel) hold it
