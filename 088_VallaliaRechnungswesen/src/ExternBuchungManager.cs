@@ -1006,7 +1006,7 @@ namespace Vallalia.Rechnungswesen
                 #endregion
                 if (buchenErrors.Count==0)
                 {
-                    PrepareBuchungCheckCreateSteuerabgrenzungsbuchungen(argsBuchungen, buchenErrors);
+                    PrepareBuchungCheckCreateSteuerabgrenzungsbuchungen(argsBuchungen, wjArgs[wj], buchenErrors);
                 }
                 #region UStVA-Minderung
                 if (buchenErrors.Count == 0)
@@ -1444,14 +1444,15 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>
-        /// Only arguments set to Suchen get generated Steuerabgrenzungen. A generator error or a
-        /// trigger that cannot be matched removes the argument.
+        /// Only arguments of buchungenToCheck (one fiscal year's bookings) set to Suchen get
+        /// generated Steuerabgrenzungen. A generator error or a trigger that cannot be matched
+        /// removes the argument.
         /// </summary>
-        private void PrepareBuchungCheckCreateSteuerabgrenzungsbuchungen(Dictionary<ExternBuchungArgs, List<ExternBuchung>> argsBuchungen, Dictionary<ExternBuchungArgs, List<string>> buchenErrors)
+        private void PrepareBuchungCheckCreateSteuerabgrenzungsbuchungen(Dictionary<ExternBuchungArgs, List<ExternBuchung>> argsBuchungen, List<ExternBuchung> buchungenToCheck, Dictionary<ExternBuchungArgs, List<string>> buchenErrors)
         {
             // ToList takes a snapshot, because arguments are removed from argsBuchungen inside the
             // loop.
-            var createAbgrErrors = argsBuchungen.Keys.Where(x=>x.Enhanced.CreateSteuerabgrenzungen == ExternBuchungArgs.SteuerabgrenzungHandling.Create).ToList();
+            var createAbgrErrors = buchungenToCheck.Select(x => x.ExternArgs).Distinct().Where(x => argsBuchungen.ContainsKey(x) && x.Enhanced.CreateSteuerabgrenzungen == ExternBuchungArgs.SteuerabgrenzungHandling.Create).ToList();
             //Generierung der Abgrenzungsbuchungen und Fehlern
             foreach (ExternBuchungArgs ebakey in createAbgrErrors)
             {
