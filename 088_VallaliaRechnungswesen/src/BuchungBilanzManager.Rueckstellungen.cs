@@ -210,10 +210,9 @@ namespace Vallalia.Rechnungswesen
                 bb.SollHaben = SollHabenKennzeichen.Soll;
                 gKontoId = wirtschaftsjahr.TantiemeKontoAufwandId;
                 var konto = CacheLoadKonto(gKontoId) as Sachkonto;
-                // A missing or deleted account is treated as not set (id 0). The inner check needs
-                // a loaded, non-deleted account and therefore never holds in this branch, so the
-                // "no account number" message cannot be returned from here.
-                if (konto == null || konto.Geloescht)
+                // A missing or deleted account is treated as not set (id 0). A loaded, non-deleted
+                // account without a number in the year's chart of accounts returns its own message.
+                if (konto == null || konto.Geloescht || string.IsNullOrEmpty(konto.GetKontonummer(wirtschaftsjahr.Kontenplan.Nummer)))
                 {
                     if (konto != null && !konto.Geloescht && string.IsNullOrEmpty(konto.GetKontonummer(wirtschaftsjahr.Kontenplan.Nummer)))
                     {
@@ -228,7 +227,7 @@ namespace Vallalia.Rechnungswesen
                 // cases.
                 kontoId = wirtschaftsjahr.TantiemeKontoForderungId;
                 var konto2 = CacheLoadKonto(kontoId) as Sachkonto;
-                if (konto2 == null || konto2.Geloescht)
+                if (konto2 == null || konto2.Geloescht || string.IsNullOrEmpty(konto2.GetKontonummer(wirtschaftsjahr.Kontenplan.Nummer)))
                 {
                     if (konto2 != null && !konto2.Geloescht && string.IsNullOrEmpty(konto2.GetKontonummer(wirtschaftsjahr.Kontenplan.Nummer)))
                     {
@@ -248,7 +247,7 @@ namespace Vallalia.Rechnungswesen
                 bb.SollHaben = SollHabenKennzeichen.Haben;
                 gKontoId = wirtschaftsjahr.TantiemeKontoAufwandId;
                 var konto = CacheLoadKonto(gKontoId) as Sachkonto;
-                if (konto == null || konto.Geloescht)
+                if (konto == null || konto.Geloescht || string.IsNullOrEmpty(konto.GetKontonummer(wirtschaftsjahr.Kontenplan.Nummer)))
                 {
                     if (konto != null && !konto.Geloescht && string.IsNullOrEmpty(konto.GetKontonummer(wirtschaftsjahr.Kontenplan.Nummer)))
                     {
@@ -260,7 +259,7 @@ namespace Vallalia.Rechnungswesen
 
                 kontoId = wirtschaftsjahr.TantiemeKontoRueckstellungId;
                 var konto2 = CacheLoadKonto(kontoId) as Sachkonto;
-                if (konto2 == null || konto2.Geloescht)
+                if (konto2 == null || konto2.Geloescht || string.IsNullOrEmpty(konto2.GetKontonummer(wirtschaftsjahr.Kontenplan.Nummer)))
                 {
                     if (konto2 != null && !konto2.Geloescht && string.IsNullOrEmpty(konto2.GetKontonummer(wirtschaftsjahr.Kontenplan.Nummer)))
                     {

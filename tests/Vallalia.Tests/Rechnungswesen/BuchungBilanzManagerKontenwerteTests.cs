@@ -1,15 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Npgsql;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
+using Vallalia.Steuern;
 using Xunit;
 
 namespace Vallalia.Tests.Rechnungswesen
 {
     /// <summary>
     /// The account values of a client's fiscal year summed from its postings through BuchungBilanzManager.LoadKostenstellenwerte,
-    /// against the PostgreSQL server that VALLALIA_TEST_PG names.
+    /// and its provision bookings through SetRueckstellungen, against the PostgreSQL server that VALLALIA_TEST_PG names.
     /// </summary>
     public sealed class BuchungBilanzManagerKontenwerteTests : IDisposable
     {
@@ -86,6 +88,48 @@ namespace Vallalia.Tests.Rechnungswesen
                     new DateTime(2026, 1, 1), new DateTime(2026, 12, 31), BuchungBilanzTypen.Finanzbuchhaltung, false, System.Threading.CancellationToken.None);
 
                 Assert.Equal(119.00m, werte[4210].JvzSoll);
+            }
+        }
+
+        [Fact]
+        public void ABonusOnAnExpenseAccountWithoutANumberInTheYearsChartIsNotBooked()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                // a limited company balancing on SKR 03; its provision account 3070 has a number there, its expense account only in SKR 04
+                var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
+                pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
+                var gmbh = new DrariRia.Rechtsform { RF = Rechtsformen.Kapitalgesellschaft, Art = RechtsformArten.Kapitalgesellschaft, Bezeichnung = "GmbH" };
+                pool.GetManager<DrariRia.RechtsformManager>().SaveRechtsform(gmbh);
+                var wj = new DrariRia.Wirtschaftsjahr { Kontenplan = plan, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31),
+                    Status = WirtschaftsjahrStatus.Aktuell, Gewinnermittlung = RechtsformGewinnermittlung.Bilanz };
+                var mandant = new DrariRia.Mandant { Nummer = 1005, Bezeichnung = "Müller GmbH", Person = new DrariRia.JuristischePerson() };
+                mandant.Wirtschaftsjahre.Add(wj);
+                mandant.WirtschaftsjahreLoaded = true;
+                mandant.Rechtsformen.Add(new DrariRia.MandantRechtsform { GueltigAb = new DateTime(2020, 1, 1), Rechtsform = gmbh });
+                mandant.SetMandantRechtsformLoaded();
+                pool.GetManager<DrariRia.MandantManager>().SaveMandant(mandant);
+                var sachkonten = pool.GetManager<SachkontenManager>();
+                sachkonten.SaveSachkonten(new[] { ("3070", plan), ("6024", new Kontenplan { Nummer = 4 }) }.Select(k =>
+                {
+                    var konto = new Sachkonto { Nummer = k.Item1, ArchivKz = ArchivKennzeichnen.Vallalia };
+                    konto.SetKontonummer(k.Item2, k.Item1);
+                    konto.AddDaten(new DateTime(2020, 1, 1)).BezeichnungFibu = k.Item1;
+                    return konto;
+                }).ToArray());
+                sachkonten.ImportSachkontenMandant(mandant.Id);
+                var konten = sachkonten.LoadSachkontenMandant(mandant.Id);
+                (wj.TantiemeKontoAufwandId, wj.TantiemeKontoRueckstellungId) = (konten.Single(k => k.Nummer == "6024").Id, konten.Single(k => k.Nummer == "3070").Id);
+
+                pool.GetManager<BuchungBilanzManager>().SetRueckstellungen(mandant.Id, wj,
+                    new Dictionary<RueckstellungTyp, decimal> { [RueckstellungTyp.Tantieme] = 5000m }, out var fehler);
+
+                Assert.Equal("Aufwandskonto hat laut Kontenplan des Wirtschaftsjahres keine Kontonummer gesetzt.", fehler[RueckstellungTyp.Tantieme]);
             }
         }
 
