@@ -19,7 +19,7 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
                 return false;
             }
 
-            if (wirtschaftsjahr.Versteuerungsart != Versteuerungsart.Soll
+            if ((wirtschaftsjahr.Versteuerungsart != Versteuerungsart.Soll && wirtschaftsjahr.Versteuerungsart != Versteuerungsart.SollIst)
                     || (wirtschaftsjahr.Versteuerungsart == Versteuerungsart.SollIst
                             && stichtag >= wirtschaftsjahr.VersteuerungAb)) //Phasenübergangsregelung
             {

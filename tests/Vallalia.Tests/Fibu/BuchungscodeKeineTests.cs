@@ -68,6 +68,29 @@ namespace Vallalia.Tests.Fibu
         }
 
         [Fact]
+        public void AYearChangingToCashTaxationTakesAServiceDateBeforeItsSwitchDate()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (var pool = Pool())
+            {
+                Kontenplan plan = Archiv(pool);
+                var (mandant, wj, konten) = Mandant(pool, plan, 1001, Versteuerungsart.SollIst);
+                wj.VersteuerungAb = new DateTime(2024, 7, 1);
+                var kreditor = new Kreditor { Nummer = "70000", MandantId = mandant.Id };
+                kreditor.AddDaten(new DateTime(2024, 1, 1)).SammelKontoId = konten.Single(k => k.Nummer == "1600").Id;
+                pool.GetManager<PersonenkontenManager>().SavePersonenkonto(kreditor);
+
+                // the supplier's invoice of 06.04. for a service of 20.03., before the switch on 01.07.
+                BuchungBilanz buchung = Buchung(pool, mandant.Id, wj, konten, "4930", null, 119m, 9);
+                (buchung.GKontoId, buchung.Leistungsdatum) = (kreditor.Id, new DateTime(2024, 3, 20));
+
+                Assert.Empty(pool.GetManager<BuchungBilanzManager>().Validate(buchung, buchung.Belegdatum));
+            }
+        }
+
+        [Fact]
         public void AnEnteredKeyGivesWayToTheTaxBlockForATaxExemptClientAndBetweenAccountsOfTheSameAutomaticKey()
         {
             if (adminConnectionString == null)
