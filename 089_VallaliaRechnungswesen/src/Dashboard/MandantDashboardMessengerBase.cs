@@ -124,7 +124,9 @@ public abstract class MandantDashboardMessengerBase: IDisposable {
             return;
         }
 
-        this.collectedMsgs.Add(msg);
+        lock (this.collectedMsgs) {
+            this.collectedMsgs.Add(msg);
+        }
         // Restarting the timer on each message means a burst is evaluated only once, 800 ms after
         // its last message. For example, messages at 0, 500 and 1000 ms give one evaluation at
         // about 1800 ms.
@@ -156,10 +158,13 @@ public abstract class MandantDashboardMessengerBase: IDisposable {
 
         // Da der Timer aus einem anderen Thread aufgerufen wird, erfolgt die Auswertung über den
         // beim Erzeugen erfassten SynchronizationContext.
-        var items = this.collectedMsgs.ToList();
-        // The snapshot is taken and the list cleared before delivery, so messages arriving while
-        // handlers run start a new batch.
-        this.collectedMsgs.Clear();
+        List<MandantDashboardMessengerReceivedMessageEventArgs> items;
+        lock (this.collectedMsgs) {
+            items = this.collectedMsgs.ToList();
+            // The snapshot is taken and the list cleared before delivery, so messages arriving while
+            // handlers run start a new batch.
+            this.collectedMsgs.Clear();
+        }
 
         // After Dispose the snapshot is discarded, because the list has already been cleared.
         if (this.collectedAsyncOp == null) {
@@ -225,7 +230,9 @@ public abstract class MandantDashboardMessengerBase: IDisposable {
             this.collectedTimer?.Dispose();
             this.collectedTimer = null;
             this.collectedAsyncOp = null;
-            this.collectedMsgs.Clear();
+            lock (this.collectedMsgs) {
+                this.collectedMsgs.Clear();
+            }
         }
     }
 }
