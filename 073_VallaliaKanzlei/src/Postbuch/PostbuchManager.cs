@@ -534,16 +534,13 @@ namespace Vallalia.Kanzlei.Postbuch
 			}
 			else
 			{
-				// A List<int> is used as given, not copied, and an empty List<int> yields nothing.
-				// Any other empty sequence becomes null and falls back to the extraCrit-only
-				// query.
+				// A List<int> is used as given, not copied. An empty sequence, copied or the
+				// caller's list, becomes null and falls back to the extraCrit-only query.
 				idList = attachmentIds as List<int>;
 				if (idList == null)
-				{
 					idList = new List<int>(attachmentIds);
-					if (idList.Count == 0)
-						idList = null;
-				}
+				if (idList.Count == 0)
+					idList = null;
 			}
 			if (idList == null && String.IsNullOrEmpty(extraCrit))
 				yield break;
