@@ -46,9 +46,6 @@ namespace Vallalia.ApplicationServices
             Umbuchung = 3,
             JVZ_EB = 4,
             SteuerbilanzUmbuchung = 5,
-            Storno = 6, // guess: appended for 073 MandantAttachmentManager
-            Original = 7, // guess: appended for 073 MandantAttachmentManager
-            Reserviert1 = 8, // guess: appended for 073 MandantAttachmentManager
         }
     }
 }

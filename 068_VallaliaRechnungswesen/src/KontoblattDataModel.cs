@@ -786,8 +786,8 @@ namespace Vallalia.Rechnungswesen
 
 
                     // Konten fills the per-year cache as well; it runs on this background thread,
-                    // so every use of the cache dictionaries takes their lock, but no server call
-                    // or callback runs under it.
+                    // so every use of the cache dictionaries takes their lock; this thread holds
+                    // it during no server call or callback.
                     var newKonten = Konten(substituteForKontenGrouping.Key,
                         substituteForKontenGrouping.Select(g => g.kontoId).ToList());
 

@@ -27,7 +27,7 @@ namespace Vallalia.Stamm
         Grund_Gewerbesteuer,
         Erbschafts_Schenkungssteuer,
         UmsatzsteuerVA, // guess: appended for SteuernummerCollection.FindUStVAStNummer
-        ÜSt, // guess: appended for 078 BausteinGeselMand.cs
+        ÜSt, // unused; kept so that the stored values of the members after it stay
         GewStMessbetrag, // guess: appended for 078 BausteinGeselMand.cs
         EStV, // guess: appended for 078 BausteinGeselMand.cs
         BauabzugssteuerId, // guess: appended for 095 PersonImporter
