@@ -421,7 +421,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         {
             this.zaehlprotokollok = true;
             this.errorProvider1.SetError(dateTimePicker1, "");
-            if (this.management.Einstellungen.IntervallZaehlprotokoll == KassenZaehlprotokollIntervall.Undefiniert && grid.Rows.Count > 1)
+            if (this.management.Einstellungen.IntervallZaehlprotokoll != KassenZaehlprotokollIntervall.Undefiniert && grid.Rows.Count > 1)
             {
                 // The out argument replaces the kassenbericht field.
                 if (!this.management.TryGetKassenbericht(dateTimePicker1.Value, out kassenbericht))

@@ -116,6 +116,41 @@ namespace Vallalia.Tests.Rechnungswesen
         }
 
         [Fact]
+        public void MarkingAsksForACountRecordOnlyWhereTheSettingsRequireOne()
+        {
+            var wj = new Wirtschaftsjahr { Id = 3, Beginndatum = new DateTime(2024, 1, 1), Endedatum = new DateTime(2024, 12, 31) };
+            var m = new TestKasse(new Mandant { Id = 1 }, wj);
+            m.BelegenBuchungsgrundlagenKassenkonto(m.Kasse);
+            m.SaveKasseBuchungInt(new KassenBuchung { Datum = new DateTime(2024, 5, 2), Betrag = 20m, Einnahme = true, GegenkontoId = 30 }, false);
+
+            // The window opens on 2 May, for which no count record exists; each question is answered No.
+            int Fragen(KassenZaehlprotokollIntervall intervall)
+            {
+                m.Einstellungen.IntervallZaehlprotokoll = intervall;
+                int fragen = 0;
+                using (var timer = new Timer { Interval = 50 })
+                using (var form = new UebernahmeKennzeichenForm(m))
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                        {
+                            fragen++;
+                            box.DialogResult = DialogResult.No;
+                        }
+                    };
+                    timer.Start();
+                    form.Show();
+                    Application.DoEvents();
+                }
+                return fragen;
+            }
+
+            Assert.Equal(0, Fragen(KassenZaehlprotokollIntervall.Undefiniert));
+            Assert.Equal(1, Fragen(KassenZaehlprotokollIntervall.Taeglich));
+        }
+
+        [Fact]
         public void TheCashReportWindowOpensOnItsDayIn2027()
         {
             var wj = new Wirtschaftsjahr { Id = 4, Beginndatum = new DateTime(2027, 1, 1), Endedatum = new DateTime(2027, 12, 31) };
@@ -218,7 +253,7 @@ namespace Vallalia.Tests.Rechnungswesen
             }
             protected override int GetKasseLetzteBelegnummer(long mandantId, long wirtschaftsjahrId, long kontoId, DateTime datum) => saved.Where(b => b.Datum <= datum).Select(b => b.Beleg).DefaultIfEmpty(0).Max();
             protected override void UpdateBelegnummern(long mandantId, long kontoId, DateTime bisDatum, long belegNr, int wert) => throw new NotSupportedException();
-            protected override Dictionary<DateTime, int> GetKasseBebuchteTage(long mandantId, long kontoId, long wjId) => throw new NotSupportedException();
+            protected override Dictionary<DateTime, int> GetKasseBebuchteTage(long mandantId, long kontoId, long wjId) => saved.GroupBy(b => b.Datum.Date).ToDictionary(g => g.Key, g => g.Count());
             protected override Dictionary<DateTime, KassenBericht> LoadKassenBerichte(long mandantId, long kontoId, DateTime vonDatum, DateTime bisDatum) => berichte.Where(k => k.Datum >= vonDatum && k.Datum <= bisDatum).ToDictionary(k => k.Datum, k => (KassenBericht)k.Clone());
             protected override List<KassenBericht> SaveKassenberichte(List<KassenBericht> kassenberichte)
             {
