@@ -138,11 +138,11 @@ namespace Vallalia.Rechnungswesen.Maske
             settingsIncreaseBeleg1Chk.Checked           = management.MaskeSettings.GetIncreaseBeleg1(FibuSettings);
             settingsIncreaseBeleg2Chk.Checked           = management.MaskeSettings.GetIncreaseBeleg2(FibuSettings);
             settingsIgnoreBeleg2Chk.Checked             = management.MaskeSettings.GetIgnoreBeleg2(FibuSettings);
-            // True shows the first OPOS box checked and TrueOrFalse the second; False leaves both
+            // True shows the first OPOS box checked and Default the second; False leaves both
             // unchecked, so at most one is checked after loading.
             settingsCheckOposBelegnummerDiffDatesChk.Checked    
                                                         = (management.MaskeSettings.CheckOposBelegnummer == BooleanDefaultable.True);
-            settingsCheckOposBelegnummerChk.Checked     = (management.MaskeSettings.CheckOposBelegnummer == BooleanDefaultable.True);
+            settingsCheckOposBelegnummerChk.Checked     = (management.MaskeSettings.CheckOposBelegnummer == BooleanDefaultable.Default);
             settingsCheckFaelligkeitsdatumGutschriftChk.Checked 
                                                         = management.MaskeSettings.CheckFaelligkeitsdatumGutschrift;
             settingsIgnoreKostenstelleEmptyChk.Checked  = management.MaskeSettings.IgnoreKostenstelleEmpty;
@@ -229,14 +229,21 @@ namespace Vallalia.Rechnungswesen.Maske
             else if (sender == settingsCheckOposBelegnummerDiffDatesChk)
             {
                 // Both OPOS checkboxes share one tri-state setting: this box alone maps to True,
-                // the other to TrueOrFalse, and unchecking either stores False.
+                // the other to Default, and unchecking either stores False. Checking one clears
+                // the other without writing again.
                 management.MaskeSettings.CheckOposBelegnummer
                         = settingsCheckOposBelegnummerDiffDatesChk.Checked ? BooleanDefaultable.True : BooleanDefaultable.False;
+                isInitializing = true;
+                settingsCheckOposBelegnummerChk.Checked &= !settingsCheckOposBelegnummerDiffDatesChk.Checked;
+                isInitializing = false;
             }
             else if (sender == settingsCheckOposBelegnummerChk)
             {
                 management.MaskeSettings.CheckOposBelegnummer
-                        = settingsCheckOposBelegnummerChk.Checked ? BooleanDefaultable.True : BooleanDefaultable.False;
+                        = settingsCheckOposBelegnummerChk.Checked ? BooleanDefaultable.Default : BooleanDefaultable.False;
+                isInitializing = true;
+                settingsCheckOposBelegnummerDiffDatesChk.Checked &= !settingsCheckOposBelegnummerChk.Checked;
+                isInitializing = false;
             }
             else if (sender == settingsCheckFaelligkeitsdatumGutschriftChk)
             {

@@ -268,5 +268,35 @@ namespace Vallalia.Tests.Online
                 Assert.Equal(buchung.Id, fibu.CheckMultiBuchungVerrechnungKonten(buchung).Id);
             }
         }
+
+        [Fact]
+        public void TheSettingsWindowsOptionPairsKeepOneBoxTickedAndStoreWhatTheMaskReads()
+        {
+            if (_server == null)
+                return;
+            using (var fibu = Fibu())
+            {
+                var management = Management(fibu);
+                using (var form = new Vallalia.Rechnungswesen.Maske.BuchungMaskeSettingsForm(management, BuchungBilanzTypen.Finanzbuchhaltung))
+                {
+                    form.Show();
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Windows.Forms.CheckBox Box(string name) => (System.Windows.Forms.CheckBox)form.Controls.Find(name, true).Single();
+                    var gleicheUndAndereTage = Box("settingsCheckOposBelegnummerChk");
+                    var andereTage = Box("settingsCheckOposBelegnummerDiffDatesChk");
+
+                    // the document number is checked on any day by default (BuchungUtils: not False, no date)
+                    Assert.True(gleicheUndAndereTage.Checked);
+                    andereTage.Checked = true;
+                    Assert.Equal(BooleanDefaultable.True, management.MaskeSettings.CheckOposBelegnummer);
+                    Assert.False(gleicheUndAndereTage.Checked);
+                    gleicheUndAndereTage.Checked = true;
+                    Assert.Equal(BooleanDefaultable.Default, management.MaskeSettings.CheckOposBelegnummer);
+                    Assert.False(andereTage.Checked);
+                    gleicheUndAndereTage.Checked = false;
+                    Assert.Equal(BooleanDefaultable.False, management.MaskeSettings.CheckOposBelegnummer);
+                }
+            }
+        }
     }
 }
