@@ -156,7 +156,7 @@ namespace Vallalia.Rechnungswesen.Maske
             pruefenAuslUStIdChk.Checked                 = management.MaskeSettings.PruefenAuslUStId;
             // Same tri-state rule as the Konto/Gegenkonto pair in settingsChks_CheckedChanged.
             showInListKontoKontoChk.Checked             = management.MaskeSettings.ShowInListeBuchungKonto == BooleanDefaultable.True;
-            showInListKontoGegenkontoChk.Checked        = management.MaskeSettings.ShowInListeBuchungKonto == BooleanDefaultable.True;
+            showInListKontoGegenkontoChk.Checked        = management.MaskeSettings.ShowInListeBuchungKonto == BooleanDefaultable.False;
             pruefenMonatlicheAfaBuchungChk.Checked      = management.MaskeSettings.PruefenMonatlicheAfaBuchung;
             skyMasterVorschlagKeinBuchungstextChk.Checked
                                                         = management.MaskeSettings.SkyMasterVorschlagKeinBuchungstext;
@@ -296,12 +296,12 @@ namespace Vallalia.Rechnungswesen.Maske
             else if (sender == showInListKontoKontoChk || sender == showInListKontoGegenkontoChk)
             {
                 // The two list options share one tri-state setting and act like a radio pair that
-                // may also be fully off: True means Konto, TrueOrFalse means Gegenkonto, False
+                // may also be fully off: True means Konto, False means Gegenkonto, Default
                 // means neither.
                 bool oldIsInitializing  = isInitializing;
 
                 // Unchecking the partner box below raises CheckedChanged again; the guard keeps
-                // that nested call from resetting the setting to False.
+                // that nested call from resetting the setting to Default.
                 isInitializing          = true;
 
                 try
@@ -314,15 +314,15 @@ namespace Vallalia.Rechnungswesen.Maske
                     }
                     else if (sender == showInListKontoGegenkontoChk && showInListKontoGegenkontoChk.Checked)
                     {
-                        management.MaskeSettings.ShowInListeBuchungKonto   = BooleanDefaultable.True;
+                        management.MaskeSettings.ShowInListeBuchungKonto   = BooleanDefaultable.False;
 
                         showInListKontoKontoChk.Checked                    = false;
                     }
                     else
                     {
                         // Reached when either box is unchecked; both boxes are cleared so the UI
-                        // matches False.
-                        management.MaskeSettings.ShowInListeBuchungKonto   = BooleanDefaultable.False;
+                        // matches Default.
+                        management.MaskeSettings.ShowInListeBuchungKonto   = BooleanDefaultable.Default;
 
                         showInListKontoKontoChk.Checked                    = false;
                         showInListKontoGegenkontoChk.Checked               = false;

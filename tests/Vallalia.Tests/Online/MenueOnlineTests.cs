@@ -298,5 +298,31 @@ namespace Vallalia.Tests.Online
                 }
             }
         }
+
+        [Fact]
+        public void TheSettingsWindowsCounterAccountOptionFiltersTheListByTheCounterAccount()
+        {
+            if (_server == null)
+                return;
+            using (var fibu = Fibu())
+            {
+                var management = Management(fibu);
+                using (var form = new Vallalia.Rechnungswesen.Maske.BuchungMaskeSettingsForm(management, BuchungBilanzTypen.Finanzbuchhaltung))
+                {
+                    form.Show();
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Windows.Forms.CheckBox Box(string name) => (System.Windows.Forms.CheckBox)form.Controls.Find(name, true).Single();
+
+                    // BuchungForm filters a new posting's list by its Konto for True, by its GKonto for False, not at all for Default
+                    Box("showInListKontoGegenkontoChk").Checked = true;
+                    Assert.Equal(BooleanDefaultable.False, management.MaskeSettings.ShowInListeBuchungKonto);
+                    form.Init(BuchungBilanzTypen.Finanzbuchhaltung);
+                    Assert.True(Box("showInListKontoGegenkontoChk").Checked);
+                    Assert.False(Box("showInListKontoKontoChk").Checked);
+                    Box("showInListKontoGegenkontoChk").Checked = false;
+                    Assert.Equal(BooleanDefaultable.Default, management.MaskeSettings.ShowInListeBuchungKonto);
+                }
+            }
+        }
     }
 }
