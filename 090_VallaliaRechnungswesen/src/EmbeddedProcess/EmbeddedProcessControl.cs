@@ -169,7 +169,7 @@ namespace Vallalia.Rechnungswesen.EmbeddedProcess
         }
 
         /// <summary>
-        /// Asks the child to close through its window (or Close if it has none), waits up to 2.5
+        /// Asks the child to close through its window (or kills it if it has none), waits up to 2.5
         /// seconds, then releases state. If the child is still running, state is kept so a later
         /// call can retry.
         /// </summary>
@@ -187,7 +187,7 @@ namespace Vallalia.Rechnungswesen.EmbeddedProcess
 
                 // Ist der Prozess schon beendet?
                 if (IsProcessRunning()) {
-                    // Wenn Fenster zum eingebetteten Prozess vorhanden ist, sende dem Prozess eine "richtige" Beendenaufforderung, ansonsten wird `EmbeddedProcess.Close` aufgerufen.
+                    // Wenn Fenster zum eingebetteten Prozess vorhanden ist, sende dem Prozess eine "richtige" Beendenaufforderung, ansonsten wird der Prozess per `EmbeddedProcess.Kill` beendet.
                     if (EmbeddedWindowHwnd != IntPtr.Zero) {
                         // Mit Timeout: reagiert der Prozess nicht, wird er per "kill" beendet
                         if (withTimeoutOrKill == false) {
@@ -202,9 +202,9 @@ namespace Vallalia.Rechnungswesen.EmbeddedProcess
                         }
                     }
                     else {
-                        // Process.Close only releases the handle and does not end the child;
-                        // IsProcessRunning then reports false.
-                        EmbeddedProcess.Close();
+                        // Without a reported window the child cannot be asked to close, so it is
+                        // ended; Process.Close would only release the handle and leave it running.
+                        EmbeddedProcess.Kill();
                     }
 
                     // Warte bis den Prozess "beendet" ist...
