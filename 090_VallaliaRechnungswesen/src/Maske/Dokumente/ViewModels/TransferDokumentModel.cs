@@ -204,7 +204,10 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels
 			get
 			{
 				// If a Stapel document has an unmatched SkyMasterArt, it falls through to the type
-				// checks and ends with an empty string.
+				// checks and ends with an empty string. A disposed model has no document and shows
+				// none either.
+				if (this.transferDokument == null)
+					return string.Empty;
 				if (this.transferDokument.Typ == TransferDokumentTyp.SkyMaster)
 				{
 					switch (this.transferDokument.SkyMasterArt)
