@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using DrariRia;
+using DrariRia.Controls.Edit;
 using Npgsql;
 using Vallalia;
 using Vallalia.Data;
@@ -61,6 +64,41 @@ namespace Vallalia.Tests.DrariRiaParts
                 Assert.Equal(5000m, d.Sondertilgung.FindAllSondertilgungen(new DateTime(2025, 6, 1), new DateTime(2025, 6, 30)).Single().Betrag);
                 Assert.Equal("Bauplatz", geladen.Grundstueck.Single().Bezeichnung);
                 Assert.False(geladen.Changed);
+            }
+        }
+
+        [Fact]
+        public void ASavedIntervalAndSpecialRepaymentRemovedInTheLoanEditorStayRemovedAfterSaving()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var mandant = new Mandant { Id = 7, PersonLoaded = true, WirtschaftsjahreLoaded = true };
+                MandantBestaende bestaende = MandantBestaendeManager.Load(pool, mandant);
+                MdBestandDarlehen neu = bestaende.AddNewDarlehen();
+                neu.Bezeichnung = "Baudarlehen";
+                neu.Zinsintervall.AddZinsintervall().Prozentsatz = 3.5m;
+                neu.Sondertilgung.AddSondertilgung().Betrag = 5000m;
+                MandantBestaendeManager.Save(pool, bestaende);
+
+                bestaende = MandantBestaendeManager.Load(pool, mandant);
+                MdBestandDarlehen darlehen = bestaende.Darlehen.Single();
+                darlehen.Mandant = mandant;
+                darlehen.MandantLoaded = true;
+                using (var control = new EditMdBestandDarlehenControl())
+                {
+                    control.Display(darlehen);
+                    foreach (string button in new[] { "removeZeitintervallToolStripButton", "removePlanSondertilgungToolStripButton" })
+                        ((ToolStripItem)typeof(EditMdBestandDarlehenControl).GetField(button, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control)).PerformClick();
+                }
+                MandantBestaendeManager.Save(pool, bestaende);
+
+                MdBestandDarlehen geladen = MandantBestaendeManager.Load(pool, mandant).Darlehen.Single();
+                Assert.Empty(geladen.Zinsintervall);
+                Assert.Empty(geladen.Sondertilgung);
             }
         }
 

@@ -774,7 +774,14 @@ namespace DrariRia.Controls.Edit
             MdBestandZinsintervall zinsintervall = zinsintervallBindingSource.Current as MdBestandZinsintervall;
             if (zinsintervall != null)
             {
-                darlehen.Zinsintervall.Remove(zinsintervall);
+                if (zinsintervall.Id == 0L)
+                {
+                    darlehen.Zinsintervall.Remove(zinsintervall);
+                }
+                else
+                {
+                    zinsintervall.Geloescht = true;
+                }
             }
         }
         /// <summary>

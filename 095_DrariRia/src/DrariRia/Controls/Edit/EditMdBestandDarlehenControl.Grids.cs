@@ -122,7 +122,14 @@ namespace DrariRia.Controls.Edit
 			MdBestandSondertilgung buha = planSondertilgungBindingSource.Current as MdBestandSondertilgung;
 			if (buha != null)
 			{
-				darlehen.Sondertilgung.Remove(buha);
+				if (buha.Id == 0)
+				{
+					darlehen.Sondertilgung.Remove(buha);
+				}
+				else
+				{
+					buha.Geloescht = true;
+				}
 			}
 		}
 
