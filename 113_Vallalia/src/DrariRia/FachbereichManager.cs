@@ -42,6 +42,9 @@ namespace DrariRia
             // overload without ids.
             var fachbereiche = LoadList<Fachbereich>(ids, DateTime.Now);
 
+            if (loadSachbearbeiter)
+                LoadZustSachbearbeiter(fachbereiche);
+
             if (loadLeaTypen)
                 LoadSelectedLeas(fachbereiche);
 
@@ -231,18 +234,33 @@ namespace DrariRia
                         + "INNER JOIN sbbase ON fbzustsb.sachbearbeiterid = sbbase.id";
             if (count > 0)
                 sqlSb += " WHERE fbzustsb.fachbereichid IN (" + fbIdList + ") AND sbbase.geloescht = false";
+            // In the order Save stores as sbidx.
+            sqlSb += " ORDER BY fbzustsb.sbidx";
 
             using (var cmd = Connection.CreateCommand())
             {
                 cmd.CommandText = sqlSb;
 
+                var zuordnungen = new List<KeyValuePair<long, long>>();
                 using (var reader = cmd.ExecuteReader(CommandBehavior.SingleResult))
                 {
                     while (reader.Read())
                     {
                         var sbId = VallaliaSQLValues.GetLong(reader, 0);
                         var fbKey = VallaliaSQLValues.GetLong(reader, 9);
+                        zuordnungen.Add(new KeyValuePair<long, long>(fbKey, sbId));
                     }
+                }
+
+                // The staff are loaded after the reader is closed, as the connection runs one
+                // command at a time.
+                var sachbearbeiter = zuordnungen.Count == 0
+                    ? new Dictionary<long, Sachbearbeiter>()
+                    : GetManager<SachbearbeiterManager>().LoadList(zuordnungen.Select(z => z.Value).Distinct().ToArray());
+                foreach (var zuordnung in zuordnungen)
+                {
+                    if (fachbereiche.TryGetValue(zuordnung.Key, out var fachbereich) && sachbearbeiter.TryGetValue(zuordnung.Value, out var sb))
+                        fachbereich.Sachbearbeiter.Add(sb);
                 }
 
                 foreach (var kvp in fachbereiche)

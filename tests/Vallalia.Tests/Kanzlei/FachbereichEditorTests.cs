@@ -84,6 +84,39 @@ namespace Vallalia.Tests.Kanzlei
             }
         }
 
+        [Fact]
+        public void AnAreaLoadedWithItsStaffBringsTheStaffAssignedToItInTheirOrder()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                pool.GetManager<FBVorlagenGruppeManager>().LoadList(new[] { 0L });
+                pool.GetManager<FBVorlageBMTabelleManager>().LoadList(new[] { 0L });
+                pool.GetManager<FBKorrBausteinManager>().LoadList(new[] { 0L });
+
+                var anna = new Sachbearbeiter(new FirmaCollection(new Firma[0]), 0) { Initialen = "AH" };
+                var bernd = new Sachbearbeiter(new FirmaCollection(new Firma[0]), 0) { Initialen = "BK" };
+                pool.GetManager<SbBaseManager>().InsertNew(anna);
+                pool.GetManager<SbBaseManager>().InsertNew(bernd);
+
+                var fb = new Fachbereich { Bezeichnung = "Steuern", FachGuid = Guid.NewGuid() };
+                fb.Sachbearbeiter.Add(bernd);
+                fb.Sachbearbeiter.Add(anna);
+                fb.SachbearbeiterLoaded = true;
+                var manager = pool.GetManager<FachbereichManager>();
+                manager.Save(fb);
+
+                Fachbereich loaded = manager.LoadFachbereich(fb.Id, true, false);
+
+                Assert.True(loaded.SachbearbeiterLoaded);
+                Assert.Equal(new[] { "BK", "AH" }, loaded.Sachbearbeiter.Select(s => s.Initialen).ToArray());
+            }
+        }
+
         public void Dispose()
         {
             if (adminConnectionString == null)
