@@ -152,6 +152,26 @@ namespace Vallalia.Tests.DrariRiaParts
             }
         }
 
+        [Fact]
+        public void AnAccountChosenInTheCancelledWindowLeavesTheCallersEntryAsItWas()
+        {
+            var haupt = new Mandant { Id = 1, Nummer = 100, Bezeichnung = "Haupt", IsHauptbetrieb = true };
+            var betriebA = new Mandant { Id = 2, Nummer = 101, Bezeichnung = "Betrieb A" };
+            var alt = new Sachkonto { Id = 10, Nummer = "1590", MandantId = 2 };
+            var geladen = new List<VerrechnungskontoZuordnung> { new VerrechnungskontoZuordnung { VerrechnungsMandant = haupt, Mandant = betriebA, Verrechnungskonto = alt } };
+
+            using (var form = new VerrechnungskontenForm("W:", haupt, geladen, new List<Mandant> { haupt, betriebA }, true))
+            {
+                form.Show();
+                Application.DoEvents();
+                // the account choice sets the row's account (SetVerrechnungskonto), then the user cancels
+                form.EditVerrechnungskonten.Single(v => v.MandantId == betriebA.Id).Verrechnungskonto = new Sachkonto { Id = 11, Nummer = "1591", MandantId = 2 };
+                form.CancelButton.PerformClick();
+            }
+
+            Assert.Same(alt, geladen[0].Verrechnungskonto);
+        }
+
         private VallaliaDbConnection Open()
         {
             var server = new NpgsqlConnectionStringBuilder(adminConnectionString);

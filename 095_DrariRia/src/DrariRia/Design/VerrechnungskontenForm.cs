@@ -48,9 +48,9 @@ namespace DrariRia.Design
             _mandanten = mandanten;
             _save = save;
 
-            // The list is new, but its entries are the caller's objects. A chosen account
-            // therefore changes them even when the dialog is cancelled.
-            _editVerrechnungskonten = new List<VerrechnungskontoZuordnung>(verrechnungskonten);
+            // The list and its entries are copies, so an account chosen in a cancelled dialog
+            // leaves the caller's entries as they were.
+            _editVerrechnungskonten = verrechnungskonten.ConvertAll(vkz => (VerrechnungskontoZuordnung)vkz.Clone());
             // These names must match the columns in the grid's ColumnInfo resource.
             _colImage = vkzGrid.Cols["Image"].Index;
             _colMandant = vkzGrid.Cols["Mandant"].Index;
