@@ -364,6 +364,8 @@ namespace DrariRia {
 				var adr = CreateAdresse(adrConn, source.Person, adresscode, (uint)source.Nummer);
 				mdn = CreateMandant(orgConn, source, adr);
 				mdn.Rechnungswesen.UstIdNummer = source.UStId;
+				// The Mandant row is already inserted, so the number goes into it afterwards.
+				VallaliaDataConnector.ExecuteNonQuery(orgConn, "UPDATE MandantenREW SET UStIDNr = @UStIDNr WHERE Mandantennummer = @Mandantennummer", mdn.Rechnungswesen.UstIdNummer, (double)mdn.Nummer);
 
 				// A failure to create the Mandant folder does not abort the creation. The Mandant
 				// already exists by then.
