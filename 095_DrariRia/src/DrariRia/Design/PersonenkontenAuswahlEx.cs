@@ -196,26 +196,26 @@ namespace DrariRia.Design
                         {
                             this.kontenMandant = new KontenListe(LoadMandantKontenSimple(mp));
                         }
-                        if (this.kontenMandant.ListFull != null)
+                    }
+                    if (this.kontenMandant.ListFull != null)
+                    {
+                        foreach (var konto in this.kontenMandant.ListFull)
                         {
-                            foreach (var konto in this.kontenMandant.ListFull)
-                            {
-                                var pgKonto = new SelectablePersonenkonto(konto, firstSelectedKontoIds.Contains(konto.Id));
-                                this.bindKontenMandant.Add(pgKonto);
-                            }
+                            var pgKonto = new SelectablePersonenkonto(konto, firstSelectedKontoIds.Contains(konto.Id));
+                            this.bindKontenMandant.Add(pgKonto);
                         }
-                        else
+                    }
+                    else
+                    {
+                        var beginnEnden = mp.GetManager<PersonenkontenManager>().LoadBeginnEndeMandant(mandantId, kontentyp);
+                        foreach (var konto in this.kontenMandant.ListSimple)
                         {
-                            var beginnEnden = mp.GetManager<PersonenkontenManager>().LoadBeginnEndeMandant(mandantId, kontentyp);
-                            foreach (var konto in this.kontenMandant.ListSimple)
-                            {
-                                // An account without an entry gets a default pair. Both dates are
-                                // then DateTime.MinValue, which the filter treats as unset, so
-                                // such an account is never hidden for validity.
-                                beginnEnden.TryGetValue(konto.Id, out var beginnEnde);
-                                var pgKonto = new SelectablePersonenkonto(konto, firstSelectedKontoIds.Contains(konto.Id), beginnEnde.Key, beginnEnde.Value);
-                                this.bindKontenMandant.Add(pgKonto);
-                            }
+                            // An account without an entry gets a default pair. Both dates are
+                            // then DateTime.MinValue, which the filter treats as unset, so
+                            // such an account is never hidden for validity.
+                            beginnEnden.TryGetValue(konto.Id, out var beginnEnde);
+                            var pgKonto = new SelectablePersonenkonto(konto, firstSelectedKontoIds.Contains(konto.Id), beginnEnde.Key, beginnEnde.Value);
+                            this.bindKontenMandant.Add(pgKonto);
                         }
                     }
                 }
