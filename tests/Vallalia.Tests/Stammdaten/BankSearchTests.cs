@@ -76,6 +76,27 @@ namespace Vallalia.Tests.Stammdaten
             }
         }
 
+        [Fact]
+        public void TheBanksShowInTheGridAfterTheListWasShownWithoutAKind()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            using (var control = new OeffEinrichtungenControl())
+            {
+                pool.GetManager<BankManager>().InsertNew(new Bank { Name = "Förde Sparkasse", BLZ = 21050170, BIC = "NOLADE21KIE" });
+
+                control.Display("W:", pool, DateTime.Now, OeffEinrichtungExtendedTypes.None);
+                control.Display("W:", pool, DateTime.Now, OeffEinrichtungExtendedTypes.Bank);
+
+                var grid = control.Controls.OfType<Vallalia.Common.Controls.ProfessionalFlexGrid>().Single();
+                var zeilen = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Select(r => grid.Rows[r].DataSource);
+                Assert.Equal("Förde Sparkasse", Assert.Single(zeilen.OfType<OeffEinrichtungExtended>()).Name);
+            }
+        }
+
         private VallaliaDbConnection Open()
         {
             var server = new NpgsqlConnectionStringBuilder(adminConnectionString);

@@ -192,6 +192,8 @@ namespace DrariRia.Controls
             }
 
             this.displayList = true;
+            // A call with None above unbinds the grid, so the list is bound again here.
+            this.oeffGrid.DataSource = this.bindList;
             this.bindList.Clear();
 
             var oeffs = new List<OeffEinrichtungExtended>();
