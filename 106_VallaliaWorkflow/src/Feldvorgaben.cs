@@ -351,21 +351,17 @@ namespace Vallalia.Workflow {
 			// stay after the listed ones in their relative order.
 			IEnumerable<BelegFeld> sortierung = ids ?? standardReihenfolge;
 
-			// BlockReentrancy makes a collection-changed handler that edits the collection during
-			// a move throw instead.
-			using (this.BlockReentrancy()) {
-				foreach (BelegFeld id in sortierung) {
-					int eigenPosition = IndexOf(id);
-					if (eigenPosition == -1) {
-						continue;
-					}
-
-					if (eigenPosition != position) {
-						MoveItem(eigenPosition, position);
-					}
-
-					position++;
+			foreach (BelegFeld id in sortierung) {
+				int eigenPosition = IndexOf(id);
+				if (eigenPosition == -1) {
+					continue;
 				}
+
+				if (eigenPosition != position) {
+					MoveItem(eigenPosition, position);
+				}
+
+				position++;
 			}
 		}
 
