@@ -293,7 +293,7 @@ namespace Vallalia.Core.UI.Controls
 			{
 				// Invalid input is returned as the raw string, so callers must check the type of
 				// the result.
-				if (ValueIsValid(control, originalValueText)) return Convert.ToUInt64(originalValueText);
+				if (ValueIsValid(control, originalValueText)) return ulong.Parse(originalValueText, NumberStyles.Number, NumberFormatInfo.CurrentInfo);
 				return originalValueText;
 			}
 
