@@ -52,7 +52,7 @@ namespace Vallalia.Core.UI.Controls.AttachedBehaviors
 			, new FrameworkPropertyMetadata(defaultValue: null
 				, propertyChangedCallback: OnAdornedElementFromPopupChanged));
 		public static FrameworkElement? GetAdornedElementFromPopup(DependencyObject dependencyObject) { return (FrameworkElement?)dependencyObject.GetValue(AdornedElementFromPopupProperty); }
-		public static void SetAdornedElementFromPopup(DependencyObject dependencyObject, bool value) { dependencyObject.SetValue(AdornedElementFromPopupProperty, value); }
+		public static void SetAdornedElementFromPopup(DependencyObject dependencyObject, FrameworkElement? value) { dependencyObject.SetValue(AdornedElementFromPopupProperty, value); }
 		/// <summary>
 		/// Shared by all popups, like _activePopup; the last element set here wins.
 		/// </summary>
