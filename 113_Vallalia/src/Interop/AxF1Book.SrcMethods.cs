@@ -251,10 +251,10 @@ namespace Vallalia.Interop
         }
 
         /// <summary>
-        /// The control writes into array. The wrapper passes the object reference as given and does
+        /// The control writes into array, which comes back through the reference. The wrapper does
         /// not allocate or resize it.
         /// </summary>
-        public virtual void CopyDataToArray(int nSheet, int nRow1, int nCol1, int nRow2, int nCol2, bool bValuesOnly, object array)
+        public virtual void CopyDataToArray(int nSheet, int nRow1, int nCol1, int nRow2, int nCol2, bool bValuesOnly, ref object array)
         {
             if (ocx == null)
             {
@@ -262,7 +262,7 @@ namespace Vallalia.Interop
             }
             else
             {
-                ocx.CopyDataToArray(nSheet, nRow1, nCol1, nRow2, nCol2, bValuesOnly, array);
+                ocx.CopyDataToArray(nSheet, nRow1, nCol1, nRow2, nCol2, bValuesOnly, ref array);
             }
         }
 

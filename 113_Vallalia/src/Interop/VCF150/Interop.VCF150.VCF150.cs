@@ -1278,13 +1278,12 @@ namespace Vallalia.Interop.VCF150
         void CopyDataFromArray([System.Runtime.InteropServices.In()] int nSheet, [System.Runtime.InteropServices.In()] int nRow1, [System.Runtime.InteropServices.In()] int nCol1, [System.Runtime.InteropServices.In()] int nRow2, [System.Runtime.InteropServices.In()] int nCol2, [System.Runtime.InteropServices.In()] bool bValuesOnly, [System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] object Array);
 
         /// <summary>
-        /// Array is passed as a VARIANT, in only. Whether the control's writes reach the managed
-        /// array depends on the interop layer, so check the array's contents after the call before
-        /// relying on them.
+        /// Array is passed as a VARIANT by reference, so the range the control writes comes back
+        /// to the caller through it.
         /// </summary>
         [System.Runtime.InteropServices.DispId(1333)]
         [System.Runtime.InteropServices.PreserveSig()]
-        void CopyDataToArray([System.Runtime.InteropServices.In()] int nSheet, [System.Runtime.InteropServices.In()] int nRow1, [System.Runtime.InteropServices.In()] int nCol1, [System.Runtime.InteropServices.In()] int nRow2, [System.Runtime.InteropServices.In()] int nCol2, [System.Runtime.InteropServices.In()] bool bValuesOnly, [System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] object Array);
+        void CopyDataToArray([System.Runtime.InteropServices.In()] int nSheet, [System.Runtime.InteropServices.In()] int nRow1, [System.Runtime.InteropServices.In()] int nCol1, [System.Runtime.InteropServices.In()] int nRow2, [System.Runtime.InteropServices.In()] int nCol2, [System.Runtime.InteropServices.In()] bool bValuesOnly, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] ref object Array);
 
         [System.Runtime.InteropServices.DispId(1335)]
         [System.Runtime.InteropServices.PreserveSig()]
