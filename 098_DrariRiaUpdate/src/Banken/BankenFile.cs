@@ -25,7 +25,7 @@ namespace DrariRia.Update.Banken
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        public void SetContentData(BankFileDatas fileDatas)
+        public void SetContentData(StammdatenUpdate fileDatas)
         {
             if (fileDatas == null)
                 throw new ArgumentNullException("fileDatas");

@@ -144,6 +144,27 @@ namespace Vallalia.Tests.Update
                 Assert.Throws<SerializationException>(() => reader.GetContentData());
         }
 
+        [Fact]
+        public void TheBanksTheBankFileWritesAreReadBackByItAndByTheUpdate()
+        {
+            var update = new StammdatenUpdate { Banken = new Dictionary<BankKey, BankDaten>() };
+            update.Banken.Add(new BankKey(10020030, "BELADEBEXXX"), new BankDaten { Bankleitzahl = "10020030", BIC = "BELADEBEXXX", Bezeichnung = "Landesbank Berlin" });
+            string file = Path.Combine(laufwerk, "bank.hbf");
+            using (var writer = new BankenFile(file, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+            {
+                writer.SetContentData(update);
+                writer.Save();
+            }
+
+            using (var reader = new BankenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Equal("Landesbank Berlin", reader.GetContentData().Values.Single().Bezeichnung);
+            using (var reader = new BfgBinaryFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                var su = new BinaryFormatter { Binder = new AllowedTypesBinder() }.Deserialize(reader.GetContentData(), StammdatenUpdateHeaderHandler.HeaderHandlerDelegate()) as StammdatenUpdate;
+                Assert.Equal("Landesbank Berlin", su.Banken.Values.Single().Bezeichnung);
+            }
+        }
+
         public void Dispose()
         {
             Directory.Delete(laufwerk, true);
