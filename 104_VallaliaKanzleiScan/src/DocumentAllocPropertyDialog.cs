@@ -34,10 +34,15 @@ namespace Vallalia.Kanzlei.Scan
         private void DocumentAllocPropertyDialog_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The text box is bound to DocumentPath with OnPropertyChanged, so the chosen path is
-            // already in Settings.Default; only the OK result writes it to disk.
+            // already in Settings.Default; only the OK result writes it to disk, any other close
+            // reloads the stored one.
             if (this.DialogResult == DialogResult.OK)
             {
                 Properties.Settings.Default.Save();
+            }
+            else
+            {
+                Properties.Settings.Default.Reload();
             }
         }
 
