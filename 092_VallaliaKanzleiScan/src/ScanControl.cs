@@ -134,7 +134,7 @@ namespace Vallalia.Kanzlei.Scan
 
         /// <summary>
         /// Builds the multipage TIFF once and caches its path. While a path is set it is returned
-        /// unchanged, and only a new scan clears it. Returns null when no pages are loaded.
+        /// unchanged, and only a new scan or newly loaded pages clear it. Returns null when no pages are loaded.
         /// </summary>
         public String GetScanImage()
         {
@@ -296,6 +296,7 @@ namespace Vallalia.Kanzlei.Scan
         /// <param name="img">Image</param>
         private void LoadImage(Image img)
         {
+            createdPicturePath = null;
             imageList.Clear();
 
             // A Bitmap exposes one active page at a time. Each page is selected and then cloned,
@@ -314,6 +315,7 @@ namespace Vallalia.Kanzlei.Scan
 
         internal void LoadImages(IEnumerable<Image> imageFrames)
         {
+            createdPicturePath = null;
             imageList.Clear();
             imageList.AddRange(imageFrames);
 

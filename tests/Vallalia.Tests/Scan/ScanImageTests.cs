@@ -13,7 +13,7 @@ namespace Vallalia.Tests.Scan
     /// Scanned pages: a TWAIN native transfer (a DIB in source memory) becomes a Bitmap (092 scan chain); the
     /// scan control keeps a bitonal copy of each page (ImageHelper.ConvertToBitonal); the merge window (093
     /// DocumentMergeWindow) shows each page file in a SelectablePictureBox and joins the chosen pages with
-    /// ImageManager.GetMultipageTiff.
+    /// ImageManager.GetMultipageTiff; the scan control builds the TIFF of the pages it shows.
     /// </summary>
     public class ScanImageTests
     {
@@ -89,6 +89,32 @@ namespace Vallalia.Tests.Scan
             finally
             {
                 foreach (var f in new[] { page, merged })
+                    if (f != null && File.Exists(f)) File.Delete(f);
+            }
+        }
+
+        [Fact]
+        public void PagesLoadedAfterTheTiffWasBuiltGetATiffOfTheirOwn()
+        {
+            // LoadImage(file) reaches the same pages through ImageManager.CloneImage, whose Bitmap copy has no
+            // resolution under libgdiplus; the fullscreen dialog's LoadImages hands the pages in as they are.
+            string first = null, second = null;
+            try
+            {
+                using (var control = new ScanControl())
+                {
+                    control.LoadImages(new[] { new Bitmap(20, 10) });
+                    first = control.GetScanImage();
+                    control.LoadImages(new[] { new Bitmap(30, 15) });
+                    second = control.GetScanImage();
+                }
+
+                using (var tiff = Image.FromFile(second))
+                    Assert.Equal(new Size(30, 15), tiff.Size);
+            }
+            finally
+            {
+                foreach (var f in new[] { first, second })
                     if (f != null && File.Exists(f)) File.Delete(f);
             }
         }
