@@ -23,7 +23,7 @@ namespace Vallalia.Kanzlei.Scan.Twain {
         ,CapRewindPage = 0x100a
         ,CapIndicators = 0x100b
         ,CapIndicatorsMode = 0x100c
-        ,CapSupportedCapsExt = 0x1008
+        ,CapSupportedCapsExt = 0x100c
         ,CapPaperDetectable = 0x100d
         ,CapUiControllable = 0x100e
         ,CapDeviceOnline = 0x100f
