@@ -35,8 +35,8 @@ namespace Vallalia.Kanzlei.Scan.Twain {
         ,CapEnablededUserInterface = 0x1015
         ,CapCustomDSData = 0x1111
 
-        ,IYResolution = 0x1102
-        ,IXResolution = 0x1103
+        ,IYResolution = 0x1119
+        ,IXResolution = 0x1118
 
         ,ICapFrames = 0x1114
     }
